@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using Microsoft.SqlServer.Server;
 using System.Data.SqlTypes;
+using brariDex;
+using SlzRecord = brariDex.Slz;
+using EmtRecord = brariDex.Emt;
 
 namespace App.Lcp
 {
