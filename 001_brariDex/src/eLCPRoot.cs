@@ -98,13 +98,13 @@ namespace brariDex
         }
         public virtual Slz GetSlz() { return Slz.Null; }
 
-        #region null-aware values: a null is written as a value that reads back as null
+        #region null-aware values: a null is written as a value that reads back as null (a string as ␀)
         public static short BinWrite(short? v) { return v ?? short.MinValue; }
         public static int BinWrite(int? v) { return v ?? int.MinValue; }
         public static long BinWrite(long? v) { return v ?? long.MinValue; }
         public static decimal BinWrite(decimal? v) { return v ?? decimal.MinValue; }
         public static DateTime BinWrite(DateTime? v) { return v ?? DateTime.MinValue; }
-        public static string BinWrite(string v) { return v ?? "\0"; }
+        public static string BinWrite(string v) { return v ?? "\u2400"; }
         public static string BinWrite(Guid? v) { return v.HasValue ? v.Value.ToString("N") : ""; }
 
         public static short? BinRead(short v) { return v == short.MinValue ? (short?)null : v; }
@@ -112,7 +112,7 @@ namespace brariDex
         public static long? BinRead(long v) { return v == long.MinValue ? (long?)null : v; }
         public static decimal? BinRead(decimal v) { return v == decimal.MinValue ? (decimal?)null : v; }
         public static DateTime? BinRead(DateTime v) { return v == DateTime.MinValue ? (DateTime?)null : v; }
-        public static string BinRead(string v) { return v == "\0" ? null : v; }
+        public static string BinRead(string v) { return v == "\u2400" ? null : v; }
         public static Guid? BinReadGUID(string v) { return v.Length == 0 ? (Guid?)null : Guid.ParseExact(v, "N"); }
         #endregion
 
