@@ -419,11 +419,12 @@ namespace eLCPXml
 
         private void Box_Leave(object sender, EventArgs e)
         {
-            // Only valid values longer than 3 characters are queued for suggestions; duplicates
-            // are removed later in AutocompleteMaintenance.
+            // Only valid values longer than 3 characters are queued for suggestions, then
+            // AutocompleteMaintenance moves them into the lists without duplicates.
             if (add_acsc != null && Box.Text.Length > 3 && IsFormatValid)
                 lock (add_acsc)
                     add_acsc.Add(Box.Text);
+            AutocompleteMaintenance();
 
             if (is_extend_enabled)
             {

@@ -290,16 +290,16 @@ namespace eLCPXml {
 			Spr[] span2; Ems ems = null; bool res2 = this.ucEms.IsValid(out span2, ref ems);
 			if(!res1 || !res2) {
 				string txt = "Chyby v údajoch emitenta" + Environment.NewLine + Environment.NewLine;
-				foreach(Spr spr in span1.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Bug)) {
+				foreach(Spr spr in span1.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Exception)) {
 					txt += spr.subject + " : " + spr.notice + "  (" + spr.description + ")" + Environment.NewLine;
 				}
-				if(span1.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Bug).Count() == 0) txt += " - OK -";
+				if(span1.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Exception).Count() == 0) txt += " - OK -";
 
 				txt += Environment.NewLine + Environment.NewLine + "Chyby v údajoch emisie" + Environment.NewLine + Environment.NewLine;
-				foreach(Spr spr in span2.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Bug)) {
+				foreach(Spr spr in span2.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Exception)) {
 					txt += spr.subject + " : " + spr.notice + "  (" + spr.description + ")" + Environment.NewLine;
 				}
-				if(span2.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Bug).Count() == 0) txt += " - OK -";
+				if(span2.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Exception).Count() == 0) txt += " - OK -";
 				MessageBox.Show(Helper.DLG, txt, "eLCPXml", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
@@ -534,9 +534,9 @@ namespace eLCPXml {
 				MessageBox.Show(Helper.DLG, "Označili ste výber : 'vykonať zmenu nekľúčových údajov akcionára'\n\nPre zmenu údajov akcionára musí mať zadané doplňujúce informácie (zelené), minimálne 'Sídlo - štát' a 'Sídlo - mesto'", "eLCPXml", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
-			if(spans.Where(aaa => aaa.state > Trace.State.OK).Count() > 0) {
+			if(spans.Where(aaa => aaa.state > Trace.State.Success).Count() > 0) {
 				string txt = "Upozornenia pri kontrole údajov akcionára" + Environment.NewLine + Environment.NewLine;
-				foreach(Spr spr in spans.Where(aaa => aaa.state > Trace.State.OK)) {
+				foreach(Spr spr in spans.Where(aaa => aaa.state > Trace.State.Success)) {
 					txt += spr.subject + " : " + spr.notice + " (" + spr.description + ")" + Environment.NewLine;
 				}
 				txt += "\n\n Chcete aj napriek tomu akcionára pridať/zmeniť ?";
@@ -664,7 +664,7 @@ namespace eLCPXml {
 				foreach(Spr spr in spans.Where(aaa =>  aaa.state > Trace.State.Warning)) {
 					txt += spr.subject + " : " + spr.notice + " (" + spr.description + ")" + Environment.NewLine;
 				}
-				if(spans.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Bug).Count() == 0) txt += " - OK -";
+				if(spans.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Exception).Count() == 0) txt += " - OK -";
 				MessageBox.Show(Helper.DLG, txt, "eLCPXml - chyby údajov cenných papierov", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
@@ -816,12 +816,12 @@ namespace eLCPXml {
 				foreach(Spr spr in span1.Where(aaa => aaa.state > Trace.State.Warning)) {
 					txt += spr.subject + " : " + spr.notice + " (" + spr.description + ")" + Environment.NewLine;
 				}
-				if(span1.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Bug).Count() == 0) txt += " - OK -";
+				if(span1.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Exception).Count() == 0) txt += " - OK -";
 				txt += Environment.NewLine + Environment.NewLine + "Chyby v údajoch 'zmenených' cenných papierov" + Environment.NewLine + Environment.NewLine;
 				foreach(Spr spr in span2.Where(aaa => aaa.state > Trace.State.Warning)) {
 					txt += spr.subject + " : " + spr.notice + " (" + spr.description + ")" + Environment.NewLine;
 				}
-				if(span2.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Bug).Count() == 0) txt += " - OK -";
+				if(span2.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Exception).Count() == 0) txt += " - OK -";
 				MessageBox.Show(Helper.DLG, txt, "eLCPXml - chyby údajov cenných papierov", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
@@ -949,12 +949,12 @@ namespace eLCPXml {
 					foreach(Spr spr in span1.Where(aaa => aaa.state > Trace.State.Warning)) {
 						txt += spr.subject + " : " + spr.notice + " (" + spr.description + ")" + Environment.NewLine;
 					}
-					if(span1.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Bug).Count() == 0) txt += " - OK -";
+					if(span1.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Exception).Count() == 0) txt += " - OK -";
 					txt += Environment.NewLine + Environment.NewLine + "Chyby v údajoch 'nových' cenných papierov" + Environment.NewLine + Environment.NewLine;
 					foreach(Spr spr in span2.Where(aaa => aaa.state > Trace.State.Warning)) {
 						txt += spr.subject + " : " + spr.notice + " (" + spr.description + ")" + Environment.NewLine;
 					}
-					if(span2.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Bug).Count() == 0) txt += " - OK -";
+					if(span2.Where(aaa => aaa.state == Trace.State.Error || aaa.state == Trace.State.Exception).Count() == 0) txt += " - OK -";
 					MessageBox.Show(Helper.DLG, txt, "eLCPXml - chyby údajov cenných papierov", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					this.tabControl2.SelectedTab = tp;
 					return;

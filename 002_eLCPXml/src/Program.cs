@@ -1,0 +1,16 @@
+using System;
+using System.Windows.Forms;
+
+namespace eLCPXml
+{
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+            eLCPXmlWindow window = new eLCPXmlWindow();
+            Helper.DLG = window;
+            Application.Run(window);
+        }
+    }
+}
