@@ -1204,8 +1204,10 @@ namespace eLCPXml {
 
 		private void help_Click(object sender, System.EventArgs e) {
 			try {
-				// The path is relative, so it depends on the working directory.
-				System.Diagnostics.Process.Start("eLCPXml.pdf");
+				// The path is relative, so it depends on the working directory. Mono opens no
+				// documents by itself, so there the desktop's xdg-open does.
+				if(Environment.OSVersion.Platform == PlatformID.Unix) System.Diagnostics.Process.Start("xdg-open", "eLCPXml.pdf");
+				else System.Diagnostics.Process.Start("eLCPXml.pdf");
 			} catch(Exception ex) {
 				MessageBox.Show(Helper.DLG, "Pri otváraní dokumentu sa vyskutla chyba : \n\n" + ex.Message, "eLCP - chyba pri otváraní dokumentu", MessageBoxButtons.OK);
 			}
