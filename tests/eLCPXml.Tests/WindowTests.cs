@@ -81,5 +81,20 @@ namespace eLCPXml.Tests
                 Assert.Contains(spr, s => s.subject == "ISIN" && s.state == Trace.State.Error);
             });
         }
+
+        [Fact]
+        public void CodeListRules()
+        {
+            Assert.Equal("00000123", UCCis.ICO(" 123 ", ci.tpreos_PrvTuz));
+            Assert.Equal("12345678", UCCis.ICO("0012345678", ci.tpreos_PrvTuz));
+            Assert.Equal("123456789", UCCis.ICO("123456789", ci.tpreos_PrvTuz));
+            Assert.Equal("123", UCCis.ICO("123", ci.tpreos_FyzTuz));
+            App.UI(() =>
+            {
+                Assert.Equal("3 - " + UCCis.GetCis("typregcp").Select("code = 3")[0]["description"], UCCis.GetCisDescription("typregcp", ci.typregcp_bez));
+                Assert.Equal("", UCCis.GetCisDescription("typregcp", (short)99));
+                Assert.Equal("", UCCis.GetCisDescription("nothing", (short)1));
+            });
+        }
     }
 }
