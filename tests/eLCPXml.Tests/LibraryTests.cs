@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.SqlTypes;
 using System.IO;
 using App.Lcp;
+using Microsoft.SqlServer.Server;
 using brariDex;
 using Xunit;
 
@@ -10,7 +11,7 @@ namespace eLCPXml.Tests
 {
     public class LibraryTests
     {
-        static T RoundTrip<T>(eLCPRoot v) where T : eLCPRoot, new()
+        static T RoundTrip<T>(IBinarySerialize v) where T : IBinarySerialize, new()
         {
             MemoryStream ms = new MemoryStream();
             v.Write(new BinaryWriter(ms));
@@ -124,6 +125,45 @@ namespace eLCPXml.Tests
             Assert.Equal(3, (int)Others.pReorganizeOwn(false, ci.typregcp_pocet, bad, ref t));
             // a register with certificate numbers needs SQL Server's context connection
             Assert.Equal(-1, (int)Others.pReorganizeOwn(false, ci.typregcp_cislo, f, ref t));
+        }
+
+        [Fact]
+        public void TracesAndHelpersWithoutDatabase()
+        {
+            rid r = rid.New().TabPKI("cp", 110);
+            Assert.Contains("val=\"[110]\"", RoundTrip<rid>(r).ToString());
+
+            while (Trace.MsgCount() > 0) Trace.GetMsg(true);
+            Trace t = Trace.New("test", (int)Trace.State.Error, "pozn", r, 0, SqlString.Null);
+            Mjt m = Cp("1/1").mjt[0];
+            MemoryStream ms = new MemoryStream();
+            m.Write(new BinaryWriter(ms));
+            t.XmlObject(new SqlBinary(ms.ToArray())).Log();
+            Assert.Equal(1, Trace.MsgCount());
+            Trace got = Trace.GetMsg(true);
+            Assert.StartsWith("<Mjt class_id=\"50\"", got.eLCPRoot_xml);
+            Assert.Contains("Novák", got.eLCPRoot_xml);
+            Assert.Equal(0, Trace.MsgCount());
+
+            ctx c = new ctx();
+            c.Read(new BinaryReader(new MemoryStream(Trace.MakeTraceContext(5, "loc", "srv", "ins", "db", "lgn", "host").Value)));
+            Assert.Equal("loc", c.loc);
+
+            m.fname = "Ján"; m.btitle = "Ing.";
+            Assert.Equal("Ing. Ján Novák", Mjt.GetFullName(m));
+            Assert.Equal("?", Mjt.GetFullAddress(m));
+            Assert.True(Ems.IsHromadne(ci.drcp_AkcKmenHrom));
+            Assert.False(Ems.IsHromadne(1));
+        }
+
+        [Fact]
+        public void ContextProceduresTakeTheirNoContextPath()
+        {
+            Assert.False(SqlContext.IsAvailable);
+            B56 b56 = new B56(false);
+            b56.Cp = Cp("1/1");
+            Assert.Equal(-1, (int)B56.b56_A10Desc(b56, 1, false, true));
+            Assert.Equal(-1, (int)B34.b34_A10Desc(new B34(false), 1, false, true));
         }
     }
 }
