@@ -194,9 +194,9 @@ namespace eLCPXml
                     }
                 }
                 // The registration type is settled once, from the first transfer, and then applies
-                // to the shared issue and to all later copies. At this point cpcxo.cpown is still
-                // empty, because cpo is added only after this block, so the cis test finds nothing
-                // and the pocet branch is always taken.
+                // to the shared issue and to all later copies; it is read from the source
+                // ownership, added first.
+                cpcxo.cpown.Add(cpo);
                 if (em.ems[0].typregcp == null)
                 {
                     if (cpcxo.cpown.Where(aaa => aaa.cis.Count() > 0).Count() > 0)
@@ -208,7 +208,6 @@ namespace eLCPXml
                     cpcxo.emt[0].ems[0].typregcp = em.ems[0].typregcp;
                     cpcx.emt[0].ems[0].typregcp = em.ems[0].typregcp;
                 }
-                cpcxo.cpown.Add(cpo);
 
 
                 foreach (var o in xt.Ownership_Target)
