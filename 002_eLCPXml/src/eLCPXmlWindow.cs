@@ -212,9 +212,8 @@ namespace eLCPXml {
 					MessageBox.Show(Helper.DLG, "Upozornenie : Typ osoby nezodpovedá kódu štátu adresy", "eLCP - kombinácia typ osoby / Adresa - kód štátu", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}
 			} else {
-				// The PrvTuz test is outside the checked_items condition, so an empty selection
-				// still warns for that type.
-				if((checked_items.Length > 0 && tpos_key == ci.tpreos_FyzTuz) || tpos_key == ci.tpreos_PrvTuz) {
+				// An empty selection (no seat country) is not a mismatch.
+				if(checked_items.Length > 0 && (tpos_key == ci.tpreos_FyzTuz || tpos_key == ci.tpreos_PrvTuz)) {
 					MessageBox.Show(Helper.DLG, "Upozornenie : Typ osoby nezodpovedá kódu štátu adresy", "eLCP - kombinácia typ osoby / Adresa - kód štátu", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}
 			}
@@ -558,7 +557,7 @@ namespace eLCPXml {
 					MessageBox.Show(Helper.DLG, "Akcionár s duplicitnými údajmi je už vybratý", "eLCPXml", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					return;
 				}
-				if(id == 1) { if(DialogResult.No == MessageBox.Show(Helper.DLG, "Akcionár s podobnými údajmi je už vybratý\n\n Chcete " + (this.gridMjt.Objects == null ? "pridať" : "upraviť") + " akcionára ?", "eLCPXml", MessageBoxButtons.YesNo, MessageBoxIcon.Question)) return; }
+				if(id == 1) { if(DialogResult.No == MessageBox.Show(Helper.DLG, "Akcionár s podobnými údajmi je už vybratý\n\n Chcete " + (ucMjt.originalMjt == null ? "pridať" : "upraviť") + " akcionára ?", "eLCPXml", MessageBoxButtons.YesNo, MessageBoxIcon.Question)) return; }
 			}
 			if(ucMjt.originalMjt != null) {
 				if(this.gridMjt.SelectedObject != null) {
