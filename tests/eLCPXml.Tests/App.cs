@@ -64,10 +64,11 @@ namespace eLCPXml.Tests
         }
 
         /// <summary>
-        /// Runs the action; every modal dialog that it opens is answered with the given result.
-        /// Returns the texts of the dialogs answered.
+        /// Runs the action; every modal dialog that it opens is answered with the given result,
+        /// unless the handler, given first, takes it (returns true). Returns the texts of the
+        /// dialogs answered.
         /// </summary>
-        public static List<string> Answer(DialogResult result, Action action)
+        public static List<string> Answer(DialogResult result, Action action, Func<Form, bool> handler = null)
         {
             List<string> shown = new List<string>();
             Timer timer = new Timer { Interval = 50 };
@@ -75,6 +76,7 @@ namespace eLCPXml.Tests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
+                    if (handler != null && handler(f)) continue;
                     shown.Add(f.Text + ": " + string.Join(" ", f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
                         .Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f))));
                     f.DialogResult = result;

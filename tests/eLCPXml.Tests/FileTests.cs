@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using brariDex;
 using Xunit;
-using Timer = System.Windows.Forms.Timer;
 
 namespace eLCPXml.Tests
 {
@@ -20,29 +19,15 @@ namespace eLCPXml.Tests
         /// </summary>
         static List<string> Click(string handler, string path, DialogResult answer = DialogResult.OK)
         {
-            List<string> shown = new List<string>();
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
+            return App.Answer(answer, () => App.Call(App.Window, handler, null, EventArgs.Empty), f =>
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                {
-                    FieldInfo owner = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic);
-                    FileDialog file = owner == null ? null : owner.GetValue(f) as FileDialog;
-                    if (file != null)
-                    {
-                        App.Get<ComboBox>(file, "fileNameComboBox").Text = path;
-                        App.Get<Button>(file, "openSaveButton").PerformClick();
-                        continue;
-                    }
-                    shown.Add(string.Join(" ", f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
-                        .Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f))));
-                    f.DialogResult = answer;
-                }
-            };
-            timer.Start();
-            try { App.Call(App.Window, handler, null, EventArgs.Empty); }
-            finally { timer.Stop(); timer.Dispose(); }
-            return shown;
+                FieldInfo owner = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic);
+                FileDialog file = owner == null ? null : owner.GetValue(f) as FileDialog;
+                if (file == null) return false;
+                App.Get<ComboBox>(file, "fileNameComboBox").Text = path;
+                App.Get<Button>(file, "openSaveButton").PerformClick();
+                return true;
+            });
         }
 
         static string NewFile() { return Path.Combine(Path.GetTempPath(), "eLCP_" + Guid.NewGuid().ToString("N") + ".xml"); }

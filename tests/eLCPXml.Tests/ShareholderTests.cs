@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using BrightIdeasSoftware;
 using brariDex;
 using Xunit;
-using Timer = System.Windows.Forms.Timer;
 
 namespace eLCPXml.Tests
 {
@@ -326,18 +325,13 @@ namespace eLCPXml.Tests
         /// <summary>Answers each TextEdit opened during the action with the given text and OK.</summary>
         internal static void TypeIntoEditor(string text, Action action)
         {
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
+            // Only TextEdit is answered; any other dialog stays open, as a test fault.
+            App.Answer(DialogResult.OK, action, f =>
             {
-                foreach (TextEdit te in Application.OpenForms.OfType<TextEdit>().Where(f => f.Modal).ToList())
-                {
-                    te.Text = text;
-                    te.DialogResult = DialogResult.OK;
-                }
-            };
-            timer.Start();
-            try { action(); }
-            finally { timer.Stop(); timer.Dispose(); }
+                TextEdit te = f as TextEdit;
+                if (te != null) { te.Text = text; te.DialogResult = DialogResult.OK; }
+                return true;
+            });
         }
 
         /// <summary>Job 16: the pop-up editor, the short/full country list and suggestions of earlier entries.</summary>
