@@ -689,8 +689,9 @@ namespace eLCPXml
         private void GridCP_CellEditFinished(object sender, CellEditEventArgs e)
         {
             var c = e.RowObject as CPShow;
-            // Every finished edit rebalances the ownership that matches equal_own.
-            RecalculateEqualsOwn(c.own);
+            // Every finished edit rebalances the ownership that matches equal_own; true: refresh.
+            if (RecalculateEqualsOwn(c.own))
+                this.CP = cp;
         }
 
         void gridCP_CanDrop(object sender, OlvDropEventArgs e)

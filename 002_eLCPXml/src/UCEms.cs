@@ -29,20 +29,10 @@ namespace eLCPXml
         #endregion
 
         /// <summary>
-        /// Vrati upravenu hodnotu Ems, alebo naplni UserControl zadanou hodnotou
+        /// Naplni UserControl zadanou hodnotou
         /// </summary>
         internal Ems Ems
         {
-            // Each read runs the full validation, trimming the boxes as a side effect and
-            // discarding the messages; fields this control does not edit come from the original.
-            get
-            {
-                Ems ems = null;
-                Spr[] aSpr;
-                IsValid(out aSpr, ref ems);
-
-                return ems;
-            }
             set
             {
                 // A value with ems_key set fills OriginalText, so later edits are highlighted; one

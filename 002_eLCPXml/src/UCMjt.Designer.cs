@@ -295,6 +295,7 @@ namespace eLCPXml
       this.panel1.Controls.Add(this.ucmesto);
       this.panel1.Controls.Add(this.is_majitel_selected);
       this.panel1.Controls.Add(this.label_ucnazov);
+      this.panel1.AutoScroll = true;
       this.panel1.Dock = System.Windows.Forms.DockStyle.Fill;
       this.panel1.Location = new System.Drawing.Point(0, 0);
       this.panel1.Name = "panel1";

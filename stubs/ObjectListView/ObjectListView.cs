@@ -203,7 +203,6 @@ namespace BrightIdeasSoftware
         public int SelectedIndex
         {
             get { return SelectedIndices.Count > 0 ? SelectedIndices[0] : -1; }
-            set { SelectOnly(value >= 0 && value < Items.Count ? value : -1); }
         }
 
         void SelectOnly(int index)
@@ -782,9 +781,7 @@ namespace BrightIdeasSoftware
         protected override void OnDragEnter(DragEventArgs e)
         {
             base.OnDragEnter(e);
-            if (!AllowDrop) return;
-            ModelDropEventArgs args = AskCanDrop(e);
-            e.Effect = args == null ? DragDropEffects.None : args.Effect;
+            OnDragOver(e);
         }
 
         protected override void OnDragOver(DragEventArgs e)

@@ -6,7 +6,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Globalization;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
@@ -273,34 +272,13 @@ namespace BrightIdeasSoftware
             return pi != null && pi.CanWrite && pi.GetSetMethod() != null;
         }
 
-        /// <summary>
-        /// Converts value to the property type (a blank string gives null for a nullable type) and
-        /// writes it. False when the conversion or the setter fails.
-        /// </summary>
+        /// <summary>Writes the value through the setter. False when the setter fails.</summary>
         internal static bool TrySetValue(object model, string name, object value)
         {
             if (!CanWrite(model, name)) return false;
-            PropertyInfo pi = Find(model, name);
             try
             {
-                Type type = pi.PropertyType;
-                Type inner = Nullable.GetUnderlyingType(type);
-                Type target = inner ?? type;
-                object converted = value;
-                if (value != null && !type.IsInstanceOfType(value))
-                {
-                    string s = value as string;
-                    if (s != null && s.Trim().Length == 0 && (inner != null || !type.IsValueType))
-                        converted = null;
-                    else if (s != null && target.IsEnum)
-                        converted = Enum.Parse(target, s.Trim(), true);
-                    else if (target == typeof(string))
-                        converted = Convert.ToString(value, CultureInfo.CurrentCulture);
-                    else
-                        converted = Convert.ChangeType(s != null ? s.Trim() : value, target, CultureInfo.CurrentCulture);
-                }
-                if (converted == null && type.IsValueType && inner == null) return false;
-                pi.SetValue(model, converted, null);
+                Find(model, name).SetValue(model, value, null);
                 return true;
             }
             catch

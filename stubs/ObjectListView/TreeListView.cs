@@ -44,14 +44,6 @@ namespace BrightIdeasSoftware
         public IEnumerable ExpandedObjects
         {
             get { return new ArrayList(new List<object>(expanded)); }
-            set
-            {
-                expanded.Clear();
-                if (value != null)
-                    foreach (object o in value)
-                        if (o != null) expanded.Add(o);
-                BuildList();
-            }
         }
 
         public bool CanExpand(object model)
@@ -197,35 +189,6 @@ namespace BrightIdeasSoftware
             int markEnd = cell.Left + 6 + TextRenderer.MeasureText(RowPrefix(item), item.Font ?? Font).Width;
             if (e.X < cell.Left || e.X > markEnd) return;
             Toggle(item.RowObject);
-        }
-
-        /// <summary>Right expands the selected row, Left collapses it (or goes to its parent).</summary>
-        protected override void OnKeyDown(KeyEventArgs e)
-        {
-            base.OnKeyDown(e);
-            if (e.Handled) return;
-            object model = SelectedObject;
-            if (model == null) return;
-            if (e.KeyCode == Keys.Right && CanExpand(model) && !IsExpanded(model))
-            {
-                Expand(model);
-                e.Handled = true;
-            }
-            else if (e.KeyCode == Keys.Left)
-            {
-                if (IsExpanded(model))
-                    Collapse(model);
-                else if (GetParent(model) != null)
-                {
-                    int i = IndexOf(GetParent(model));
-                    if (i >= 0)
-                    {
-                        SelectedIndex = i;
-                        EnsureVisible(i);
-                    }
-                }
-                e.Handled = true;
-            }
         }
 
         void Toggle(object model)

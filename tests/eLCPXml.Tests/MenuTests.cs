@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -15,7 +18,7 @@ namespace eLCPXml.Tests
             App.Call(menu, "strip_ItemClicked", menu.strip, new ToolStripItemClickedEventArgs(App.Get<ToolStripItem>(menu, item)));
         }
 
-        /// <summary>Job 15: the B56 tree's menu previews its rows for print and exports them.</summary>
+        /// <summary>Job 15: the B56 tree's menu prints its rows under the header on every page, and exports them.</summary>
         [Fact]
         public void PrintPreviewAndExportHoldTheTreeRows()
         {
@@ -28,7 +31,21 @@ namespace eLCPXml.Tests
 
                 Click(b56.contentMenu, "Print");
                 PrintList pl = Application.OpenForms.OfType<PrintList>().Last();
-                Assert.Contains(App.Get<List<string[]>>(pl, "rows"), r => r.Contains("Emitent a.s."));
+                PrintDocument doc = App.Get<PrintDocument>(pl, "printDocument");
+                // Pages of one row each, under the header.
+                Bitmap[] pages = { new Bitmap(600, 60), new Bitmap(600, 60) };
+                int lh = (int)new Font("Microsoft Sans Serif", 8F).GetHeight(Graphics.FromImage(pages[0])) + 2;
+                App.Call(doc, "OnBeginPrint", new PrintEventArgs());
+                for (int i = 0; i < 2; i++)
+                {
+                    PrintPageEventArgs e = new PrintPageEventArgs(Graphics.FromImage(pages[i]), new Rectangle(0, 0, 600, 2 * lh + 5), Rectangle.Empty, new PageSettings());
+                    App.Call(doc, "OnPrintPage", e);
+                    if (i == 0) Assert.True(e.HasMorePages);
+                    Assert.Equal(i + 1, App.Get<int>(pl, "row"));
+                }
+                Func<Bitmap, int, string> strip = (b, top) => string.Join(",", Enumerable.Range(0, 600 * lh).Select(k => b.GetPixel(k % 600, top + k / 600)));
+                Assert.Equal(strip(pages[0], 0), strip(pages[1], 0));
+                Assert.NotEqual(strip(pages[0], lh + 2), strip(pages[1], lh + 2));
                 pl.Close();
 
                 Click(b56.contentMenu, "Export");

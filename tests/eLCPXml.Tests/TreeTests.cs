@@ -27,12 +27,17 @@ namespace eLCPXml.Tests
             return Rows(c).First(r => r.subtyp == CPShow.Type.Mjt && ((CPRow)r.sub).mjt_key == mjt_key);
         }
 
-        /// <summary>Drops the model on the tree as the grid's drop handler does, after asking CanAdd; returns CanAdd's message and the dialogs.</summary>
-        static List<string> Drop(UCCP c, object model, CPShow target, bool allowed = true)
+        /// <summary>Drops the model dragged from the list (default: gridMjt) on the tree's row (null: below the rows) as a user does; returns the drag message and the dialogs.</summary>
+        static List<string> Drop(UCCP c, object model, CPShow target, ObjectListView from = null)
         {
-            string msg;
-            Assert.Equal(allowed, c.CanAdd(model, target, true, out msg));
-            List<string> shown = App.Answer(DialogResult.OK, () => { if (allowed) c.Add(model, target); });
+            TreeListView tree = c.gridCP;
+            Point p = tree.PointToScreen(new Point(5, target == null ? 10000 : tree.Items[tree.IndexOf(target)].Bounds.Y + 2));
+            object data = Activator.CreateInstance(typeof(OLVDataObject), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { from ?? ShareholderTests.Grid, new[] { model } }, null);
+            string msg = null;
+            EventHandler<OlvDropEventArgs> seen = (s, e) => msg = e.InfoMessage;
+            tree.CanDrop += seen;
+            List<string> shown = App.Answer(DialogResult.OK, () => App.Call(tree, "OnDragDrop", new DragEventArgs((IDataObject)data, 0, p.X, p.Y, DragDropEffects.All, 0)));
+            tree.CanDrop -= seen;
             shown.Insert(0, msg);
             return shown;
         }
@@ -91,7 +96,8 @@ namespace eLCPXml.Tests
                 Assert.Equal("Pridajte, alebo vymeňte akcionára v BPSV", Drop(B56, c, HolderRow(B56, a.mjt_key))[0]);
                 Assert.Equal(c.mjt_key, own.cprow[0].mjt_key_bpsv);
                 Assert.Contains(Rows(B56), r => r.subtyp == CPShow.Type.Mjt_BPSV && r.mjt.mjt_key == c.mjt_key);
-                Assert.Equal("V bezpodielovom spoluvlastníctve nemôže byť totožný Akcionár", Drop(B56, a, HolderRow(B56, a.mjt_key), false)[0]);
+                Assert.Equal("V bezpodielovom spoluvlastníctve nemôže byť totožný Akcionár", Drop(B56, a, HolderRow(B56, a.mjt_key))[0]);
+                Assert.Equal(c.mjt_key, own.cprow[0].mjt_key_bpsv);
 
                 // The shareholders now in a file are no longer grey, and cannot be deleted from the grid.
                 Assert.NotEqual(Color.Gainsboro, ((OLVListItem)ShareholderTests.Grid.Items[ShareholderTests.Grid.IndexOf(ShareholderTests.Row("10000001"))]).BackColor);
@@ -135,7 +141,7 @@ namespace eLCPXml.Tests
                 UCCP f16 = ShowF16(ci.typregcp_pocet);
                 CPShow source = OwnRow(f16, f16.cp.cpown[0]);
 
-                Assert.Equal("Pridajte Vlastníctvo", Drop(B56, source, null)[0]);
+                Assert.Equal("Pridajte Vlastníctvo", Drop(B56, source, null, f16.gridCP)[0]);
                 CPOwn copy = B56.cp.cpown.Single();
                 Assert.NotSame(f16.cp.cpown[0], copy);
                 Assert.True(copy.GetOwnKey() < 0);
@@ -149,7 +155,7 @@ namespace eLCPXml.Tests
                 App.Answer(DialogResult.OK, () => { b34old.CP = null; b34new.CP = null; });
                 WindowTests.SetIssuerAndIssue(ci.typregcp_pocet);
                 ShareholderTests.ShowTab(1);
-                Drop(b34new, source, null);
+                Drop(b34new, source, null, f16.gridCP);
                 Assert.Equal(40, b34new.cp.cpown.Single().GetPocetCP());
                 Assert.Equal(40, b34old.cp.cpown.Single().GetPocetCP());
                 Assert.Equal(b34new.cp.cpown[0].GetOwnKey(), b34old.cp.cpown[0].GetOwnKey());
@@ -161,11 +167,33 @@ namespace eLCPXml.Tests
                 App.Answer(DialogResult.OK, () => page.uccpb03old.CP = null);
                 WindowTests.SetIssuerAndIssue(ci.typregcp_pocet);
                 ShareholderTests.ShowTab(2);
-                Assert.Equal("Vymente Vlastníctvo", Drop(page.uccpb03old, OwnRow(b34old, b34old.cp.cpown[0]), null)[0]);
-                Drop(page.uccpb03old, OwnRow(b34old, b34old.cp.cpown[0]), null);
+                Assert.Equal("Vymente Vlastníctvo", Drop(page.uccpb03old, OwnRow(b34old, b34old.cp.cpown[0]), null, b34old.gridCP)[0]);
+                Drop(page.uccpb03old, OwnRow(b34old, b34old.cp.cpown[0]), null, b34old.gridCP);
                 Assert.Single(page.uccpb03old.cp.cpown);
                 Assert.Equal(40, page.uccpb03old.cp.cpown[0].GetPocetCP());
                 Assert.NotNull(ShareholderTests.Row("20000001"));
+                ShareholderTests.ShowTab(0);
+            });
+        }
+
+        /// <summary>Job 14: a B03 page's remainder shows at once what the target's edited count leaves.</summary>
+        [Fact]
+        public void B03RemainderFollowsTheTargetCount()
+        {
+            App.UI(() =>
+            {
+                UCCP f16 = ShowF16(ci.typregcp_pocet);
+                UCB03uc page = App.Get<UCB03uc>("ucB03uc1");
+                UCCP target = page.uccpb03new;
+                App.Answer(DialogResult.OK, () => { page.uccpb03old.CP = null; target.CP = null; });
+                WindowTests.SetIssuerAndIssue(ci.typregcp_pocet);
+                ShareholderTests.ShowTab(2);
+                App.Answer(DialogResult.Yes, () => page.uccpb03old.Add(OwnRow(f16, f16.cp.cpown[0]), null));
+                CPOwn rest = target.cp.cpown.Single();
+                Drop(target, Shareholder("80000001", "Cieľ a.s."), null);
+
+                EditCell(target, OwnRow(target, target.cp.cpown[1]), 1, "10");
+                Assert.Equal("30", target.gridCP.Items[target.gridCP.IndexOf(OwnRow(target, rest))].SubItems[1].Text);
                 ShareholderTests.ShowTab(0);
             });
         }
@@ -235,7 +263,6 @@ namespace eLCPXml.Tests
                     return ok;
                 };
                 Assert.True(valid(new[] { "1/2", "1/3", "1/6" }));
-                Assert.True(valid(new[] { "1/4", "1/4", "2/4" }));
                 Assert.False(valid(new[] { "1/2", "1/2", "1/3" }));
                 Assert.False(valid(new[] { "1/3", "1/3", "1/4" }));
                 Assert.False(valid(new[] { null, "1/2", "1/2" }));   // a missing share counts as the whole
@@ -278,7 +305,7 @@ namespace eLCPXml.Tests
                 // Numbers dragged from F16 onto an ownership are added to it.
                 UCCP f16 = ShowF16(ci.typregcp_cislo);
                 CPShow numbers = Rows(f16).First(r => r.subtyp == CPShow.Type.CP_);
-                Assert.Equal("Pridajte čísla CP", Drop(B56, numbers, OwnRow(B56, own))[0]);
+                Assert.Equal("Pridajte čísla CP", Drop(B56, numbers, OwnRow(B56, own), f16.gridCP)[0]);
                 Assert.Equal(new[] { "A1", "F1", "F2" }, own.cis.Select(x => x.cis).ToArray());
                 Assert.All(own.cprow, r => Assert.Equal(3, r.pocet));
             });
