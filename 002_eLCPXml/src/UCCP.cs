@@ -360,7 +360,8 @@ namespace eLCPXml
 
                 // Runs after the grid is rebuilt so the balancing ownership is recomputed against
                 // the remaining ownerships.
-                RecalculateEqualsOwn(o);
+                if (RecalculateEqualsOwn(o))
+                    this.CP = cp;
             }
 
             if (s.subtyp == CPShow.Type.Mjt)
@@ -388,7 +389,8 @@ namespace eLCPXml
                     if (OwnChangedEvent != null)
                         OwnChangedEvent(new CPShow(cp, own, CPShow.Type.Own), false);
 
-                    RecalculateEqualsOwn(own);
+                    if (RecalculateEqualsOwn(own))
+                        this.CP = cp;
 
                 }
                 else
@@ -467,7 +469,8 @@ namespace eLCPXml
 
                 this.gridCP_SelectedIndexChanged(null, null);
 
-                RecalculateEqualsOwn(own);
+                if (RecalculateEqualsOwn(own))
+                    this.CP = cp;
             }
         }
 
@@ -1130,21 +1133,24 @@ namespace eLCPXml
             {
                 // Null means the shareholder was refused, so nothing is rebalanced.
                 if (AddMjt(sc == null ? so : sc, tc) != null)
-                    RecalculateEqualsOwn(tc == null ? null : tc.own);
+                    if (RecalculateEqualsOwn(tc == null ? null : tc.own))
+                        this.CP = cp;
                 return;
             }
             
             if (sc.subtyp == CPShow.Type.Own)
             {
                 AddOwn(sc, tc);
-                RecalculateEqualsOwn(((CPShow)sc).own);
+                if (RecalculateEqualsOwn(((CPShow)sc).own))
+                    this.CP = cp;
                 return;
             }
 
             if (sc.subtyp == CPShow.Type.CP_ || sc.subtyp == CPShow.Type.CP_CIS)
             {
                 AddCisCP(sc, tc);
-                RecalculateEqualsOwn(((CPShow)sc).own);
+                if (RecalculateEqualsOwn(((CPShow)sc).own))
+                    this.CP = cp;
             }
         }
 

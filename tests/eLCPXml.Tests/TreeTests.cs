@@ -176,7 +176,7 @@ namespace eLCPXml.Tests
             });
         }
 
-        /// <summary>Job 14: a B03 page's remainder shows at once what the target's edited count leaves.</summary>
+        /// <summary>Job 14: a B03 page's remainder shows at once what the target's edited count, and its deletion, leave.</summary>
         [Fact]
         public void B03RemainderFollowsTheTargetCount()
         {
@@ -194,6 +194,8 @@ namespace eLCPXml.Tests
 
                 EditCell(target, OwnRow(target, target.cp.cpown[1]), 1, "10");
                 Assert.Equal("30", target.gridCP.Items[target.gridCP.IndexOf(OwnRow(target, rest))].SubItems[1].Text);
+                DoubleClick(target, OwnRow(target, target.cp.cpown[1]));
+                Assert.Equal("40", target.gridCP.Items[target.gridCP.IndexOf(OwnRow(target, rest))].SubItems[1].Text);
                 ShareholderTests.ShowTab(0);
             });
         }
