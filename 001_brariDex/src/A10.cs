@@ -82,6 +82,7 @@ namespace brariDex
             is_cp_cis = r.ReadInt16();
             this.Slz.Read(r);
             BinaryFormatter binform = new BinaryFormatter();
+            binform.Binder = new UdtBinder();
             Mjtemt = (List<MjtEmt>)binform.Deserialize(r.BaseStream);
             if (Version <= 1) return;
             is_cp_tab = r.ReadInt16();

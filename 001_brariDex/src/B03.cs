@@ -118,10 +118,12 @@ namespace brariDex
 
             // desrialize dynamic cp_old
             IFormatter formatter_cp_old = new BinaryFormatter();
+            formatter_cp_old.Binder = new UdtBinder();
             Cp_old = (List<CP>)formatter_cp_old.Deserialize(r.BaseStream);
             
             // deserialize dynamic cp
             IFormatter formatter_cp = new BinaryFormatter();
+            formatter_cp.Binder = new UdtBinder();
             Cp = (List<CP>)formatter_cp.Deserialize(r.BaseStream);
 
             Err.Read(r);

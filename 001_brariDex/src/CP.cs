@@ -249,12 +249,15 @@ namespace brariDex
         protected override void LoadFromBinary(System.IO.BinaryReader r)
         {
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            bf.Binder = new UdtBinder();
             cpown = (List<CPOwn>)bf.Deserialize(r.BaseStream);
 
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter be = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            be.Binder = new UdtBinder();
             emt = (List<Emt>)be.Deserialize(r.BaseStream);
 
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bm = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            bm.Binder = new UdtBinder();
             mjt = (List<Mjt>)bm.Deserialize(r.BaseStream);
         }
 

@@ -271,9 +271,11 @@ namespace brariDex
         protected override void LoadFromBinary(System.IO.BinaryReader r)
         {
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new UdtBinder();
             cprow = (List<CPRow>)bf.Deserialize(r.BaseStream);
 
             BinaryFormatter bc = new BinaryFormatter();
+            bc.Binder = new UdtBinder();
             cis = (List<CPCis>)bc.Deserialize(r.BaseStream);
 
             ownuid = BinReadGUID(r.ReadString());

@@ -71,7 +71,7 @@ namespace brariDex
                 "sadoc:" + sadoc + " " +
                 "prvdoc:" + prvdoc + " " +
                 "emt_key:" + emt_key + " " +
-                "tm_doc:" + tm_ins + " " +
+                "tm_doc:" + tm_doc + " " +
                 "]";
         }
 

@@ -320,6 +320,7 @@ namespace brariDex
             internal_note = BinRead(r.ReadString());
 
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            formatter.Binder = new UdtBinder();
             ems = (List<Ems>)formatter.Deserialize(r.BaseStream);
             if (Version <= 1)
                 return;
@@ -754,6 +755,7 @@ namespace brariDex
         {
             mjt.Read(r);
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            formatter.Binder = new UdtBinder();
             emt = (List<Emt>)formatter.Deserialize(r.BaseStream);
             return;
         }

@@ -163,6 +163,7 @@ namespace brariDex
 			days_max = BinRead(r.ReadInt16());
 			System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf =
 				new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+			bf.Binder = new UdtBinder();
 			sasub = (List<Int16?>)bf.Deserialize(r.BaseStream);
 			if (Version <= 1)
 				return;
@@ -171,6 +172,7 @@ namespace brariDex
 			if (Version <= 2)
 				return;
 			bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+			bf.Binder = new UdtBinder();
 			sasubEms = (List<Int16?>)bf.Deserialize(r.BaseStream);
 			if (Version <= 3)
 				return;

@@ -134,6 +134,7 @@ namespace brariDex
 			// deserializuj list pomocou BinaryFormatter
 			System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf =
 				new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+			bf.Binder = new UdtBinder();
 			Mjtemt = (List<MjtEmt>)bf.Deserialize(r.BaseStream);
 
 			if (Version <= 1)

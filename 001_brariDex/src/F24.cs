@@ -107,6 +107,7 @@ return;
         Slz.Read(r);
 
         BinaryFormatter xb = new BinaryFormatter();
+        xb.Binder = new UdtBinder();
         emt = (List<Emt>)xb.Deserialize(r.BaseStream);
 
         if (Version <= (int)versions.version_1)

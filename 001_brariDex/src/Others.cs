@@ -690,6 +690,7 @@ namespace brariDex
                 dt.Dispose();
                 da.Dispose();
                 cmd.Dispose();
+                con.Dispose();
             }
         }
 

@@ -152,7 +152,7 @@ return;
                 R.Add("    Služba uskutočnila zmenu typu registrácie emisie z : " + V[1] + "  na : " + V[0]);
 
             if ((r25.Emt.ems[0].hcp_lot ?? 1) != (ems.hcp_lot ?? 1))
-                R.Add("    Služba uskutočnila zmenu lotu emisie z : " + (ems.hcp_lot ?? 1).ToString() + "  na : " + r25.Emt.ems[0].hcp_lot.ToString());
+                R.Add("    Služba uskutočnila zmenu lotu emisie z : " + (ems.hcp_lot ?? 1).ToString() + "  na : " + (r25.Emt.ems[0].hcp_lot ?? 1).ToString());
             
             R.Add("    Počet CP akcionára pre danú emisiu  : pred službou R25 / po službe R25 : ");
             R.Add("      Výlučné vlastníctvo                                                     :  " + avv.ToString() + " / " + vv.ToString());

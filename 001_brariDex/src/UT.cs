@@ -59,6 +59,7 @@ namespace brariDex
 			
 			n.tm_upd	= this.tm_upd ;
 			n.usr_upd	= this.usr_upd ;
+			n.notice	= this.notice ;
 
 			foreach(UTAP a in this.atr) n.atr.Add((UTAP)a.Duplicate());
 			return n;
@@ -145,6 +146,7 @@ namespace brariDex
 			
 			notice	= BinRead(r.ReadString());
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new UdtBinder();
 			atr = (List<UTAP>)bf.Deserialize(r.BaseStream);
 			int version = Version; 
 		}

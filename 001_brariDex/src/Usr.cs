@@ -155,15 +155,19 @@ namespace brariDex
 	    action = r.ReadInt16();
 	    //--- prv_granted
 	    BinaryFormatter formatter1 = new BinaryFormatter();
+	    formatter1.Binder = new UdtBinder();
 	    prv_granted = (List<int>)formatter1.Deserialize(r.BaseStream);
 	    //--- prv_revoked
 	    BinaryFormatter formatter2 = new BinaryFormatter();
+	    formatter2.Binder = new UdtBinder();
 	    prv_revoked = (List<int>)formatter2.Deserialize(r.BaseStream);
 	    //--- ug_add 
 	    BinaryFormatter formatter3 = new BinaryFormatter();
+	    formatter3.Binder = new UdtBinder();
 	    ug_add = (List<int>)formatter3.Deserialize(r.BaseStream);
 	    //--- ug_rem
 	    BinaryFormatter formatter4 = new BinaryFormatter();
+	    formatter4.Binder = new UdtBinder();
 	    ug_rem = (List<int>)formatter4.Deserialize(r.BaseStream);
 	    if (Version > 1)
 	    {

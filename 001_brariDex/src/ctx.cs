@@ -73,14 +73,25 @@ namespace brariDex {
 
 			// Field order here must match Read exactly, since BinaryWriter writes no field names.
 			w.Write(usr);
-			// Each string is capped (32, 20, 20, 16, 16, 16 chars) to keep the value within
-			// MaxByteSize of 128; null is written as "", so it reads back as empty, never null.
-			w.Write(loc == null ? "" : loc.Substring(0, loc.Length > 32 ? 32 : loc.Length));
-			w.Write(ctx_srv == null ? "" : ctx_srv.Substring(0, ctx_srv.Length > 20 ? 20 : ctx_srv.Length));
-			w.Write(ctx_ins == null ? "" : ctx_ins.Substring(0, ctx_ins.Length > 20 ? 20 : ctx_ins.Length));
-			w.Write(ctx_db == null ? "" : ctx_db.Substring(0, ctx_db.Length > 16 ? 16 : ctx_db.Length));
-			w.Write(ctx_lgn == null ? "" : ctx_lgn.Substring(0, ctx_lgn.Length > 16 ? 16 : ctx_lgn.Length));
-			w.Write(ctx_host == null ? "" : ctx_host.Substring(0, ctx_host.Length > 16 ? 16 : ctx_host.Length));
+			// Each string is capped to 29, 20, 20, 16, 16 and 16 bytes of UTF-8, so with the null
+			// flag, usr and the six one-byte length prefixes the value stays within MaxByteSize of
+			// 128; null is written as "", so it reads back as empty, never null.
+			w.Write(Cap(loc, 29));
+			w.Write(Cap(ctx_srv, 20));
+			w.Write(Cap(ctx_ins, 20));
+			w.Write(Cap(ctx_db, 16));
+			w.Write(Cap(ctx_lgn, 16));
+			w.Write(Cap(ctx_host, 16));
+		}
+
+		// The longest start of s that takes at most max bytes in UTF-8, cut between characters.
+		private static string Cap(string s, int max) {
+			if (s == null)
+				return "";
+			int n = s.Length > max ? max : s.Length;
+			while (System.Text.Encoding.UTF8.GetByteCount(s.Substring(0, n)) > max || (n > 0 && char.IsHighSurrogate(s[n - 1])))
+				n--;
+			return s.Substring(0, n);
 		}
 
 		public void Read(BinaryReader r) {

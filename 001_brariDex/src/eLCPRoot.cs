@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Xml.Linq;
 
 namespace brariDex
@@ -128,6 +130,33 @@ namespace brariDex
             using (MemoryStream ms = new MemoryStream(bin)) v.Read(new BinaryReader(ms));
             return new XElement(v.GetType().Name, new XAttribute("class_id", id), new XAttribute("version", v.Version),
                 new XAttribute("is_null", v.is_null), v.ToString()).ToString();
+        }
+    }
+
+    /// <summary>
+    /// Lets the binary formatter create only the types that Write stores: this assembly's classes,
+    /// primitives, string, decimal, DateTime and Guid, and arrays, List&lt;&gt; and Nullable&lt;&gt; of
+    /// them. Any other type throws SerializationException before it is created.
+    /// </summary>
+    internal sealed class UdtBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type t = Type.GetType(typeName + ", " + assemblyName, false);
+            if (t == null || !Allowed(t))
+                throw new SerializationException("Unexpected type: " + typeName);
+            return t;
+        }
+
+        static bool Allowed(Type t)
+        {
+            while (t.IsArray)
+                t = t.GetElementType();
+            if (t.IsGenericType)
+                return (t.GetGenericTypeDefinition() == typeof(List<>) || t.GetGenericTypeDefinition() == typeof(Nullable<>))
+                    && t.GetGenericArguments().All(Allowed);
+            return t.Assembly == typeof(UdtBinder).Assembly || t.IsPrimitive || t == typeof(string)
+                || t == typeof(decimal) || t == typeof(DateTime) || t == typeof(Guid);
         }
     }
 }

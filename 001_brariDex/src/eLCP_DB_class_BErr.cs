@@ -242,6 +242,7 @@ namespace brariDex
 		protected override void LoadFromBinary	(BinaryReader r)
 		{
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new UdtBinder();
 			berr = (List<BErr>)bf.Deserialize(r.BaseStream);
 			int version = Version; 
 		}

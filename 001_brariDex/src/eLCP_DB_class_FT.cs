@@ -144,12 +144,12 @@ namespace brariDex
 		#region constructors
 		//------------------------------------------------
 		public FT() : base ((int)classID.FT)
-		{Version = 3;}
+		{Version = 4;}
 		//------------------------------------------------
 		public FT(bool isnull)  : base ((int)classID.FT)
 		{
 			is_null = isnull; 
-			Version = 3;
+			Version = 4;
 		}
 		//------------------------------------------------
 		#endregion
@@ -174,6 +174,7 @@ namespace brariDex
 			n.usr_upd	= this.usr_upd ;
 			n.notice	= this.notice ;
 			n.osb		= (Osb)this.osb.Duplicate();
+			n.fle		= (FTExp)this.fle.Duplicate();
 			n.uts		= new List<UT>();
 			foreach(UT t in this.uts) n.uts.Add((UT)t.Duplicate());
 			n.tm_fak	= this.tm_fak;
@@ -259,6 +260,8 @@ namespace brariDex
 			if (Version <= 2) return;
 			w.Write(BinWrite(ft_id));
 			w.Write(BinWrite((int?)(ft_id_gen ?? ci.fa_ft_id_next_exp)));
+			if (Version <= 3) return;
+			fle.Write(w);
 			int version = Version; 
 		}
 		//------------------------------------------------
@@ -277,8 +280,10 @@ namespace brariDex
 			
 			notice	= BinRead(r.ReadString());
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new UdtBinder();
 			osb = (Osb)bf.Deserialize(r.BaseStream); 
 			bf = new BinaryFormatter();
+			bf.Binder = new UdtBinder();
 			uts = (List<UT>)bf.Deserialize(r.BaseStream);
 			if (Version <= 1) return;
 			tm_fak = BinRead(DateTime.FromBinary(r.ReadInt64() ));
@@ -286,6 +291,8 @@ namespace brariDex
 			if (Version <= 2) return;
 			ft_id = BinRead(r.ReadInt64());
 			ft_id_gen = BinRead(r.ReadInt32()) ?? ci.fa_ft_id_next_exp;
+			if (Version <= 3) return;
+			fle.Read(r);
 			int version = Version; 
 		}
 		#endregion

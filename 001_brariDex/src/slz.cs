@@ -77,6 +77,9 @@ namespace brariDex
             sl.notice_del = notice_del;
             sl.slz_plt = slz_plt;
             sl.ft = (FT) ft.Duplicate();
+            sl.spr_last_id = spr_last_id;
+            sl.spr_last_id_parent = spr_last_id_parent;
+            sl.spr_last_id_child = spr_last_id_child;
 
             return sl;        
         }
@@ -295,9 +298,11 @@ namespace brariDex
             spr_last_id_child = r.ReadInt32();
 
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new UdtBinder();
             sprv = (List<Spr>) bf.Deserialize (r.BaseStream);
     
             BinaryFormatter bsf = new BinaryFormatter();
+            bsf.Binder = new UdtBinder();
             docs = (List<Doc>) bsf.Deserialize (r.BaseStream);
 
             if (Version < 4)

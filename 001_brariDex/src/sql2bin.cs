@@ -344,7 +344,7 @@ namespace brariDex
             {
                 bw = new BinaryWriter(ms);
                 new_ctx.Write(bw);
-                return ms.GetBuffer();
+                return ms.ToArray();
             }
         }
         /// <summary>
@@ -433,10 +433,10 @@ namespace brariDex
                             log_cmd.Parameters[1].Value = tr.Date;
                             log_cmd.Parameters[2].Value = tr.Err;
                             log_cmd.Parameters[3].Value = (tr.Location == null) ? "unknown" : tr.Location;
-                            log_cmd.Parameters[4].Value = tr.Notice;
+                            log_cmd.Parameters[4].Value = (object)tr.Notice ?? DBNull.Value;
                             log_cmd.Parameters[5].Value = tr.Err_i;
-                            log_cmd.Parameters[6].Value = tr.Err_m;
-                            log_cmd.Parameters[7].Value = tr.Err_s;
+                            log_cmd.Parameters[6].Value = (object)tr.Err_m ?? DBNull.Value;
+                            log_cmd.Parameters[7].Value = (object)tr.Err_s ?? DBNull.Value;
                             ms = new MemoryStream();
                             bw = new BinaryWriter(ms);
                             if (tr.Rids == null) rid.Null.Write(bw); else tr.Rids.Write(bw);
@@ -451,8 +451,8 @@ namespace brariDex
                             bw.Dispose(); ms.Dispose();
                             log_cmd.Parameters[9].Value = buf;
                             log_cmd.Parameters[9].Size = buf.Length;
-                            log_cmd.Parameters[10].Value = tr.LogsGuid;
-                            log_cmd.Parameters[11].Value = (tr.eLCPRoot_xml == null || tr.eLCPRoot_xml.Length == 0) ? null : tr.eLCPRoot_xml;
+                            log_cmd.Parameters[10].Value = (object)tr.LogsGuid ?? DBNull.Value;
+                            log_cmd.Parameters[11].Value = (tr.eLCPRoot_xml == null || tr.eLCPRoot_xml.Length == 0) ? (object)DBNull.Value : tr.eLCPRoot_xml;
                             log_cmd.ExecuteNonQuery();
                         }
                     }

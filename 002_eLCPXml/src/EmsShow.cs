@@ -82,26 +82,31 @@ namespace eLCPXml
             if (aaa == null)
                 return false;
 
-            // Equality needs both wrappers to hold an Ems with a key; a missing Ems or a null
-            // ems_key never equals anything, not even the same instance.
+            if (ReferenceEquals(this, aaa))
+                return true;
+
+            // Otherwise equality needs both wrappers to hold an Ems with a key; a missing Ems or a
+            // null ems_key equals only the same instance.
             if (((object)ems == null) || (!ems.ems_key.HasValue) || ((object)aaa.ems == null) || (!aaa.ems.ems_key.HasValue))
                 return false;
 
-            // The change key takes part only when this side has one, so the check is not
-            // symmetric: a.Equals(b) may be true while b.Equals(a) is false.
-            if (!ems.ems_chng_key.HasValue)
+            // The change key takes part when either side has one, so a.Equals(b) and b.Equals(a)
+            // agree.
+            if (!ems.ems_chng_key.HasValue && !aaa.ems.ems_chng_key.HasValue)
                 return ems.ems_key == aaa.ems.ems_key;
             else
                 return ems.ems_key == aaa.ems.ems_key && ems.ems_chng_key == aaa.ems.ems_chng_key;
         }
 
         /// <summary>
-        /// The hash stays per instance, so two wrappers that compare equal can still hash apart in
-        /// dictionaries or sets.
+        /// Wrappers with an issue key hash by it, so two that compare equal hash alike; the rest,
+        /// equal only to themselves, keep the per-instance hash.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            if ((object)ems == null || !ems.ems_key.HasValue)
+                return base.GetHashCode();
+            return ems.ems_key.Value.GetHashCode();
         }
 
         #endregion

@@ -195,12 +195,11 @@ namespace eLCPXml
             get
             {
                 // These two person types show only the name; for the rest, the titles and names
-                // are joined with single spaces and only the trailing part is trimmed, so missing
-                // parts leave extra spaces.
+                // that are present are joined with single spaces.
                 if (mjt.tpreos == ci.tpreos_PrvTuz || mjt.tpreos == ci.tpreos_PrvZah)
                     return name;
                 else
-                    return (btitle ?? "") + " " + (fname ?? "") + " " + (name ?? "") + " " + (etitle ?? "").Trim();
+                    return string.Join(" ", new[] { btitle, fname, name, etitle }.Where(aaa => !string.IsNullOrEmpty(aaa)));
             }
         }
         /// <summary>

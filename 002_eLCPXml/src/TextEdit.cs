@@ -190,11 +190,13 @@ namespace eLCPXml
             while (Count < LinesPerPage && ((Line = reader.ReadLine()) != null))
             {
                 YPosition = TopMargin + (Count * PrintFont.GetHeight(e.Graphics));
-                e.Graphics.DrawString(Line, PrintFont, PrintBrush, LeftMargin, YPosition, new StringFormat());
+                e.Graphics.DrawString(Line, PrintFont, PrintBrush, LeftMargin, YPosition);
                 Count++;
             }
 
-            if (Line != null)
+            // A full page stops with its last line still in Line, so more pages follow only when
+            // the reader has text left.
+            if (Line != null && reader.Peek() != -1)
                 e.HasMorePages = true;
             else
                 e.HasMorePages = false;

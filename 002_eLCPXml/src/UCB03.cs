@@ -128,18 +128,18 @@ namespace eLCPXml
             em.ems[0].pocet = (!x.Issue.securities_countSpecified) ? null : (long?)x.Issue.securities_count;
             long mjt_key = 0;
             long mjt_keybo = 0;
-            // Any Min below throws on an empty sequence (no transfers, or no owner with a negative
-            // key); the empty catch then leaves the start value at 0, so new temporary keys start
-            // at -1.
-            try { mjt_key = x.Transfer.Min(aaa => aaa.Ownership_Source.Owner.Where(bbb => bbb.keySpecified && bbb.key < 0).Min(ccc => ccc.key)); }
+            // The keys are taken as long?, so a transfer or ownership without a negative key gives
+            // null, which Min skips; with no negative key at all the start value stays 0, so new
+            // temporary keys start at -1.
+            try { mjt_key = x.Transfer.Min(aaa => aaa.Ownership_Source.Owner.Where(bbb => bbb.keySpecified && bbb.key < 0).Min(ccc => (long?)ccc.key)) ?? 0; }
             catch { }
-            try { mjt_keybo = x.Transfer.Min(aaa => aaa.Ownership_Source.Owner.Where(bbb => bbb.CoOwner != null && bbb.CoOwner.keySpecified && bbb.CoOwner.key < 0).Min(ccc => ccc.CoOwner.key)); }
+            try { mjt_keybo = x.Transfer.Min(aaa => aaa.Ownership_Source.Owner.Where(bbb => bbb.CoOwner != null && bbb.CoOwner.keySpecified && bbb.CoOwner.key < 0).Min(ccc => (long?)ccc.CoOwner.key)) ?? 0; }
             catch { }
             long mjt_key_b = 0;
             long mjt_keybo_b = 0;
-            try { mjt_key_b = x.Transfer.Min(aaa => aaa.Ownership_Target.Min(bbb => bbb.Owner.Where(ccc => ccc.keySpecified && ccc.key < 0).Min(ddd => ddd.key))); }
+            try { mjt_key_b = x.Transfer.Min(aaa => aaa.Ownership_Target.Min(bbb => bbb.Owner.Where(ccc => ccc.keySpecified && ccc.key < 0).Min(ddd => (long?)ddd.key))) ?? 0; }
             catch { }
-            try { mjt_keybo_b = x.Transfer.Min(aaa => aaa.Ownership_Target.Min(bbb => bbb.Owner.Where(ccc => ccc.CoOwner != null && ccc.CoOwner.keySpecified && ccc.CoOwner.key < 0).Min(ddd => ddd.CoOwner.key))); }
+            try { mjt_keybo_b = x.Transfer.Min(aaa => aaa.Ownership_Target.Min(bbb => bbb.Owner.Where(ccc => ccc.CoOwner != null && ccc.CoOwner.keySpecified && ccc.CoOwner.key < 0).Min(ddd => (long?)ddd.CoOwner.key))) ?? 0; }
             catch { }
             // The lowest negative key already in the file is taken across owners, co-owners,
             // source and target, so new keys made by decrementing mjt_key_both can never collide

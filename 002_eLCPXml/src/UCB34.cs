@@ -131,19 +131,17 @@ namespace eLCPXml
             long mj2 = 0; // OLD : bpsv
             try
             {
-                // Enumerable.Min throws on an empty sequence, so any change whose OLD owners carry
-                // no negative key throws here, and the catch leaves mj at 0. mj only picks up a
-                // file-supplied negative key when every change has one.
+                // The keys are taken as long?, so a change whose OLD owners carry no negative key
+                // gives null, which Min skips; mj stays 0 only when no change has one.
                 mj = x.Change.Min(aaa => aaa.Ownership_OLD.Owner.Where(bbb => bbb.keySpecified && bbb.key < 0).Min(
-                    ccc => ccc.key));
+                    ccc => (long?)ccc.key)) ?? 0;
             }
             catch { }
             try
             {
-                // Same rule for the OLD co-owner keys: a change with no negative CoOwner key makes
-                // the whole expression fall back to 0.
+                // Same rule for the OLD co-owner keys.
                 mj2 = x.Change.Min(aaa => aaa.Ownership_OLD.Owner.Where(bbb =>
-                bbb.CoOwner != null && bbb.CoOwner.keySpecified && bbb.CoOwner.key < 0).Min(ccc => ccc.CoOwner.key));
+                bbb.CoOwner != null && bbb.CoOwner.keySpecified && bbb.CoOwner.key < 0).Min(ccc => (long?)ccc.CoOwner.key)) ?? 0;
             }
             catch { }
             long mj3 = 0; // NEW : majitelia
@@ -151,13 +149,13 @@ namespace eLCPXml
             try
             {
                 mj3 = x.Change.Min(aaa => aaa.Ownership_NEW.Owner.Where(bbb => bbb.keySpecified && bbb.key < 0).Min(
-                    ccc => ccc.key));
+                    ccc => (long?)ccc.key)) ?? 0;
             }
             catch { }
             try
             {
                 mj4 = x.Change.Min(aaa => aaa.Ownership_NEW.Owner.Where(bbb =>
-                bbb.CoOwner != null && bbb.CoOwner.keySpecified && bbb.CoOwner.key < 0).Min(ccc => ccc.CoOwner.key));
+                bbb.CoOwner != null && bbb.CoOwner.keySpecified && bbb.CoOwner.key < 0).Min(ccc => (long?)ccc.CoOwner.key)) ?? 0;
             }
             catch { }
             // mj5 ends as the lowest of the four minima and is never above 0. Keys generated below
@@ -290,8 +288,10 @@ namespace eLCPXml
             FileStream writer = null;
             try
             {
-                // Exceptions from the consistency check surface here as the error text.
+                // Exceptions from the consistency check surface here as the error text, and so does
+                // a pair of records that do not match.
                 eLCP.B34 = ConvertToCHNG(x, xo);
+                if (eLCP.B34 == null) throw new Exception("Pôvodné a zmenené údaje nemajú rovnaký počet vlastníctiev, emitenta alebo emisiu");
             }
             catch (Exception ex)
             {
@@ -338,7 +338,7 @@ namespace eLCPXml
             if (x == null || x.emt == null || x.emt.Count == 0 || x.emt[0].ems == null || x.emt[0].ems.Count == 0) return null;
             if (xo == null || xo.emt == null || xo.emt.Count == 0 || xo.emt[0].ems == null || xo.emt[0].ems.Count == 0) return null;
             // A mismatch in ownership count or in issuer or issue key returns null instead of
-            // throwing. The caller then serializes a B34 with no content.
+            // throwing. The caller then reports it and writes no file.
             if (x.cpown.Count != xo.cpown.Count || x.emt[0].emt_key != xo.emt[0].emt_key || x.emt[0].ems[0].ems_key != xo.emt[0].ems[0].ems_key) return null;
             // check..
             for (int i = 0; i < x.cpown.Count; i++)

@@ -104,13 +104,13 @@ namespace eLCPXml
             // spocitam pocet MJT
             long m_cnt = 0, m_cnt2 = 0;
             // Finds the most negative key already used in the file for owners that have one, so
-            // that generated temporary keys start below it and cannot collide. If no owner has a
-            // negative key, the inner Min throws on an empty sequence and the catch keeps the
-            // start at 0.
-            try { m_cnt = x.Registrations.Ownership.Min(aaa => aaa.Owner.Where(ccc => ccc.keySpecified && ccc.key < 0).Min(bbb => bbb.key)); } catch { }
+            // that generated temporary keys start below it and cannot collide. The keys are taken
+            // as long?, so an ownership without a negative key gives null, which Min skips; if no
+            // owner has one, the start stays 0.
+            try { m_cnt = x.Registrations.Ownership.Min(aaa => aaa.Owner.Where(ccc => ccc.keySpecified && ccc.key < 0).Min(bbb => (long?)bbb.key)) ?? 0; } catch { }
             // Same search over co-owner keys, since co-owners share the key range of owners. The
             // empty case again leaves 0.
-            try { m_cnt2 = x.Registrations.Ownership.Min(aaa => aaa.Owner.Where(bbb => bbb.CoOwner != null && bbb.CoOwner.keySpecified && bbb.CoOwner.key < 0).Min(ccc => ccc.CoOwner.key)); } catch { }
+            try { m_cnt2 = x.Registrations.Ownership.Min(aaa => aaa.Owner.Where(bbb => bbb.CoOwner != null && bbb.CoOwner.keySpecified && bbb.CoOwner.key < 0).Min(ccc => (long?)ccc.CoOwner.key)) ?? 0; } catch { }
             // Takes the smaller of the two, for example -3 and -7 give -7, so the first generated
             // key becomes -8.
             m_cnt = m_cnt < m_cnt2 ? m_cnt : m_cnt2;

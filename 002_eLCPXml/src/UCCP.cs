@@ -1857,7 +1857,7 @@ namespace eLCPXml
             {
                 // For numbered issues it keeps equal_own's numbers that no other ownership uses.
                 // It rebuilds the grid itself and returns false.
-                var cll = equal_own.cis.Where(aaa => cpc_o.Contains(aaa.cis) == false).ToList();
+                var cll = equal_own.cis.Where(aaa => cpc_o.Contains(aaa.cis) == false).Select(aaa => (CPCis)aaa.Duplicate()).ToList();
                 own.cis = cll;
                 this.RefreshCisCPPocet(own);
                 

@@ -64,7 +64,7 @@ namespace eLCPXml
             // where there is one.
             get
             {
-                Emt emt = new Emt();
+                Emt emt = null;
                 Spr[] aSpr;
                 IsValid(out aSpr, ref emt);
 

@@ -145,7 +145,7 @@ namespace eLCPXml
                     slz.tm_slz = (x.Service.dateSpecified ? (DateTime?)x.Service.date : null);
                     // A missing or non-numeric page value leaves pgn null instead of failing the
                     // whole load.
-                    try { slz.pgn = Convert.ToInt32(x.Service.pagina); }
+                    try { slz.pgn = x.Service.pagina == null ? null : (int?)Convert.ToInt32(x.Service.pagina); }
                     catch { slz.pgn = null; }
                     slz.slz_key = (x.Service.keySpecified ? (long?)x.Service.key : null);
                     slz.usr_key = (x.Service.ukeySpecified ? (int?)x.Service.ukey : null);
@@ -290,6 +290,8 @@ namespace eLCPXml
                         ems.typregcp = ci.typregcp_bez;
                     }
                 }
+                // With no holdings at all the issue is count-based, as above.
+                else ems.typregcp = ci.typregcp_pocet;
             }
             // Cleanup runs only after every issue and holding has been read, so it sees all the
             // person references that the holdings make.

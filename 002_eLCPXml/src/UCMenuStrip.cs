@@ -141,7 +141,7 @@ namespace eLCPXml
                 {
                     // The preferred value is converted first. If it is not numeric, the model
                     // falls back to String instead of the requested type.
-                    if (_ValueType == ValueType.Int)
+                    if (value == ValueType.Int)
                         _PreferedItem = Convert.ToInt32(_PreferedItem.ToString());
                     _ValueType = value;
                 }
@@ -474,9 +474,9 @@ namespace eLCPXml
             // A null table leaves only the command rows. The finally block still restores,
             // repaints and raises the event.
             System.Data.DataTable dt = UCCis.GetCis(_Table);
-            if (dt == null) return;
             try
             {
+                if (dt == null) return;
                 foreach (System.Data.DataRow x in dt.Rows)
                 {
                     object item = null;

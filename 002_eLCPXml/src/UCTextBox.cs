@@ -439,14 +439,16 @@ namespace eLCPXml
 
             // Opens the larger editor only while the marker is enabled and SkyBlue; Cancel leaves
             // the text unchanged.
-            TextEdit te = new TextEdit(TextEdit.Type.Notice);
-            te.Text = Box.Text;
-            te.ReadOnly = Box.ReadOnly;
-            te.SetToControlPosition(this);
-            if (te.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
-                return;
+            using (TextEdit te = new TextEdit(TextEdit.Type.Notice))
+            {
+                te.Text = Box.Text;
+                te.ReadOnly = Box.ReadOnly;
+                te.SetToControlPosition(this);
+                if (te.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
+                    return;
 
-            Box.Text = te.Text;
+                Box.Text = te.Text;
+            }
         }
 
         internal void Box_TextChanged(object sender, EventArgs e)

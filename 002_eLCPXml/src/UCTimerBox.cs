@@ -10,6 +10,9 @@ namespace eLCPXml
         internal DateTimePicker Box;
         internal DateTime? OriginalValue = DateTime.MinValue;
         private bool is_nulable = true;
+        // True from the picker's Enter to its Leave, while the label is hidden for editing. The
+        // label's own Visible cannot tell this, as it reads false whenever the form is not shown.
+        private bool is_editing = false;
         private IContainer components;
         private Label BoxText;
 
@@ -54,7 +57,7 @@ namespace eLCPXml
 
                 // Refresh only while the label is shown. While editing, it is hidden and Leave
                 // refreshes it.
-                if (BoxText.Visible)
+                if (!is_editing)
                     LeaveEvent(null, null);
             }
         }
@@ -96,6 +99,8 @@ namespace eLCPXml
                     // empty with no way to fill it.
                     Box.Checked = true;
                     Box.ShowCheckBox = false;
+                    if (!is_editing)
+                        LeaveEvent(null, null);
                 }
             }
         }
@@ -112,7 +117,7 @@ namespace eLCPXml
             set
             {
                 Box.CustomFormat = value;
-                if (BoxText.Visible)
+                if (!is_editing)
                     LeaveEvent(null, null);
             }
         }
@@ -124,6 +129,7 @@ namespace eLCPXml
 
         private void LeaveEvent(object sender, EventArgs e)
         {
+            is_editing = false;
             // The label still shows the picker's value when unchecked, but greyed out.
             BoxText.Text = Box.Value.ToString(Box.CustomFormat);
             BoxText.Enabled = Box.Checked;
@@ -142,6 +148,7 @@ namespace eLCPXml
 
         private void EnterEvent(object sender, EventArgs e)
         {
+            is_editing = true;
             BoxText.Visible = false;
         }
 

@@ -933,9 +933,10 @@ namespace eLCPXml {
 				List<CPCis> lst_cis_new = new List<CPCis>();
 				foreach(CPOwn cpown in ucc.cp.cpown) lst_cis_new.AddRange(cpown.cis);
 				// The new ownerships must hold exactly the original numbers. The totals must be
-				// equal, and joining both lists must add no distinct number. If the new side
-				// repeats a number, or holds one the original lacks, the check fails.
-				if(lst_cis_new.Count() != ucco.cp.cpown[0].cis.Count() || lst_cis_new.Concat(ucco.cp.cpown[0].cis).Select(aaa => aaa.cis).Distinct().Count() != lst_cis_new.Count()) {
+				// equal, joining both lists must add no distinct number, and the new side must
+				// repeat none. If the new side repeats a number, or holds one the original lacks,
+				// the check fails.
+				if(lst_cis_new.Count() != ucco.cp.cpown[0].cis.Count() || lst_cis_new.Concat(ucco.cp.cpown[0].cis).Select(aaa => aaa.cis).Distinct().Count() != lst_cis_new.Count() || lst_cis_new.Select(aaa => aaa.cis).Distinct().Count() != lst_cis_new.Count()) {
 					MessageBox.Show(Helper.DLG, "Nie všetky čísla cenných papierov v pôvodnom  a novom vlastníctve sú zhodné", "eLCPXml", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					this.tabControl2.SelectedTab = tp;
 					return;
@@ -1156,14 +1157,15 @@ namespace eLCPXml {
 			return sb.ToString().Normalize(NormalizationForm.FormC);
 		}
 		/// <summary>
-		/// Saves the chosen ICO padding and reformats every shareholder id with it. Any failure,
-		/// such as no issuer type checked, stops the rest of the updates without a message.
+		/// Saves the chosen ICO padding and reformats the issuer's and every shareholder's id with
+		/// it. No issuer type checked leaves the issuer's id as it is; any other failure stops the
+		/// rest of the updates without a message.
 		/// </summary>
 		private void comboBox_depozit_SelectedIndexChanged(object sender, EventArgs e) {
 			Properties.Settings.Default.depozitar = this.comboBox_depozit.SelectedIndex;
 			Properties.Settings.Default.Save();
 			try {
-				this.ucEmt.ucico.Text = UCCis.ICO(this.ucEmt.ucico.Text, (short)ucEmt.uctpreos.Box.GetCheckedItems_Int(true, true)[0]);
+				try { this.ucEmt.ucico.Text = UCCis.ICO(this.ucEmt.ucico.Text, (short)ucEmt.uctpreos.Box.GetCheckedItems_Int(true, true)[0]); } catch {}
 				if(this.uccpb56.CP != null) {
 					foreach(Mjt m in this.uccpb56.CP.mjt) {
 						m.id = UCCis.ICO(m.id, (short)m.tpreos);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using brariDex;
 using Xunit;
@@ -70,6 +71,18 @@ namespace eLCPXml.Tests
             return c;
         }
 
+        /// <summary>The file's text with no negative key but one, given to the nth (from 0) person of that id.</summary>
+        static string WithKey(string file, string id, int nth, long key)
+        {
+            string xml = Regex.Replace(File.ReadAllText(file), @"<key>-\d+</key>\s*", "");
+            int at = -1;
+            for (int i = 0; i <= nth; i++) at = xml.IndexOf("<id>" + id + "</id>", at + 1);
+            return xml.Insert(at, "<key>" + key + "</key>");
+        }
+
+        /// <summary>How many persons the rows of a tree's ownerships point at.</summary>
+        static int Holders(UCCP c) { return c.cp.cpown.SelectMany(o => o.cprow).Select(r => r.mjt_key).Distinct().Count(); }
+
         static void Clear(params UCCP[] files)
         {
             foreach (UCCP c in files) { c.cp.cpown.Clear(); c.cp.mjt.Clear(); }
@@ -96,6 +109,11 @@ namespace eLCPXml.Tests
                 Assert.Equal(tree, Tree(b56));
                 Assert.Equal(2, b56.cp.cpown.Count);
                 Assert.Contains(tree, r => r.Contains("Nováková"));
+
+                // a person that the file gives a negative key stays apart from those given new keys
+                File.WriteAllText(file, WithKey(file, "8001011111", 0, -1));
+                Assert.Empty(Click("xml_load_b56_Click", file));
+                Assert.Equal(3, Holders(b56));
             });
         }
 
@@ -108,7 +126,9 @@ namespace eLCPXml.Tests
                 UCCP old = App.Get<UCCP>("uccpb34old"), now = App.Get<UCCP>("uccpb34new");
                 Clear(old, now);
                 Own(old.cp, -1, 60, Person(-1, "7001011234", "Novák"));
+                Own(old.cp, -2, 40, Person(-2, "8001011111", "Kováč"));
                 Own(now.cp, -1, 60, Person(-1, "7001011234", "Novák"), Person(-2, "8001011111", "Kováč"));
+                Own(now.cp, -2, 40, Person(-2, "8001011111", "Kováč"));
                 old.CP = old.cp; now.CP = now.cp;
                 string[] oldTree = Tree(old), newTree = Tree(now);
 
@@ -120,6 +140,17 @@ namespace eLCPXml.Tests
                 Assert.Equal(oldTree, Tree(old));
                 Assert.Equal(newTree, Tree(now));
                 Assert.Equal(old.cp.cpown[0].GetOwnKey(), now.cp.cpown[0].GetOwnKey());
+
+                // the second change's old holder keeps the file's negative key apart from new keys
+                File.WriteAllText(file, WithKey(file, "8001011111", 1, -1));
+                Assert.Empty(Click("xml_load_b34_Click", file));
+                Assert.Equal(2, Holders(old));
+
+                // sides that no longer pair up are reported and no file is written
+                now.cp.cpown.RemoveAt(1);
+                string unpaired = NewFile();
+                Assert.Contains(Click("xml_save_b34_Click", unpaired), t => t.Contains("Chyba"));
+                Assert.False(File.Exists(unpaired));
             });
         }
 
@@ -146,6 +177,11 @@ namespace eLCPXml.Tests
                 source.CP = source.cp; target.CP = target.cp;
                 string[] sourceTree = Tree(source), targetTree = Tree(target);
 
+                // new ownerships that repeat A-1 and leave out A-2 are refused
+                target.cp.cpown[1].cis[0].cis = "A-1";
+                Assert.Contains(Click("b03_save_Click", NewFile()), t => t.Contains("Nie všetky čísla"));
+                target.cp.cpown[1].cis[0].cis = "A-2";
+
                 string file = NewFile();
                 Assert.Empty(Click("b03_save_Click", file));
                 source.CP = null; target.CP = null;
@@ -154,6 +190,11 @@ namespace eLCPXml.Tests
                 Assert.Equal(sourceTree, Tree(source));
                 Assert.Equal(targetTree, Tree(target));
                 Assert.Contains(targetTree, r => r.Contains("A-2"));
+
+                // a new holder with a negative key in the file stays apart from those given new keys
+                File.WriteAllText(file, WithKey(file, "8001011111", 0, -2));
+                Assert.Empty(Click("b03_load_Click", file));
+                Assert.Equal(2, Holders(target));
             });
         }
 
@@ -199,6 +240,7 @@ namespace eLCPXml.Tests
                 Assert.Equal("01.03.2024", App.Get<Label>("f16_date").Text);
                 Assert.Equal("31.12.2023", App.Get<Label>("f16_bckdate").Text);
                 Assert.Equal("Akciovka a.s.", App.Get<UCEmt>("ucEmt").Emt.name);
+                Assert.Equal(42, App.Get<UCEmt>("ucEmt").Emt.emt_key);
                 string[] all = Tree(f16);
                 Assert.Contains(all, r => r.Contains("LP0000001234"));
                 Assert.Contains(all, r => r.Contains("B-1"));

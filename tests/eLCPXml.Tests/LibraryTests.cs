@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlTypes;
 using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using App.Lcp;
 using Microsoft.SqlServer.Server;
 using brariDex;
@@ -71,6 +74,34 @@ namespace eLCPXml.Tests
             A10 other = RoundTrip<A10>(Cp("1/1"));
             Assert.Equal(eLCPRoot.classID.CP, other.class_id);
             Assert.Empty(other.Mjtemt);
+            // a stored list of a type that Write never stores is refused before it is created
+            MemoryStream ms = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(ms);
+            w.Write(eLCPRoot.classID.CP); w.Write(false); w.Write(1);
+            new BinaryFormatter().Serialize(ms, new List<Version> { new Version(1, 0) });
+            ms.Position = 0;
+            Assert.Throws<SerializationException>(() => new CP().Read(new BinaryReader(ms)));
+        }
+
+        [Fact]
+        public void DuplicateAndStoreKeepEveryPart()
+        {
+            FTExp exp = new FTExp(false);
+            exp.file_exp = "exp.xml";
+            FT ft = new FT(false).SetOsb(exp);
+            Assert.Contains("file_exp:exp.xml", RoundTrip<FT>(ft).ToString());
+            Assert.Contains("file_exp:exp.xml", ft.Duplicate().ToString());
+
+            UT ut = new UT(false);
+            ut.notice = "pozn";
+            Assert.Equal("pozn", ((UT)ut.Duplicate()).notice);
+
+            // a copy goes on numbering its entries where the original stopped
+            Slz slz = new Slz(false).SprAddRoot(1, "a", "", "").SprAddChild(1, "b", "", "");
+            Slz copy = (Slz)slz.Duplicate();
+            copy.SprAdd(1, "c", "", "");
+            Assert.Equal(3, copy.sprv.Last().id);
+            Assert.Equal(2, copy.sprv.Last().id_parent);
         }
 
         [Fact]
@@ -148,6 +179,12 @@ namespace eLCPXml.Tests
             ctx c = new ctx();
             c.Read(new BinaryReader(new MemoryStream(Trace.MakeTraceContext(5, "loc", "srv", "ins", "db", "lgn", "host").Value)));
             Assert.Equal("loc", c.loc);
+            // every field at or past its cap, in two-byte characters, still fits MaxByteSize 128
+            string s = new string('č', 40);
+            ctx full = new ctx { IsNull = false, loc = s, ctx_srv = s, ctx_ins = s, ctx_db = s, ctx_lgn = s, ctx_host = s };
+            ms = new MemoryStream();
+            full.Write(new BinaryWriter(ms));
+            Assert.InRange(ms.Length, 1, 128);
 
             m.fname = "Ján"; m.btitle = "Ing.";
             Assert.Equal("Ing. Ján Novák", Mjt.GetFullName(m));

@@ -135,6 +135,13 @@ namespace eLCPXml.Tests
                 Assert.Contains(shown, t => t.Contains("vymazať akcionára"));
                 Assert.Null(Row("12345678"));
                 Assert.Empty(cp.mjt);
+
+                // The form's dates show their text although the window is not on screen.
+                Mjt dated = Company("12345678", "Alfa a.s.");
+                dated.tm_ins = new DateTime(2020, 1, 2);
+                Type(dated);
+                Assert.Equal("02.01.2020 00:00:00", App.Get<Label>(uc.ucod, "BoxText").Text);
+                Clear();
             });
         }
 
