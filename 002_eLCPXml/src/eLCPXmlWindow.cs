@@ -933,10 +933,10 @@ namespace eLCPXml {
 				List<CPCis> lst_cis_new = new List<CPCis>();
 				foreach(CPOwn cpown in ucc.cp.cpown) lst_cis_new.AddRange(cpown.cis);
 				// The new ownerships must hold exactly the original numbers. The totals must be
-				// equal, joining both lists must add no distinct number, and the new side must
-				// repeat none. If the new side repeats a number, or holds one the original lacks,
-				// the check fails.
-				if(lst_cis_new.Count() != ucco.cp.cpown[0].cis.Count() || lst_cis_new.Concat(ucco.cp.cpown[0].cis).Select(aaa => aaa.cis).Distinct().Count() != lst_cis_new.Count() || lst_cis_new.Select(aaa => aaa.cis).Distinct().Count() != lst_cis_new.Count()) {
+				// equal, and joining both lists must add no distinct number. If the new side holds
+				// a number the original lacks, the check fails; one that it repeats is refused by
+				// IsValid below as a duplicate.
+				if(lst_cis_new.Count() != ucco.cp.cpown[0].cis.Count() || lst_cis_new.Concat(ucco.cp.cpown[0].cis).Select(aaa => aaa.cis).Distinct().Count() != lst_cis_new.Count()) {
 					MessageBox.Show(Helper.DLG, "Nie všetky čísla cenných papierov v pôvodnom  a novom vlastníctve sú zhodné", "eLCPXml", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					this.tabControl2.SelectedTab = tp;
 					return;

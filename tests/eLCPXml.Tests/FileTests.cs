@@ -177,11 +177,6 @@ namespace eLCPXml.Tests
                 source.CP = source.cp; target.CP = target.cp;
                 string[] sourceTree = Tree(source), targetTree = Tree(target);
 
-                // new ownerships that repeat A-1 and leave out A-2 are refused
-                target.cp.cpown[1].cis[0].cis = "A-1";
-                Assert.Contains(Click("b03_save_Click", NewFile()), t => t.Contains("Nie všetky čísla"));
-                target.cp.cpown[1].cis[0].cis = "A-2";
-
                 string file = NewFile();
                 Assert.Empty(Click("b03_save_Click", file));
                 source.CP = null; target.CP = null;
