@@ -134,7 +134,7 @@ namespace brariDex
         {
             if (ix.IsNull) return this;
             if (Mjtemt == null) Mjtemt = new List<MjtEmt>();
-            if (Mjtemt.Count <= (int)ix.Value) Mjtemt.Add(me);
+            if (Mjtemt.Count <= (int)ix.Value || ix.Value < 0) Mjtemt.Add(me);
             else Mjtemt[(int)ix.Value] = me;
             return this;
         }

@@ -173,7 +173,7 @@ namespace brariDex
 		//
 		public MjtEmt GetMjtEmt(SqlInt16 ix)
 		{
-			if (ix.IsNull || Mjtemt == null || Mjtemt.Count <= ix.Value)
+			if (ix.IsNull || ix.Value < 0 || Mjtemt == null || Mjtemt.Count <= ix.Value)
 				return MjtEmt.Null;
 			return Mjtemt[ix.Value];
 		}
@@ -198,7 +198,7 @@ namespace brariDex
 				return this;
 			if (Mjtemt == null)
 				Mjtemt = new List<MjtEmt>();
-			if (Mjtemt.Count <= ix.Value)
+			if (Mjtemt.Count <= ix.Value || ix.Value < 0)
 				Mjtemt.Add(me);
 			else
 				Mjtemt[ix.Value] = me;

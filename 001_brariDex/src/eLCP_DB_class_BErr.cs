@@ -250,7 +250,7 @@ namespace brariDex
 		//------------------------------------------------
 		public BErr		GetErr(SqlInt32 ix) 
 		{
-			if (ix.IsNull || berr == null || berr.Count <= (int)ix) return BErr.Null;
+			if (ix.IsNull || berr == null || berr.Count <= (int)ix || (int)ix < 0) return BErr.Null;
 			return (BErr)berr[(int)ix];
 		}
 		//------------------------------------------------

@@ -307,7 +307,7 @@ namespace brariDex
 		//------------------------------------------------
 		public UT	GetUT(SqlInt32 ix) 
 		{
-			if (ix.IsNull || uts == null || uts.Count <= (int)ix) return UT.Null;
+			if (ix.IsNull || uts == null || uts.Count <= (int)ix || (int)ix < 0) return UT.Null;
 			return (UT)uts[(int)ix];
 		}
 		//------------------------------------------------
@@ -315,7 +315,7 @@ namespace brariDex
 		{ 
 			if (ut.is_null) return this; 
 			if (uts == null) uts = new List<UT>();
-			if (ix.IsNull || (int)ix > uts.Count - 1) 
+			if (ix.IsNull || (int)ix > uts.Count - 1 || (int)ix < 0) 
 				uts.Add(ut);
 			else 
 				uts[(int)ix] = ut;

@@ -10,7 +10,7 @@ namespace eLCPXml
         {
             eLCPXmlWindow window = new eLCPXmlWindow();
             Helper.DLG = window;
-            Application.Run(window);
+            if (!window.IsDisposed) Application.Run(window);
         }
     }
 }

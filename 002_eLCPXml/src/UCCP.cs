@@ -1508,9 +1508,10 @@ namespace eLCPXml
             te.CannCloseEvent += new TextEdit.CannCloseDelegate(editCisCP_CannCloseEvent);
 
             te.Tag = cps;
-            if (te.ShowDialog() == DialogResult.Cancel) return;
+            if (te.ShowDialog() == DialogResult.Cancel) { te.Dispose(); return; }
 
             var cis = te.Text.Trim().Split('\n');
+            te.Dispose();
             // Numbers are trimmed, blanks removed and duplicates dropped after the dialog, so the
             // count matches the distinct numbers.
             cis = cis.Select(aaa => aaa.Trim()).Distinct().Where(bbb => bbb.Length > 0).ToArray();

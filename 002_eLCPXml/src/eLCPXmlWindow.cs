@@ -23,6 +23,7 @@ namespace eLCPXml {
 			if(!this.DesignMode){
 				if(!UCCis.LoadCis()) {
 					Close();
+					return;
 				}
 				ucEmt.OnLoad();
 				ucEms.OnLoad();
