@@ -14,7 +14,7 @@ namespace brariDex
     [SqlUserDefinedType(Format.UserDefined, IsByteOrdered = true, MaxByteSize = -1)]
     public class A10 : eLCPRoot, INullable, IBinarySerialize
     {
-        public const int Class_id = 33410;
+        public const int Class_id = classID.A10;
         public Int16 is_cp_cis = 0;
         public Int16 is_cp_tab = 0;
         public Int16 is_empty_emt = 1;
@@ -75,7 +75,6 @@ namespace brariDex
             w.Write(this.is_cp_tab);
             w.Write(this.is_empty_emt);
             w.Write(this.is_mjt_udj);
-            int version = Version;
         }
         protected override void LoadFromBinary(System.IO.BinaryReader r)
         {
@@ -88,7 +87,6 @@ namespace brariDex
             is_cp_tab = r.ReadInt16();
             is_empty_emt = r.ReadInt16();
             is_mjt_udj = r.ReadInt16();
-            int version = Version;
         }
         #endregion
         #region PUBLIC SLZ EXTENSION METHODS
@@ -115,8 +113,8 @@ namespace brariDex
         // GET COMPONENTS + MJT
         public MjtEmt GetMjtEmt(SqlInt16 ix)
         {
-            if (ix.IsNull || ix.Value < 0 || Mjtemt == null || Mjtemt.Count <= (int)ix.Value) return MjtEmt.Null;
-            return (MjtEmt)Mjtemt[(int)ix.Value];
+            if (ix.IsNull || ix.Value < 0 || Mjtemt == null || Mjtemt.Count <= ix.Value) return MjtEmt.Null;
+            return Mjtemt[ix.Value];
         }
         // MAX INDEX
         public Int16? GetMaxMjtEmtIndex() {
@@ -134,8 +132,8 @@ namespace brariDex
         {
             if (ix.IsNull) return this;
             if (Mjtemt == null) Mjtemt = new List<MjtEmt>();
-            if (Mjtemt.Count <= (int)ix.Value || ix.Value < 0) Mjtemt.Add(me);
-            else Mjtemt[(int)ix.Value] = me;
+            if (Mjtemt.Count <= ix.Value || ix.Value < 0) Mjtemt.Add(me);
+            else Mjtemt[ix.Value] = me;
             return this;
         }
         #endregion
