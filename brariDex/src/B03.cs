@@ -15,7 +15,7 @@ namespace brariDex
     [Microsoft.SqlServer.Server.SqlUserDefinedType(Microsoft.SqlServer.Server.Format.UserDefined, IsByteOrdered=true, MaxByteSize=-1, IsFixedLength = false)]
     public class B03 : eLCPRoot, INullable, IBinarySerialize
     {
-        public const int Class_id = 42100;
+        public const int Class_id = classID.B03;
         public Slz Slz = Slz.Null;
         public List<CP> Cp_old = new List<CP>();
         public List<CP> Cp = new List<CP>();
@@ -42,8 +42,7 @@ namespace brariDex
         {
             get
             {
-                B03 p = new B03();
-                return p;
+                return new B03();
             }
         }
 
@@ -382,12 +381,10 @@ namespace brariDex
                 
                 if (count == 0) return null;
                 // make string
-                string ret = ((cis_old.Length==0)?"":@"Nenájdené čísla (pôvodné)[max.10]: " + cis_old.Substring(1) + ", ") +
+                return ((cis_old.Length==0)?"":@"Nenájdené čísla (pôvodné)[max.10]: " + cis_old.Substring(1) + ", ") +
                     ((cis_old_hcp.Length==0)?"":@"Rozdielny počet CP (pôvodné-hromadné)[max.10]: " + cis_old_hcp.Substring(1) + ", ") + 
                     ((cis_new.Length==0)?"":@"Nenájdené čísla (nové)[max.10]: " + cis_new.Substring(1) + ", ") +
                     ((cis_new_hcp.Length == 0) ? "" : @"Rozdielny počet CP (nové-hromadné)[max.10]: " + cis_new_hcp.Substring(1));
-
-                return ret;
             }
             catch (Exception ex)
             {
@@ -748,7 +745,7 @@ namespace brariDex
                 }
                 catch (Exception e)
                 {
-                    Trace log = new Trace("c02_A10Desc", 1000, @"exception ..", null, e);
+                    Trace log = new Trace("c02_A10Desc", (int)Trace.State.Exception, @"exception ..", null, e);
                     log.Log();
                     strs.Add("Pri vytvorení výpisu sa vyskytla chyba : " + e.Message);
                 }
@@ -880,7 +877,7 @@ namespace brariDex
             }
             catch (Exception e)
             {
-                Trace log = new Trace("b03_A05Desc", 1000, @"exception ..", null, e);
+                Trace log = new Trace("b03_A05Desc", (int)Trace.State.Exception, @"exception ..", null, e);
                 log.Log();
                 strs.Add("Pri vytvorení výpisu sa vyskytla chyba : " + e.Message);
             }
