@@ -53,8 +53,7 @@ namespace brariDex
             // is null depends on the base default of is_null.
             get
             {
-                B33 a = new B33();
-                return a;
+                return new B33();
             }
         } // Null
 
@@ -119,8 +118,6 @@ namespace brariDex
             Slz.Write(w);
             Cp.Write(w);
             Cp_old.Write(w);
-
-            int ver = Version;
         }
 
         protected override void LoadFromBinary(BinaryReader r)
@@ -128,8 +125,6 @@ namespace brariDex
             Slz.Read(r);
             Cp.Read(r);
             Cp_old.Read(r);
-
-            int ver = Version;
         }
 
 
@@ -217,14 +212,14 @@ namespace brariDex
             if (!SqlContext.IsAvailable)
                 return -1;
 
-            SqlConnection sb = new SqlConnection("context connection=true");
+            SqlConnection conn = new SqlConnection("context connection=true");
             List<string> lst = new List<string>();
             string[] vals;
             try
             {
                 // Only the first issue of the first issuer is described. Cp.emt and its ems must
                 // be non-empty, or the lookup throws and the failure ends up as an error line.
-                Others.GetCisValue(sb, new string[] { "citypregcp" }, new string[] { b33.Cp.emt[0].ems[0].typregcp.ToString() }, out vals);
+                Others.GetCisValue(conn, new string[] { "citypregcp" }, new string[] { b33.Cp.emt[0].ems[0].typregcp.ToString() }, out vals);
 
                 lst.Add("  Číslo emisie : " + b33.Cp.emt[0].ems[0].isin + "  [Počet CP emisie : " + b33.Cp.emt[0].ems[0].pocet.ToString() +
                     " ,  Menovitá hodnota : " + b33.Cp.emt[0].ems[0].mnhd + " " + b33.Cp.emt[0].ems[0].mnhd_mena + " (" + vals[0] + ") ]");
@@ -243,20 +238,20 @@ namespace brariDex
 
                     // Set when the focused shareholder (mjt_key) is either the direct holder or
                     // the spouse in joint ownership (mjt_key_bpsv) on any row of the old holding.
-                    bool nfnd = false;
-                    bool nfNfnd = false;
+                    bool is_in_old = false;
+                    bool is_in_new = false;
 
                     foreach (CPRow oCpR in old_owns.cprow)
                     {
                         if (oCpR.mjt_key == mjt_key)
                         {
-                            nfnd = true;
+                            is_in_old = true;
                             break;
                         }
 
                         if (oCpR.mjt_key_bpsv == mjt_key)
                         {
-                            nfnd = true;
+                            is_in_old = true;
                             break;
                         }
                     }
@@ -268,18 +263,18 @@ namespace brariDex
                     {
                         if (nCpR.mjt_key == mjt_key)
                         {
-                            nfNfnd = true;
+                            is_in_new = true;
                             break;
                         }
 
                         if (nCpR.mjt_key_bpsv == mjt_key)
                         {
-                            nfNfnd = true;
+                            is_in_new = true;
                             break;
                         }
                     }
 
-                    if (nfNfnd || nfnd)
+                    if (is_in_new || is_in_old)
                     {
                         string pzmn = "";
                         string prvy = "";
@@ -359,7 +354,7 @@ namespace brariDex
                                     // row becomes the pzmn line, naming that holder as the
                                     // original owner. This covers a shareholder who was added by
                                     // the change and was not in the old holding.
-                                    if ((nfnd) || (pzmn.Length > 0))
+                                    if ((is_in_old) || (pzmn.Length > 0))
                                     {
                                         if (prvy.Length == 0)
                                         {
@@ -414,10 +409,10 @@ namespace brariDex
                                 if ((nn.mjt_key != mjt_key) && (nn.mjt_key_bpsv != mjt_key))
                                 {
                                     // Mirrors the old-holding logic for the new rows, keyed on
-                                    // nfNfnd. Lines built from the new holding look up
+                                    // is_in_new. Lines built from the new holding look up
                                     // shareholders in Cp.mjt, while lines from the old holding use
                                     // Cp_old.mjt.
-                                    if (nfNfnd || (druhy.Length > 0))
+                                    if (is_in_new || (druhy.Length > 0))
                                     {
                                         if (ndruhy.Length == 0)
                                         {
@@ -496,20 +491,20 @@ namespace brariDex
                 {
                     lst.Add("  Údaje dotknutých akcionárov : " + (is_mjt_udj == true ? "" : " .. údaje druhých osôb nie sú zverejnené .."));
                     if (is_mjt_udj == true)
-                        lst.AddRange(Others.A10AddMjt(sb, mjtLst, b33.Slz.tm_slz));
+                        lst.AddRange(Others.A10AddMjt(conn, mjtLst, b33.Slz.tm_slz));
                 }
             }
             catch (Exception ex)
             {
                 // The trace names a different procedure than this one; keep that in mind when
                 // searching the logs.
-                Trace err = new Trace("c02_A10Desc", 1000, "exception ..", (rid)null, ex);
+                Trace err = new Trace("c02_A10Desc", (int)Trace.State.Exception, "exception ..", null, ex);
                 err.Log();
                 lst.Add("Pri vytvorení výpisu sa vyskytla chyba : " + ex.Message);
             }
             // Runs on both paths, so the description is written even after an exception. The error
             // message is included as the last line.
-            return Others.PutA10Desc(sb, lst);
+            return Others.PutA10Desc(conn, lst);
         }
 
 
@@ -521,37 +516,37 @@ namespace brariDex
             if (!SqlContext.IsAvailable)
                 return -1;
 
-            SqlConnection sb = new SqlConnection("context connection=true");
+            SqlConnection conn = new SqlConnection("context connection=true");
             List<string> lst = new List<string>();
             try
             {
-                CP a = b33.Cp;
-                CP b = b33.Cp_old;
+                CP cp = b33.Cp;
+                CP cp_old = b33.Cp_old;
 
                 // Empty or mismatched holding lists are reported as data errors and returned right
                 // away. This is needed because the loop below pairs the lists by index and reads
                 // cprow[0].
-                if (a.cpown.Count == 0)
+                if (cp.cpown.Count == 0)
                 {
                     lst.Add("Chyba dát služby : CP new owns == 0 ");
-                    return Others.PutA10Desc(sb, lst);
+                    return Others.PutA10Desc(conn, lst);
                 }
-                if (b.cpown.Count == 0)
+                if (cp_old.cpown.Count == 0)
                 {
                     lst.Add("Chyba dát služby : CP old owns == 0 ");
-                    return Others.PutA10Desc(sb, lst);
+                    return Others.PutA10Desc(conn, lst);
                 }
-                if (b.cpown.Count != a.cpown.Count)
+                if (cp_old.cpown.Count != cp.cpown.Count)
                 {
                     lst.Add("Chyba dát služby : count of new owns != old owns ");
-                    return Others.PutA10Desc(sb, lst);
+                    return Others.PutA10Desc(conn, lst);
                 }
 
                 List<Mjt> mjtLst = new List<Mjt>();
-                for (int i = 0; i < b.cpown.Count; i++)
+                for (int i = 0; i < cp_old.cpown.Count; i++)
                 {
-                    CPOwn nCpOwn = a.cpown[i];
-                    CPOwn oCpOwn = b.cpown[i];
+                    CPOwn nCpOwn = cp.cpown[i];
+                    CPOwn oCpOwn = cp_old.cpown[i];
 
                     lst.Add("Zmena číslo : " + (i + 1));
                     string bpx = "";
@@ -569,8 +564,8 @@ namespace brariDex
                     {
                         // A pod_zlm of null or "1/1" means a whole share, and no share text is
                         // printed for it.
-                        slst += (slst.Length == 0 ? "" : ", ") + "Akcionár (" + Others.A10MjtList(mjtLst, b.mjt, cpr.mjt_key) + ")" +
-                            (cpr.mjt_key_bpsv != null ? " a (" + Others.A10MjtList(mjtLst, b.mjt, cpr.mjt_key_bpsv) + ") v BPS" + (cpr.pod_zlm == null || cpr.pod_zlm == "1/1" ? "" : " ,spolu") : "") +
+                        slst += (slst.Length == 0 ? "" : ", ") + "Akcionár (" + Others.A10MjtList(mjtLst, cp_old.mjt, cpr.mjt_key) + ")" +
+                            (cpr.mjt_key_bpsv != null ? " a (" + Others.A10MjtList(mjtLst, cp_old.mjt, cpr.mjt_key_bpsv) + ") v BPS" + (cpr.pod_zlm == null || cpr.pod_zlm == "1/1" ? "" : " ,spolu") : "") +
                             ((cpr.pod_zlm == null || cpr.pod_zlm == "1/1") ? "" : " s podielom (PS) : " + cpr.pod_zlm);
                     }
                     // The share count is taken from the first row only, which assumes every row of
@@ -590,8 +585,8 @@ namespace brariDex
                     foreach (CPRow cpr in nCpOwn.cprow)
                     {
                         llst += (llst.Length == 0 ? "" : ", ") + "Akcionár (" +
-                            Others.A10MjtList(mjtLst, a.mjt, cpr.mjt_key) +
-                            ")" + (cpr.mjt_key_bpsv != null ? " a (" + Others.A10MjtList(mjtLst, a.mjt, cpr.mjt_key_bpsv) + ") v BPS" + (cpr.pod_zlm == null || cpr.pod_zlm == "1/1" ? "" : " ,spolu") : "") +
+                            Others.A10MjtList(mjtLst, cp.mjt, cpr.mjt_key) +
+                            ")" + (cpr.mjt_key_bpsv != null ? " a (" + Others.A10MjtList(mjtLst, cp.mjt, cpr.mjt_key_bpsv) + ") v BPS" + (cpr.pod_zlm == null || cpr.pod_zlm == "1/1" ? "" : " ,spolu") : "") +
                             ((cpr.pod_zlm == null || cpr.pod_zlm == "1/1") ? "" : " s podielom (PS) : " + cpr.pod_zlm);
                     }
                     lst.Add("  Nový počet CP : " + nCpOwn.cprow[0].pocet + " pre : " +
@@ -600,20 +595,20 @@ namespace brariDex
                 if ((lst.Count > 0) && (mjtLst.Count > 0))
                 {
                     lst.Add("  Údaje dotknutých akcionárov : ");
-                    lst.AddRange(Others.A10AddMjt(sb, mjtLst, b33.Slz.tm_slz));
+                    lst.AddRange(Others.A10AddMjt(conn, mjtLst, b33.Slz.tm_slz));
                 }
             }
             catch (Exception ex)
             {
-                Trace err = new Trace("c02_B34Desc", 1000, "exception ..", (rid)null, ex);
+                Trace err = new Trace("c02_B34Desc", (int)Trace.State.Exception, "exception ..", null, ex);
                 err.Log();
                 lst.Add("Pri vytvorení výpisu sa vyskytla chyba : " + ex.Message);
             }
-            return Others.PutA10Desc(sb, lst);
+            return Others.PutA10Desc(conn, lst);
         }
 
         #region Constantns
-        public const int Class_id = 41200;
+        public const int Class_id = classID.B33;
         #endregion
         #region Fields
         public Slz Slz = Slz.Null;
