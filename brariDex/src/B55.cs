@@ -16,19 +16,19 @@ namespace brariDex
 [Serializable]
 [Microsoft.SqlServer.Server.SqlUserDefinedType(Microsoft.SqlServer.Server.Format.UserDefined,IsByteOrdered = true, MaxByteSize = -1, IsFixedLength = false)]
 public class B55 : eLCPRoot, System.Data.SqlTypes.INullable, Microsoft.SqlServer.Server.IBinarySerialize {
-public const int Class_id = (int)brariDex.eLCPRoot.classID.B55;
+public const int Class_id = brariDex.eLCPRoot.classID.B55;
 public Slz Slz= brariDex.Slz.Null;
 public CP Cp= CP.Null;
 
-public B55() : base( (int)brariDex.eLCPRoot.classID.B55){}
-public B55( bool isnull ) : base( (int)brariDex.eLCPRoot.classID.B55) {is_null=isnull;}
+public B55() : base( brariDex.eLCPRoot.classID.B55){}
+public B55( bool isnull ) : base( brariDex.eLCPRoot.classID.B55) {is_null=isnull;}
 
  public bool IsNull{ get { return is_null; } set { is_null=value; } }
  public static B55 Null { get { return new B55(); }  }
  /// <summary>
  /// Parsing never reads the string content; any non-null input yields an empty non-null record.
  /// </summary>
- public static B55 Parse(SqlString s){if(s.IsNull){return Null;}B55  rec= new B55(){ is_null=false};return rec; } 
+ public static B55 Parse(SqlString s){if(s.IsNull){return Null;}return new B55(){ is_null=false}; } 
   [return: SqlFacet(MaxSize = -1)]
  public override string  ToString(){	if (is_null) {return "B55:[null]"; } return "B55:[" + Slz.ToString() + "\n" +this.Cp.ToString() + "]";}
  
@@ -45,12 +45,10 @@ public B55( bool isnull ) : base( (int)brariDex.eLCPRoot.classID.B55) {is_null=i
   protected override void SaveToBinary(  BinaryWriter w) {
        Slz.Write(w);
        Cp.Write(w);
-       int Ver=Version; 
 }
   protected override void LoadFromBinary( BinaryReader r ) {
        Slz.Read(r);
        Cp.Read(r);
-       int Ver=Version;
 }
 
  public sealed override Slz GetSlz() {
@@ -67,7 +65,7 @@ public B55( bool isnull ) : base( (int)brariDex.eLCPRoot.classID.B55) {is_null=i
       CopyTo(dup);
       dup.Slz   =(Slz)this.Slz.Duplicate();
       dup.Cp     =(CP)Cp.Duplicate();
-      return  (eLCPRoot)dup;
+      return  dup;
  }
  public B55 SetSlz(Slz slz){Slz=slz;return this;}  
  public B55 SetCP(CP cp){Cp=cp;return this;}  
@@ -187,7 +185,7 @@ catch(Exception ex)
 {
 // Errors are logged and added to the text, so a description is still stored instead of the
 // procedure failing.
-Trace cT= new Trace("b55_A10Desc",1000,"exception ..",null,ex);cT.Log(); l.Add("Pri vytvorení výpisu sa vyskytla chyba : "+ ex.Message );
+Trace cT= new Trace("b55_A10Desc",(int)Trace.State.Exception,"exception ..",null,ex);cT.Log(); l.Add("Pri vytvorení výpisu sa vyskytla chyba : "+ ex.Message );
 }
 return Others.PutA10Desc(connection,l);
 }
@@ -206,7 +204,7 @@ return Others.PutA10Desc(connection,l);
 // With no ownership groups, only an error line is stored.
 if(cp.cpown.Count==0){l.Add("Chyba dát služby : CP new owns == 0 ");return Others.PutA10Desc(connection,l);}  
 
-List<Mjt>      mjt_tM= new List<Mjt>();
+List<Mjt>      mjt= new List<Mjt>();
 foreach(var xcpown in cp.cpown)
 {
 
@@ -226,8 +224,8 @@ foreach(var xcprow in xcpown.cprow)
 {
 textz = textz	
       + (textz.Length==0 ? "" : ", ")
-	+ "Akcionár (" + Others.A10MjtList(mjt_tM,cp.mjt,xcprow.mjt_key) + ")"
-      + (xcprow.mjt_key_bpsv==null ? "" : " a (" + Others.A10MjtList(mjt_tM,cp.mjt,xcprow.mjt_key_bpsv) + ") v BPS" + ((xcprow.pod_zlm??"1/1")=="1/1" ? "" : " ,spolu") )
+	+ "Akcionár (" + Others.A10MjtList(mjt,cp.mjt,xcprow.mjt_key) + ")"
+      + (xcprow.mjt_key_bpsv==null ? "" : " a (" + Others.A10MjtList(mjt,cp.mjt,xcprow.mjt_key_bpsv) + ") v BPS" + ((xcprow.pod_zlm??"1/1")=="1/1" ? "" : " ,spolu") )
       + ((xcprow.pod_zlm??"1/1")=="1/1" ? "" : " s podielom (PS) : " + xcprow.pod_zlm);
 }
 // The count is taken from the first row only, which assumes every row of the group carries the
@@ -235,15 +233,15 @@ textz = textz
 l.Add("  Počet pripísaných CP : " + xcpown.cprow[0].pocet.ToString() + " pre : " +  textz + textbps);
 }
 
-    if(l.Count>0 && mjt_tM.Count>0)
+    if(l.Count>0 && mjt.Count>0)
     {
         l.Add("  Údaje dotknutých akcionárov : ");
-        l.AddRange( Others.A10AddMjt(connection,mjt_tM,b55.Slz.tm_slz));
+        l.AddRange( Others.A10AddMjt(connection,mjt,b55.Slz.tm_slz));
     }
     }
     catch(Exception ex) 
     {
-      Trace cT= new Trace("c02_B55Desc",1000,"exception ..",null,ex);cT.Log();
+      Trace cT= new Trace("c02_B55Desc",(int)Trace.State.Exception,"exception ..",null,ex);cT.Log();
       l.Add("Pri vytvorení výpisu sa vyskytla chyba : "+ ex.Message );
     };		
 
