@@ -14,17 +14,17 @@ namespace brariDex
 [Serializable]
 [Microsoft.SqlServer.Server.SqlUserDefinedType(Microsoft.SqlServer.Server.Format.UserDefined,IsByteOrdered = true, MaxByteSize = -1, IsFixedLength = false)]
 public class B56 : eLCPRoot, System.Data.SqlTypes.INullable, Microsoft.SqlServer.Server.IBinarySerialize {
-public const int Class_id = (int)brariDex.eLCPRoot.classID.B56;
+public const int Class_id = brariDex.eLCPRoot.classID.B56;
 public Slz Slz= brariDex.Slz.Null;
 public CP Cp= CP.Null;
 public BErrList Err= new BErrList(false);
 
-public B56() : base( (int)brariDex.eLCPRoot.classID.B56){}
-public B56( bool isnull ) : base( (int)brariDex.eLCPRoot.classID.B56) {is_null=isnull;}
+public B56() : base( brariDex.eLCPRoot.classID.B56){}
+public B56( bool isnull ) : base( brariDex.eLCPRoot.classID.B56) {is_null=isnull;}
 
  public bool IsNull{ get { return is_null; } set { is_null=value; } }
  public static B56 Null { get { return new B56(); }  }
- public static B56 Parse(SqlString s){if(s.IsNull){return Null;}B56  rec= new B56(){ is_null=false};return rec; } 
+ public static B56 Parse(SqlString s){if(s.IsNull){return Null;}return new B56(){ is_null=false}; } 
   [return: SqlFacet(MaxSize = -1)]
  public override string  ToString(){	if (is_null) {return "B56:[null]"; } return "B56:[" + Slz.ToString() + "\n" +this.Cp.ToString() + Err.ToString() + "]";}
  
@@ -38,13 +38,11 @@ public B56( bool isnull ) : base( (int)brariDex.eLCPRoot.classID.B56) {is_null=i
   	Slz.Write(w);	
   	Cp.Write(w);
   	Err.Write(w);		
-       int Ver=Version; 
 }
   protected override void LoadFromBinary( BinaryReader r ) {
   	Slz.Read(r);
   	Cp.Read(r);
   	Err.Read(r);		
-       int Ver=Version;
 }
 
  public sealed override Slz GetSlz() {
@@ -56,7 +54,7 @@ public B56( bool isnull ) : base( (int)brariDex.eLCPRoot.classID.B56) {is_null=i
       dup.Slz   =(Slz)this.Slz.Duplicate();
       dup.Cp     =(CP)Cp.Duplicate();
       dup.Err    =(BErrList)Err.Duplicate();
-      return  (eLCPRoot)dup;
+      return  dup;
  }
  public B56 SetSlz(Slz slz){Slz=slz;return this;}  
  public B56 SetCP(CP cp){Cp=cp;return this;}  
@@ -215,7 +213,7 @@ if(is_mjt_udj.IsTrue)
 }
 catch(Exception ex)
 {
-Trace cT= new Trace("b56_A10Desc",1000,"exception ..",null,ex);cT.Log(); l.Add("Pri vytvorení výpisu sa vyskytla chyba : "+ ex.Message );
+Trace cT= new Trace("b56_A10Desc",(int)Trace.State.Exception,"exception ..",null,ex);cT.Log(); l.Add("Pri vytvorení výpisu sa vyskytla chyba : "+ ex.Message );
 }
 return Others.PutA10Desc(connection,l);
 }
@@ -233,7 +231,7 @@ return Others.PutA10Desc(connection,l);
 
 if(cp.cpown.Count==0){l.Add("Chyba dát služby : CP new owns == 0 ");return Others.PutA10Desc(connection,l);}  
 
-List<Mjt>      mjt_tM= new List<Mjt>();
+List<Mjt>      mjt= new List<Mjt>();
 foreach(var xcpown in cp.cpown)
 {
 
@@ -251,20 +249,20 @@ foreach(var xcprow in xcpown.cprow)
 {
 
   string aka = "";
-  // A10MjtList returns a 1-based position in mjt_tM, hence the -1 when indexing.
-  int mjt_i = Others.A10MjtList(mjt_tM, cp.mjt, xcprow.mjt_key);
+  // A10MjtList returns a 1-based position in mjt, hence the -1 when indexing.
+  int mjt_i = Others.A10MjtList(mjt, cp.mjt, xcprow.mjt_key);
   // The label shows whether the shareholder's registration is being changed or newly created by
   // this service.
-  if (mjt_tM[mjt_i - 1].reg_opt == ci.mjt_reg_upd) { aka = "Akcionár (" + mjt_i.ToString()+" +zmena reg.)"; }
-  else if (mjt_tM[mjt_i - 1].reg_opt == ci.mjt_reg_new) { aka = "Akcionár (" + mjt_i.ToString() + " +nová reg.)"; }
+  if (mjt[mjt_i - 1].reg_opt == ci.mjt_reg_upd) { aka = "Akcionár (" + mjt_i.ToString()+" +zmena reg.)"; }
+  else if (mjt[mjt_i - 1].reg_opt == ci.mjt_reg_new) { aka = "Akcionár (" + mjt_i.ToString() + " +nová reg.)"; }
   else { aka = "Akcionár (" + mjt_i.ToString() + ")"; }
 
   string aka2 = ""; 
   if (xcprow.mjt_key_bpsv != null) 
   { 
-    mjt_i = Others.A10MjtList(mjt_tM, cp.mjt, xcprow.mjt_key_bpsv);
-    if (mjt_tM[mjt_i - 1].reg_opt == ci.mjt_reg_upd) { aka2 = " a (" + mjt_i.ToString()+" +zmena reg.) v BPS" + ((xcprow.pod_zlm ?? "1/1") == "1/1" ? "" : " ,spolu"); }
-    else if (mjt_tM[mjt_i - 1].reg_opt == ci.mjt_reg_new) { aka2 = " a (" + mjt_i.ToString() + " +nová reg.) v BPS" + ((xcprow.pod_zlm ?? "1/1") == "1/1" ? "" : " ,spolu"); }
+    mjt_i = Others.A10MjtList(mjt, cp.mjt, xcprow.mjt_key_bpsv);
+    if (mjt[mjt_i - 1].reg_opt == ci.mjt_reg_upd) { aka2 = " a (" + mjt_i.ToString()+" +zmena reg.) v BPS" + ((xcprow.pod_zlm ?? "1/1") == "1/1" ? "" : " ,spolu"); }
+    else if (mjt[mjt_i - 1].reg_opt == ci.mjt_reg_new) { aka2 = " a (" + mjt_i.ToString() + " +nová reg.) v BPS" + ((xcprow.pod_zlm ?? "1/1") == "1/1" ? "" : " ,spolu"); }
     else { aka2 = " a (" + mjt_i.ToString() + ") v BPS" + ((xcprow.pod_zlm ?? "1/1") == "1/1" ? "" : " ,spolu"); }
   }
 
@@ -278,16 +276,16 @@ foreach(var xcprow in xcpown.cprow)
 
     // Unlike B55, shareholder details are written right after each group, and the list is then
     // cleared so numbering starts again for the next group.
-    if(l.Count>0 && mjt_tM.Count>0)
+    if(l.Count>0 && mjt.Count>0)
     {
-        l.AddRange( Others.A10AddMjt(connection,mjt_tM,b56.Slz.tm_slz));
+        l.AddRange( Others.A10AddMjt(connection,mjt,b56.Slz.tm_slz));
     }
-    mjt_tM.Clear();
+    mjt.Clear();
 }
     }
     catch(Exception ex) 
     {
-      Trace cT= new Trace("c02_B56Desc",1000,"exception ..",null,ex);cT.Log();
+      Trace cT= new Trace("c02_B56Desc",(int)Trace.State.Exception,"exception ..",null,ex);cT.Log();
       l.Add("Pri vytvorení výpisu sa vyskytla chyba : "+ ex.Message );
     };		
 
