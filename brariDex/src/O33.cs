@@ -16,7 +16,7 @@ namespace brariDex
 	]
 	public class O33 : eLCPRoot, INullable, IBinarySerialize
 	{
-		public const int Class_id = 41210;
+		public const int Class_id = classID.O33;
 		//================================
 		public Slz Slz = Slz.Null;
 		public CP Cp = CP.Null;
@@ -200,7 +200,7 @@ namespace brariDex
 				}
 				catch (System.Exception e)
 				{
-					Trace log = new Trace("o33_A10Desc", 1000, "exception ..", null, e);
+					Trace log = new Trace("o33_A10Desc", (int)Trace.State.Exception, "exception ..", null, e);
 					log.Log();
 					return ci.err_exception;
 				}
