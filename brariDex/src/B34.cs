@@ -45,8 +45,8 @@ namespace brariDex
         /// Version 2 is the layout that also stores the two allow_only_cp_* flags. See
         /// SaveToBinary.
         /// </summary>
-        public B34() : base(41400) { Version = 2; }
-        public B34(bool isnull) : base(41400)
+        public B34() : base(Class_id) { Version = 2; }
+        public B34(bool isnull) : base(Class_id)
         {
             this.is_null = isnull;
             Version = 2;
@@ -173,7 +173,7 @@ namespace brariDex
             q.Err = (BErrList)this.Err.Duplicate();
             q.allow_only_cp_count = this.allow_only_cp_count;
             q.allow_only_cp_down = this.allow_only_cp_down;
-            return (eLCPRoot)q;
+            return q;
         }
 
         public B34 SetSlz(Slz slz)
@@ -464,24 +464,24 @@ namespace brariDex
                 int z_indx = 0;
                 for (int i = 0; i < b34.Cp_old.cpown.Count; i++)
                 {
-                    // istypegroup means mjt_key appears in the old rows, directly or as a joint
-                    // spouse, and istype means it appears in the new rows. An ownership is
+                    // in_old means mjt_key appears in the old rows, directly or as a joint
+                    // spouse, and in_new means it appears in the new rows. An ownership is
                     // reported only if either holds.
-                    bool istypegroup = false, istype = false;
+                    bool in_old = false, in_new = false;
                     CPOwn own_old = b34.Cp_old.cpown[i], own_new = b34.Cp.cpown[i];
 
                     foreach (CPRow cpr in own_old.cprow)
                     {
                         if (cpr.mjt_key != mjt_key && cpr.mjt_key_bpsv != mjt_key) continue;
-                        istypegroup = true; break;
+                        in_old = true; break;
                     }
                     foreach (CPRow cpr in own_new.cprow)
                     {
                         if (cpr.mjt_key != mjt_key && cpr.mjt_key_bpsv != mjt_key) continue;
-                        istype = true; break;
+                        in_new = true; break;
                     }
 
-                    if (istypegroup || istype)
+                    if (in_old || in_new)
                     {
                         string opis = "", sprava = "", spravaBPS = "", sprava2 = "", sprava2BPS = "";
                         // With the same co-owners and fractions only the count changed, so a
@@ -571,7 +571,7 @@ namespace brariDex
                                     // ownership. Otherwise it opens the description itself,
                                     // because the requested shareholder appears only in the new
                                     // state.
-                                    if (istypegroup || opis.Length != 0)
+                                    if (in_old || opis.Length != 0)
                                     {
                                         if (sprava2.Length == 0)
                                         {
@@ -628,7 +628,7 @@ namespace brariDex
                                 }
                                 else
                                 {
-                                    if (istype || spravaBPS.Length != 0)
+                                    if (in_new || spravaBPS.Length != 0)
                                     {
                                         if (sprava2BPS.Length == 0)
                                         {
@@ -683,7 +683,7 @@ namespace brariDex
             }
             catch(Exception e)
             {
-                Trace tr = new Trace("c02_A10Desc", 1000, "exception ..", null, e);
+                Trace tr = new Trace("c02_A10Desc", (int)Trace.State.Exception, "exception ..", null, e);
                 tr.Log();
                 report.Add("Pri vytvorení výpisu sa vyskytla chyba : " + e.Message);
             }
@@ -796,7 +796,7 @@ namespace brariDex
             }
             catch(Exception e)
             {
-                Trace tr = new Trace("c02_B34Desc", 1000, "exception ..", null, e);
+                Trace tr = new Trace("c02_B34Desc", (int)Trace.State.Exception, "exception ..", null, e);
                 tr.Log();
                 report.Add("Pri vytvorení výpisu sa vyskytla chyba : " + e.Message);
             }
