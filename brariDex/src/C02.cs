@@ -58,18 +58,12 @@ namespace brariDex
 			Slz.Write(w);
 			Cp.Write(w);
 			Cp_old.Write(w);
-
-			// The version is read but not yet used to vary the layout; Write and Read must keep
-			// the same field order.
-			int v = Version;
 		}
         protected override void LoadFromBinary(BinaryReader r)
 		{
 			Slz.Read(r);
 			Cp.Read(r);
 			Cp_old.Read(r);
-
-			int v = Version;
 		}
         public sealed override Slz GetSlz() { return (Slz); }
 		/// <summary>
@@ -364,7 +358,7 @@ namespace brariDex
             }
             catch (Exception e)
             {
-                Trace trace = new Trace("c02_A10Desc", 1000, "exception ..", null, e);
+                Trace trace = new Trace("c02_A10Desc", (int)Trace.State.Exception, "exception ..", null, e);
                 trace.Log();
                 // The error message is put into the statement and still saved, so the caller
                 // receives a statement instead of an exception.
@@ -403,7 +397,7 @@ namespace brariDex
                     string doplnok = "";
                     // The note lists BPS when any row has a spouse key and PS when the holding has
                     // more than one row; both can appear, separated by a semicolon.
-                    if (own.cprow.Where(aaa => aaa.mjt_key_bpsv != null).Count() > 0)
+                    if (own.cprow.Where(x => x.mjt_key_bpsv != null).Count() > 0)
                     {
                         doplnok = " [Poz.: BPS-bezpodielové spoluvlastníctvo manželov";
                     }
@@ -431,7 +425,7 @@ namespace brariDex
                 foreach (CPOwn own in deltacp_new.cpown)
                 {
                     string doplnok = "";
-                    if (own.cprow.Where(aaa => aaa.mjt_key_bpsv != null).Count() > 0)
+                    if (own.cprow.Where(x => x.mjt_key_bpsv != null).Count() > 0)
                     {
                         doplnok = " [Poz.: BPS-bezpodielové spoluvlastníctvo manželov";
                     }
@@ -460,7 +454,7 @@ namespace brariDex
             }
             catch (Exception e)
             {
-                Trace trace = new Trace("c02_A05Desc", 1000, "exception ..", null, e);
+                Trace trace = new Trace("c02_A05Desc", (int)Trace.State.Exception, "exception ..", null, e);
                 trace.Log();
                 desc.Add("Pri vytvorení výpisu sa vyskytla chyba : " + e.Message);
             }
