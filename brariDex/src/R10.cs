@@ -14,7 +14,7 @@ public class R10 : eLCPRoot, INullable, IBinarySerialize
     public static readonly Int16 action_insert = 1; // added by service
     public static readonly Int16 action_delete = 3; // deleted by service
 
-    public new const int Class_id = (int)classID.R10;
+    public const int Class_id = classID.R10;
 
     public Int16 action = action_insert;
 
@@ -79,7 +79,7 @@ return;
     public override void Read(BinaryReader r)
     {
         base.Read(r);
-        if (class_id != (int)eLCPRoot.classID.R10)
+        if (class_id != eLCPRoot.classID.R10)
 return;
         if (is_null)
 return;

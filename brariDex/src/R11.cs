@@ -12,7 +12,7 @@ namespace brariDex
 public class R11 : eLCPRoot, INullable, IBinarySerialize
 {
 
-    public new const int Class_id = (int)classID.R11;
+    public const int Class_id = classID.R11;
 
     public Slz Slz = Slz.Null;
     public Emt Emt = Emt.Null;
@@ -69,7 +69,7 @@ return;
         public override void Read(BinaryReader r)
         {
             base.Read(r);
-            if (class_id != (int)eLCPRoot.classID.R11)
+            if (class_id != eLCPRoot.classID.R11)
             return;
             if (is_null)
                 return;

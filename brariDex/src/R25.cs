@@ -12,7 +12,7 @@ namespace brariDex
 public class R25 : eLCPRoot, INullable, IBinarySerialize
 {
 
-    public new const int Class_id = (int)classID.R25;
+    public const int Class_id = classID.R25;
 
     public Boolean change_poccp = false;
     
@@ -70,7 +70,7 @@ return;
         public override void Read(BinaryReader r)
         {
             base.Read(r);
-            if (class_id != (int)eLCPRoot.classID.R25)
+            if (class_id != eLCPRoot.classID.R25)
             return;
             if (is_null)
                 return;

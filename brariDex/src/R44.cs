@@ -10,7 +10,7 @@ namespace brariDex
 public class R44 : eLCPRoot, INullable, IBinarySerialize
 {
 
-    public new const int Class_id = (int)classID.R44;
+    public const int Class_id = classID.R44;
 
     public Slz Slz = Slz.Null;
     public Emt Emt = Emt.Null;
@@ -66,7 +66,7 @@ return;
         public override void Read(BinaryReader r)
         {
             base.Read(r);
-            if (class_id != (int)eLCPRoot.classID.R44)
+            if (class_id != eLCPRoot.classID.R44)
             return;
             if (is_null)
                 return;

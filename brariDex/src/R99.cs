@@ -15,7 +15,7 @@ public class R99 : eLCPRoot, INullable, IBinarySerialize
     public static readonly Int16 is_emt = 1;
     public static readonly Int16 is_ems = 2;
 
-    public new const int Class_id = (int)classID.R99;
+    public const int Class_id = classID.R99;
 
     public Int16 action = action_insert;
     public Int16 is_object = (short)(is_emt+is_ems); 
@@ -72,7 +72,7 @@ return;
         public override void Read(BinaryReader r)
         {
             base.Read(r);
-            if (class_id != (int)eLCPRoot.classID.R99)
+            if (class_id != eLCPRoot.classID.R99)
             return;
             if (is_null)
                 return;
