@@ -11,7 +11,7 @@ namespace brariDex
 [SqlUserDefinedType(Format.UserDefined, IsByteOrdered = true, MaxByteSize = -1)]
 public class F24 : eLCPRoot, INullable, IBinarySerialize
 {
-    public new const int Class_id = (int)classID.F24;
+    public const int Class_id = classID.F24;
 
     public Int16 mjt_list = 0;
 
@@ -77,7 +77,7 @@ return;
     public override void Read(BinaryReader r)
     {
         base.Read(r);
-        if (class_id != (int)eLCPRoot.classID.F24)
+        if (class_id != eLCPRoot.classID.F24)
         return;
         if (is_null)
                 return;
@@ -89,8 +89,8 @@ return;
     {
         Slz.Write(w);
 
-        BinaryFormatter xb = new BinaryFormatter();
-        xb.Serialize(w.BaseStream, emt);
+        BinaryFormatter bf = new BinaryFormatter();
+        bf.Serialize(w.BaseStream, emt);
 
         if (Version <= (int)versions.version_1)
 return;
@@ -106,9 +106,9 @@ return;
     {
         Slz.Read(r);
 
-        BinaryFormatter xb = new BinaryFormatter();
-        xb.Binder = new UdtBinder();
-        emt = (List<Emt>)xb.Deserialize(r.BaseStream);
+        BinaryFormatter bf = new BinaryFormatter();
+        bf.Binder = new UdtBinder();
+        emt = (List<Emt>)bf.Deserialize(r.BaseStream);
 
         if (Version <= (int)versions.version_1)
             return;
@@ -127,15 +127,15 @@ return;
 
     override public eLCPRoot Duplicate()
     {
-        F24 r24 = new F24();
-        CopyTo(r24);
-        r24.Slz = (Slz)Slz.Duplicate();
-        r24.emt = new List<Emt>();
+        F24 f24 = new F24();
+        CopyTo(f24);
+        f24.Slz = (Slz)Slz.Duplicate();
+        f24.emt = new List<Emt>();
         foreach (Emt e in emt)
-            r24.emt.Add((Emt)e.Duplicate());
-        r24.mjt_list = mjt_list;
+            f24.emt.Add((Emt)e.Duplicate());
+        f24.mjt_list = mjt_list;
 
-        return r24;
+        return f24;
     }
     public Emt GetEmt(SqlInt16 ix)
     {
