@@ -152,27 +152,27 @@ return;
 
         SqlConnection cn = new SqlConnection("context connection=true");
 
-        List<string> R = new List<string>();
+        List<string> report = new List<string>();
         try
         {
-            string[] V;
+            string[] descr;
             Others.GetCisValue(cn, new string[] {
                 elcp_ci.cikost, elcp_ci.cikost, elcp_ci.citpreos, elcp_ci.cisasub
             }, new string[] {
                 r10.Mjt.kost.ToString(), r10.Mjt.adr_kost.ToString(),
                 r10.Mjt.tpreos.ToString(), r10.Mjt.sasub.ToString()
-            }, out V);
-            R.Add("  Akcionár bol registrovaný s nasledovnými údajmi :");
-            R.Add("    " + r10.Mjt.id + "; " + Others.GetName(r10.Mjt) + "  [" + V[2] + ", " + V[0] + " (" + V[3] + ") ]");
-            R.Add("    " + r10.Mjt.adr_ul + ", " + r10.Mjt.adr_ms + ", " + r10.Mjt.adr_psc + ", " + V[1]);
+            }, out descr);
+            report.Add("  Akcionár bol registrovaný s nasledovnými údajmi :");
+            report.Add("    " + r10.Mjt.id + "; " + Others.GetName(r10.Mjt) + "  [" + descr[2] + ", " + descr[0] + " (" + descr[3] + ") ]");
+            report.Add("    " + r10.Mjt.adr_ul + ", " + r10.Mjt.adr_ms + ", " + r10.Mjt.adr_psc + ", " + descr[1]);
         }
         catch (Exception e)
         {
-            Trace tr = new Trace("r10_A10Desc", 1000, "exception ..", null, e);
+            Trace tr = new Trace("r10_A10Desc", (int)Trace.State.Exception, "exception ..", null, e);
             tr.Log();
-            R.Add("Pri vytvorení výpisu sa vyskytla chyba : " + e.Message);
+            report.Add("Pri vytvorení výpisu sa vyskytla chyba : " + e.Message);
         }
-        return Others.PutA10Desc(cn, R);
+        return Others.PutA10Desc(cn, report);
     }
  }
 }

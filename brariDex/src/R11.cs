@@ -134,27 +134,27 @@ return;
 
         SqlConnection cn = new SqlConnection("context connection=true");
 
-        List<string> R = new List<string>();
+        List<string> report = new List<string>();
         try
         {
-            string[] V;
+            string[] descr;
             Others.GetCisValue(cn, new string[] {
                 elcp_ci.cikost, elcp_ci.cikost, elcp_ci.citpreos, elcp_ci.cisasub
             }, new string[] {
                 r11.Mjt.kost.ToString(), r11.Mjt.adr_kost.ToString(),
                 r11.Mjt.tpreos.ToString(), r11.Mjt.sasub.ToString()
-            }, out V);
-            R.Add("  Akcionárovi boli zmenené registrované údaje na :");
-            R.Add("    " + r11.Mjt.id + "; " + Others.GetName(r11.Mjt) + "  [" + V[2] + ", " + V[0] + " (" + V[3] + ") ]");
-            R.Add("    " + r11.Mjt.adr_ul + ", " + r11.Mjt.adr_ms + ", " + r11.Mjt.adr_psc + ", " + V[1]);
+            }, out descr);
+            report.Add("  Akcionárovi boli zmenené registrované údaje na :");
+            report.Add("    " + r11.Mjt.id + "; " + Others.GetName(r11.Mjt) + "  [" + descr[2] + ", " + descr[0] + " (" + descr[3] + ") ]");
+            report.Add("    " + r11.Mjt.adr_ul + ", " + r11.Mjt.adr_ms + ", " + r11.Mjt.adr_psc + ", " + descr[1]);
         }
         catch (Exception e)
         {
-            Trace tr = new Trace("r11_A10Desc", 1000, "exception ..", null, e);
+            Trace tr = new Trace("r11_A10Desc", (int)Trace.State.Exception, "exception ..", null, e);
             tr.Log();
-            R.Add("Pri vytvorení výpisu sa vyskytla chyba : " + e.Message);
+            report.Add("Pri vytvorení výpisu sa vyskytla chyba : " + e.Message);
         }
-        return Others.PutA10Desc(cn, R);
+        return Others.PutA10Desc(cn, report);
     }
  }
 }

@@ -136,37 +136,37 @@ return;
 
         SqlConnection cn = new SqlConnection("context connection=true");
 
-        List<string> R = new List<string>();
+        List<string> report = new List<string>();
         try
         {
-            string[] V;
+            string[] descr;
             Others.GetCisValue(cn, new string[] { elcp_ci.citypregcp, elcp_ci.citypregcp }, 
-                new string[] { r25.Emt.ems[0].typregcp.ToString(), ems.typregcp.ToString() }, out V);
-            R.Add("  Číslo emisie : " + r25.Emt.ems[0].isin +
-                "  [Počet CP emisie : " + r25.Emt.ems[0].pocet.ToString() + " ,  Menovitá hodnota : " + r25.Emt.ems[0].mnhd.ToString() + " " + r25.Emt.ems[0].mnhd_mena + " (" + V[0] + ") ]");
+                new string[] { r25.Emt.ems[0].typregcp.ToString(), ems.typregcp.ToString() }, out descr);
+            report.Add("  Číslo emisie : " + r25.Emt.ems[0].isin +
+                "  [Počet CP emisie : " + r25.Emt.ems[0].pocet.ToString() + " ,  Menovitá hodnota : " + r25.Emt.ems[0].mnhd.ToString() + " " + r25.Emt.ems[0].mnhd_mena + " (" + descr[0] + ") ]");
 
-            if (r25.Emt.ems[0].sasub == (int)ci.sasub_Zrusena && ems.sasub != (int)ci.sasub_Zrusena)
-                R.Add("    Služba uskutočnila zrušenie registrácie emisie v registri listinných cenných papierov");
+            if (r25.Emt.ems[0].sasub == ci.sasub_Zrusena && ems.sasub != ci.sasub_Zrusena)
+                report.Add("    Služba uskutočnila zrušenie registrácie emisie v registri listinných cenných papierov");
 
             if (r25.Emt.ems[0].typregcp != ems.typregcp)
-                R.Add("    Služba uskutočnila zmenu typu registrácie emisie z : " + V[1] + "  na : " + V[0]);
+                report.Add("    Služba uskutočnila zmenu typu registrácie emisie z : " + descr[1] + "  na : " + descr[0]);
 
             if ((r25.Emt.ems[0].hcp_lot ?? 1) != (ems.hcp_lot ?? 1))
-                R.Add("    Služba uskutočnila zmenu lotu emisie z : " + (ems.hcp_lot ?? 1).ToString() + "  na : " + (r25.Emt.ems[0].hcp_lot ?? 1).ToString());
+                report.Add("    Služba uskutočnila zmenu lotu emisie z : " + (ems.hcp_lot ?? 1).ToString() + "  na : " + (r25.Emt.ems[0].hcp_lot ?? 1).ToString());
             
-            R.Add("    Počet CP akcionára pre danú emisiu  : pred službou R25 / po službe R25 : ");
-            R.Add("      Výlučné vlastníctvo                                                     :  " + avv.ToString() + " / " + vv.ToString());
-            R.Add("      Podielové spoluvlastníctvo (PS)                               :  " + aps.ToString() + " / " + ps.ToString());
-            R.Add("      Bezpodielové spoluvlastníctvo manželov (BPSV) :  " + absm.ToString() + " / " + bsm.ToString());
-            R.Add("      PS a BPSV súčasne                                                      :  " + aps_bsm.ToString() + " / " + ps_bsm.ToString());
+            report.Add("    Počet CP akcionára pre danú emisiu  : pred službou R25 / po službe R25 : ");
+            report.Add("      Výlučné vlastníctvo                                                     :  " + avv.ToString() + " / " + vv.ToString());
+            report.Add("      Podielové spoluvlastníctvo (PS)                               :  " + aps.ToString() + " / " + ps.ToString());
+            report.Add("      Bezpodielové spoluvlastníctvo manželov (BPSV) :  " + absm.ToString() + " / " + bsm.ToString());
+            report.Add("      PS a BPSV súčasne                                                      :  " + aps_bsm.ToString() + " / " + ps_bsm.ToString());
       }
         catch (Exception e)
         {
-            Trace tr = new Trace("r25_A10Desc", 1000, "exception ..", null, e);
+            Trace tr = new Trace("r25_A10Desc", (int)Trace.State.Exception, "exception ..", null, e);
             tr.Log();
-            R.Add("Pri vytvorení výpisu sa vyskytla chyba : " + e.Message);
+            report.Add("Pri vytvorení výpisu sa vyskytla chyba : " + e.Message);
         }
-        return Others.PutA10Desc(cn, R);
+        return Others.PutA10Desc(cn, report);
     }
  }
 }
