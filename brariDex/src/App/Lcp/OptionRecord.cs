@@ -3,8 +3,6 @@ using System.IO;
 using Microsoft.SqlServer.Server;
 using System.Data.SqlTypes;
 using brariDex;
-using SlzRecord = brariDex.Slz;
-using EmtRecord = brariDex.Emt;
 
 namespace App.Lcp
 {
@@ -33,8 +31,7 @@ namespace App.Lcp
         {
             get
             {
-                OptionRecord h = new OptionRecord();
-                return h;
+                return new OptionRecord();
             }
         }
 
@@ -46,13 +43,13 @@ namespace App.Lcp
         public static readonly short is_cp_cis = 2;
         public static readonly short is_table = 4;
 
-        public const int Class_id = 32310;
+        public const int Class_id = eLCPRoot.classID.A05;
 
         public DateTime? date_from;
         public DateTime? date_to;
         public short is_option = is_personal;
-        public SlzRecord SlzValue = SlzRecord.Null;
-        public EmtRecord EmtValue = EmtRecord.Null;
+        public Slz SlzValue = Slz.Null;
+        public Emt EmtValue = Emt.Null;
 
         public static OptionRecord Parse(SqlString s)
         {
@@ -75,7 +72,7 @@ namespace App.Lcp
                    "IsOpt:" + is_option.ToString() + "]";
         }
 
-        #region Побитовое сохранение
+        #region SERIALIZE
         public override void Write(BinaryWriter w)
         {
             // The base part goes first; a null record writes nothing after it, and Read stops at
@@ -101,7 +98,6 @@ namespace App.Lcp
             w.Write(BinWrite(date_to).ToBinary());
             SlzValue.Write(w);
             EmtValue.Write(w);
-            int iVersion = Version;
         }
         protected override void LoadFromBinary(BinaryReader r)
         {
@@ -110,11 +106,10 @@ namespace App.Lcp
             date_to = BinRead(DateTime.FromBinary(r.ReadInt64()));
             SlzValue.Read(r);
             EmtValue.Read(r);
-            int iVersion = Version;
         }
         #endregion
 
-        public override sealed SlzRecord GetSlz()
+        public override sealed Slz GetSlz()
         {
             return SlzValue;
         }
@@ -124,8 +119,8 @@ namespace App.Lcp
             OptionRecord u = new OptionRecord();
             CopyTo(u);
             // Sub-records are duplicated so the copy does not share them with the original.
-            u.SlzValue = (SlzRecord)SlzValue.Duplicate();
-            u.EmtValue = (EmtRecord)EmtValue.Duplicate();
+            u.SlzValue = (Slz)SlzValue.Duplicate();
+            u.EmtValue = (Emt)EmtValue.Duplicate();
             u.is_option = is_option;
             u.date_from = date_from;
             u.date_to = date_to;
@@ -135,13 +130,13 @@ namespace App.Lcp
         /// <summary>
         /// Stores the given reference without copying; returns this for chaining.
         /// </summary>
-        public OptionRecord SetSlz( SlzRecord slz )
+        public OptionRecord SetSlz( Slz slz )
         {
             this.SlzValue = slz;
             return this;
         }
 
-        public OptionRecord SetEmt(EmtRecord emt)
+        public OptionRecord SetEmt(Emt emt)
         {
             this.EmtValue = emt;
             return this;
