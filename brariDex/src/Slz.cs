@@ -15,7 +15,7 @@ namespace brariDex
     ]
     public class Slz : eLCPRoot, INullable, IBinarySerialize
     {
-        public const int Class_id = 10;
+        public const int Class_id = eLCPRoot.classID.Slz;
 
         public enum Option
 
@@ -70,7 +70,7 @@ namespace brariDex
             sl.sprv = new List<Spr>();
 
             foreach (Spr s in sprv)
-                sl.sprv.Add( (Spr) s.Duplicate());
+                sl.sprv.Add( s.Duplicate());
 
             sl.usr_key_del = usr_key_del;
             sl.tm_del = tm_del;
@@ -137,7 +137,7 @@ namespace brariDex
             if (docs == null)
                 docs = new List<Doc>();
             if (ix.IsNull || (ix.Value >= docs.Count ))
-                docs.Add (docix as Doc);
+                docs.Add (docix);
             else
                 docs[ix.Value] = docix;
             return this;
@@ -419,14 +419,14 @@ namespace brariDex
         public SqlInt32 SprLastParent
         {
             get {
-                return (SqlInt32) spr_last_id_parent;
+                return spr_last_id_parent;
             }
         }
 
         public SqlInt32 SprLastChild
         {
             get {
-                return (SqlInt32) spr_last_id_child;
+                return spr_last_id_child;
             }
         }
     }
@@ -438,7 +438,7 @@ namespace brariDex
     ]
     public class Ems : eLCPRoot, INullable, IBinarySerialize
     {
-        public const int Class_id = 20;
+        public const int Class_id = eLCPRoot.classID.Ems;
 
         public Ems() : base(Ems.Class_id) { }
 
