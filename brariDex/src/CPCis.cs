@@ -13,14 +13,14 @@ namespace brariDex
     [SqlUserDefinedType(Format.UserDefined, IsByteOrdered = true, MaxByteSize = -1, IsFixedLength = false)]
     public class CPCis : eLCPRoot, INullable, IBinarySerialize
     {
-	public const int Class_id = 60;
-	public CPCis() : base((int)eLCPRoot.classID.CPCis) { }
-	public CPCis(String cis_, Int32? pocet_) : base((int)eLCPRoot.classID.CPCis) { 
+	public const int Class_id = eLCPRoot.classID.CPCis;
+	public CPCis() : base(eLCPRoot.classID.CPCis) { }
+	public CPCis(String cis_, Int32? pocet_) : base(eLCPRoot.classID.CPCis) { 
 	    cis = cis_;
 	    hcp_pocet = pocet_;
 	    is_null = false;
 	}
-	public CPCis(bool isnull) : base((int)eLCPRoot.classID.CPCis) { is_null = isnull; }
+	public CPCis(bool isnull) : base(eLCPRoot.classID.CPCis) { is_null = isnull; }
 	public override eLCPRoot Duplicate()
 	{
 	    CPCis r = new CPCis();
@@ -76,7 +76,7 @@ namespace brariDex
 	public override void Read(System.IO.BinaryReader r)
 	{
 	    base.Read(r);
-	    if (class_id != (int)eLCPRoot.classID.CPCis)
+	    if (class_id != eLCPRoot.classID.CPCis)
 		return;
 	    if (is_null)
 		return;

@@ -15,7 +15,7 @@ namespace brariDex
     [Microsoft.SqlServer.Server.SqlUserDefinedType(Format.UserDefined, IsByteOrdered = true, MaxByteSize = -1, IsFixedLength = false)]
     public class CPOwn : eLCPRoot, INullable, IBinarySerialize, IEquatable<CPOwn>
     {
-        public const int Class_id = (int)eLCPRoot.classID.CPOwn;
+        public const int Class_id = eLCPRoot.classID.CPOwn;
 
         //---
         public List<CPRow> cprow = new List<CPRow>();
@@ -28,12 +28,12 @@ namespace brariDex
         /// Konstruktor
         /// </summary>
         public CPOwn() :
-            base((int)eLCPRoot.classID.CPOwn)
+            base(eLCPRoot.classID.CPOwn)
         {
         }
 
         public CPOwn(bool isnull) :
-            base((int)eLCPRoot.classID.CPOwn)
+            base(eLCPRoot.classID.CPOwn)
         {
             this.is_null = isnull;
         }
@@ -250,7 +250,7 @@ namespace brariDex
         public override void Read(System.IO.BinaryReader r)
         {
             base.Read(r);
-            if (class_id != (int)eLCPRoot.classID.CPOwn) return;
+            if (class_id != eLCPRoot.classID.CPOwn) return;
             if (this.is_null) return;
             LoadFromBinary(r);
         }
@@ -306,7 +306,7 @@ namespace brariDex
         {
             if (obj == null) return false;
 
-            CPOwn o = obj as CPOwn;
+            CPOwn o = obj;
             if (o == null) return false;
 
             if ((this.is_null) || (o.is_null)) return false;

@@ -13,9 +13,9 @@ namespace brariDex
     [SqlUserDefinedType(Format.UserDefined, IsByteOrdered = true, MaxByteSize = -1, IsFixedLength = false)]
     public class CPRow : eLCPRoot, INullable, IBinarySerialize, IEquatable<CPRow>
     {
-        public const int Class_id = 61;
-        public CPRow() : base((int)eLCPRoot.classID.CPRow) { }
-	public CPRow(bool isnull) : base((int)eLCPRoot.classID.CPRow) { is_null = isnull; }
+        public const int Class_id = eLCPRoot.classID.CPRow;
+        public CPRow() : base(eLCPRoot.classID.CPRow) { }
+	public CPRow(bool isnull) : base(eLCPRoot.classID.CPRow) { is_null = isnull; }
 	public override eLCPRoot Duplicate()
 	{
 	    CPRow r = new CPRow();
@@ -86,7 +86,7 @@ namespace brariDex
 	public override void Read(System.IO.BinaryReader r)
 	{
 	    base.Read(r);
-	    if (class_id != (int)eLCPRoot.classID.CPRow)
+	    if (class_id != eLCPRoot.classID.CPRow)
 		return;
 	    if (is_null)
 		return;

@@ -12,9 +12,9 @@ namespace brariDex
     [SqlUserDefinedType(Format.UserDefined, IsByteOrdered = true, MaxByteSize = -1, IsFixedLength = false)]
     public class Doc : eLCPRoot, INullable, IBinarySerialize
     {
-        public const int Class_id = 24000;
-        public Doc() : base((int)eLCPRoot.classID.Doc) { Version = 2; }
-        public Doc(bool isnull) : base((int)eLCPRoot.classID.Doc) { is_null = isnull; Version = 2; }
+        public const int Class_id = eLCPRoot.classID.Doc;
+        public Doc() : base(eLCPRoot.classID.Doc) { Version = 2; }
+        public Doc(bool isnull) : base(eLCPRoot.classID.Doc) { is_null = isnull; Version = 2; }
         //--- parameter action ---
         static public readonly short action_insert = 1;
         static public readonly short action_update = 2;
@@ -108,7 +108,7 @@ namespace brariDex
         public override void Read(System.IO.BinaryReader r)
         {
             base.Read(r);
-            if (class_id != (int)eLCPRoot.classID.Doc)
+            if (class_id != eLCPRoot.classID.Doc)
                 return;
             if (is_null)
                 return;

@@ -9,7 +9,7 @@ namespace brariDex
     [SqlUserDefinedType(Format.UserDefined, IsByteOrdered = true, MaxByteSize = -1, IsFixedLength = false)]
     public class Osb : eLCPRoot, INullable, IBinarySerialize
     {
-        public const int Class_id = (int)eLCPRoot.classID.Osb;
+        public const int Class_id = eLCPRoot.classID.Osb;
         //keys
         public Int64? osb_key;
         public Int64? emt_key;
@@ -46,13 +46,13 @@ namespace brariDex
         /// Konstruktor
         /// </summary>
         public Osb() :
-            base((int)eLCPRoot.classID.Osb)
+            base(eLCPRoot.classID.Osb)
         {
             Version = 2;
         }
 
         public Osb(bool isnull) :
-            base((int)eLCPRoot.classID.Osb)
+            base(eLCPRoot.classID.Osb)
         {
             this.is_null = isnull;
             Version = 2;
@@ -175,7 +175,7 @@ namespace brariDex
         public override void Read(System.IO.BinaryReader r)
         {
             base.Read(r);
-            if (class_id != (int)eLCPRoot.classID.Osb) return;
+            if (class_id != eLCPRoot.classID.Osb) return;
             if (this.is_null) return;
             LoadFromBinary(r);
         }
