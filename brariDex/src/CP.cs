@@ -14,7 +14,7 @@ namespace brariDex
     [Microsoft.SqlServer.Server.SqlUserDefinedType(Format.UserDefined, IsByteOrdered = true, MaxByteSize = -1, IsFixedLength = false)]
     public class CP : eLCPRoot, INullable, IBinarySerialize
     {
-        public const int Class_id = (int)eLCPRoot.classID.CP;
+        public const int Class_id = eLCPRoot.classID.CP;
 
         //---
         public List<CPOwn> cpown = new List<CPOwn>();
@@ -28,12 +28,12 @@ namespace brariDex
         /// Konstruktor
         /// </summary>
         public CP() :
-            base((int)eLCPRoot.classID.CP)
+            base(eLCPRoot.classID.CP)
         {
         }
 
         public CP(bool isnull) :
-            base((int)eLCPRoot.classID.CP)
+            base(eLCPRoot.classID.CP)
         {
             this.is_null = isnull;
         }
@@ -145,11 +145,11 @@ namespace brariDex
                 pocCP = cpo.GetPocetCP();
                 if (with_check)
                 {
-                    Ems emt_row;
+                    Ems ems_row;
                     try
                     {
-                        emt_row = emt.Find(aaa => aaa.ems.Exists(bbb => bbb.ems_key == cpo.GetEmsKey()))
-                                .ems.Find(ccc => ccc.ems_key == cpo.GetEmsKey());
+                        ems_row = emt.Find(e => e.ems.Exists(em => em.ems_key == cpo.GetEmsKey()))
+                                .ems.Find(em => em.ems_key == cpo.GetEmsKey());
                     }
                     catch
                     {
@@ -160,7 +160,7 @@ namespace brariDex
                         if (cpr.pocet != pocCP)
                             return "Nekonzistencia počtov v riadkoch vlastníctva";
 
-                    if (emt_row.typregcp == ci.typregcp_cislo)
+                    if (ems_row.typregcp == ci.typregcp_cislo)
                         if (cpo.GetPocetCPCis() != pocCP) 
                             return "Súčet počtov uvedených pri číslach CP nezodpovedá počtu v riadkoch vlastníctva";
                 }
@@ -178,15 +178,15 @@ namespace brariDex
             foreach (CPOwn e in cpown)
                 o += "\n" + e.ToString();
 
-            string mj = "";
+            string emts = "";
             foreach (Emt em in emt)
-                mj += "\n" + em.ToString();
+                emts += "\n" + em.ToString();
 
-            string me = "";
+            string mjts = "";
             foreach (Mjt mm in mjt)
-                me += "\n" + mm.ToString();
+                mjts += "\n" + mm.ToString();
 
-            return "CP:[" + o + "\n" + mj + "\n" + me + " ]";
+            return "CP:[" + o + "\n" + emts + "\n" + mjts + " ]";
         }
 
         public bool IsNull
@@ -227,7 +227,7 @@ namespace brariDex
         public override void Read(System.IO.BinaryReader r)
         {
             base.Read(r);
-            if (class_id != (int)eLCPRoot.classID.CP) return;
+            if (class_id != eLCPRoot.classID.CP) return;
             if (this.is_null) return;
             LoadFromBinary(r);
         }
