@@ -10,7 +10,7 @@ namespace brariDex
     [SqlUserDefinedType(Format.UserDefined, IsByteOrdered = true, MaxByteSize = -1, IsFixedLength = false)]
     public class Emt : eLCPRoot, INullable, IBinarySerialize
     {
-        public const Int32 Class_id = 40;
+        public const Int32 Class_id = classID.Emt;
 
         public long? emt_key;
         public String id;
@@ -37,11 +37,11 @@ namespace brariDex
         public List<Ems> ems = new List<Ems>();
         public int? emt_flg;
 
-        public Emt() : base(40)
+        public Emt() : base(Class_id)
         {
             Version = 2; //emt_flg
         }
-        public Emt(bool isnull) : base(40)
+        public Emt(bool isnull) : base(Class_id)
         {
             is_null = isnull;
             Version = 2; //emt_flg
@@ -49,39 +49,39 @@ namespace brariDex
 
         public override eLCPRoot Duplicate()
         {
-            Emt rap_new;
-            rap_new = new Emt();
-            CopyTo(rap_new);
+            Emt r;
+            r = new Emt();
+            CopyTo(r);
 
-            rap_new.emt_key = emt_key;
-            rap_new.id = id;
-            rap_new.tpreos = tpreos;
-            rap_new.sasub = sasub;
-            rap_new.kost = kost;
-            rap_new.name = name;
-            rap_new.adr_kost = adr_kost;
-            rap_new.adr_ul = adr_ul;
-            rap_new.adr_ms = adr_ms;
-            rap_new.adr_psc = adr_psc;
-            rap_new.id_dic = id_dic;
-            rap_new.id_dph = id_dph;
-            rap_new.zak_ima = zak_ima;
-            rap_new.zak_ima_mena = zak_ima_mena;
-            rap_new.tm_ins = tm_ins;
-            rap_new.tm_upd = tm_upd;
-            rap_new.tm_del = tm_del;
-            rap_new.notice = notice;
-            rap_new.emt_chng_key = emt_chng_key;
-            rap_new.slz_key = slz_key;
-            rap_new.internal_note = internal_note;
-            rap_new.emt_flg = emt_flg;
+            r.emt_key = emt_key;
+            r.id = id;
+            r.tpreos = tpreos;
+            r.sasub = sasub;
+            r.kost = kost;
+            r.name = name;
+            r.adr_kost = adr_kost;
+            r.adr_ul = adr_ul;
+            r.adr_ms = adr_ms;
+            r.adr_psc = adr_psc;
+            r.id_dic = id_dic;
+            r.id_dph = id_dph;
+            r.zak_ima = zak_ima;
+            r.zak_ima_mena = zak_ima_mena;
+            r.tm_ins = tm_ins;
+            r.tm_upd = tm_upd;
+            r.tm_del = tm_del;
+            r.notice = notice;
+            r.emt_chng_key = emt_chng_key;
+            r.slz_key = slz_key;
+            r.internal_note = internal_note;
+            r.emt_flg = emt_flg;
             //v 2
-            rap_new.ems = new List<Ems>();
+            r.ems = new List<Ems>();
             foreach (Ems em in ems)
             {
-                rap_new.ems.Add((Ems)em.Duplicate());
+                r.ems.Add((Ems)em.Duplicate());
             }
-            return rap_new;
+            return r;
         }
 
         public Emt SetValues(
@@ -226,8 +226,7 @@ namespace brariDex
         {
             get
             {
-                Emt populated = new Emt();
-                return populated;
+                return new Emt();
             }
         }
         /// <summary>
@@ -345,7 +344,7 @@ namespace brariDex
     [SqlUserDefinedType(Format.UserDefined, IsByteOrdered = true, MaxByteSize = -1, IsFixedLength = false)]
     public class Mjt : eLCPRoot, INullable, IBinarySerialize
     {
-        public const Int32 Class_id = 50;
+        public const Int32 Class_id = classID.Mjt;
 
         public long? mjt_key;
         public long? emt_key;
@@ -370,12 +369,12 @@ namespace brariDex
         public String internal_note;
         public Int16? reg_opt;
 
-        public Mjt() : base(50)
+        public Mjt() : base(Class_id)
         {
             Version = 2; //reg_opt
         }
 
-        public Mjt(bool isnull) : base(50)
+        public Mjt(bool isnull) : base(Class_id)
         {
             is_null = isnull;
             Version = 2; //reg_opt
@@ -383,32 +382,32 @@ namespace brariDex
 
         public override eLCPRoot Duplicate()
         {
-            Mjt rws_new;
-            rws_new = new Mjt();
-            CopyTo(rws_new);
-            rws_new.mjt_key = mjt_key;
-            rws_new.emt_key = emt_key;
-            rws_new.id = id;
-            rws_new.tpreos = tpreos;
-            rws_new.sasub = sasub;
-            rws_new.kost = kost;
-            rws_new.name = name;
-            rws_new.fname = fname;
-            rws_new.btitle = btitle;
-            rws_new.etitle = etitle;
-            rws_new.adr_kost = adr_kost;
-            rws_new.adr_ul = adr_ul;
-            rws_new.adr_ms = adr_ms;
-            rws_new.adr_psc = adr_psc;
-            rws_new.tm_ins = tm_ins;
-            rws_new.tm_upd = tm_upd;
-            rws_new.tm_del = tm_del;
-            rws_new.notice = notice;
-            rws_new.mjt_chng_key = mjt_chng_key;
-            rws_new.slz_key = slz_key;
-            rws_new.internal_note = internal_note;
-            rws_new.reg_opt = reg_opt;
-            return rws_new;
+            Mjt r;
+            r = new Mjt();
+            CopyTo(r);
+            r.mjt_key = mjt_key;
+            r.emt_key = emt_key;
+            r.id = id;
+            r.tpreos = tpreos;
+            r.sasub = sasub;
+            r.kost = kost;
+            r.name = name;
+            r.fname = fname;
+            r.btitle = btitle;
+            r.etitle = etitle;
+            r.adr_kost = adr_kost;
+            r.adr_ul = adr_ul;
+            r.adr_ms = adr_ms;
+            r.adr_psc = adr_psc;
+            r.tm_ins = tm_ins;
+            r.tm_upd = tm_upd;
+            r.tm_del = tm_del;
+            r.notice = notice;
+            r.mjt_chng_key = mjt_chng_key;
+            r.slz_key = slz_key;
+            r.internal_note = internal_note;
+            r.reg_opt = reg_opt;
+            return r;
         }
 
         [return: SqlFacet(MaxSize = -1)]
@@ -459,8 +458,7 @@ namespace brariDex
         {
             get
             {
-                Mjt populated = new Mjt();
-                return populated;
+                return new Mjt();
             }
         }
         /// <summary>
@@ -591,30 +589,30 @@ namespace brariDex
     [SqlUserDefinedType(Format.UserDefined, IsByteOrdered = true, MaxByteSize = -1, IsFixedLength = false)]
     public class MjtEmt : eLCPRoot, INullable, IBinarySerialize
     {
-        public const Int32 Class_id = 51;
+        public const Int32 Class_id = classID.MjtEmt;
         public Mjt mjt = new Mjt(false);
         public List<Emt> emt = new List<Emt>();
 
-        public MjtEmt() : base(51)
+        public MjtEmt() : base(Class_id)
         {
         }
 
-        public MjtEmt(bool isnull) : base(51)
+        public MjtEmt(bool isnull) : base(Class_id)
         {
             is_null = isnull;
         }
         public override eLCPRoot Duplicate()
         {
-            MjtEmt rws_new;
-            rws_new = new MjtEmt();
-            CopyTo(rws_new);
-            rws_new.mjt = (Mjt)mjt.Duplicate();
-            rws_new.emt = new List<Emt>();
+            MjtEmt r;
+            r = new MjtEmt();
+            CopyTo(r);
+            r.mjt = (Mjt)mjt.Duplicate();
+            r.emt = new List<Emt>();
             foreach (Emt e in emt)
             {
-                rws_new.emt.Add((Emt)e.Duplicate());
+                r.emt.Add((Emt)e.Duplicate());
             }
-            return rws_new;
+            return r;
         }
 
         /// <summary>
@@ -702,8 +700,7 @@ namespace brariDex
         {
             get
             {
-                MjtEmt populated = new MjtEmt();
-                return populated;
+                return new MjtEmt();
             }
         }
         /// <summary>
