@@ -139,7 +139,6 @@ namespace brariDex
 			w.Write(BinWrite(old));
 			if (Version < 3) return;
 			w.Write(BinWrite(cp_ix));
-			int version = Version; 
 		}
 		//------------------------------------------------
 		protected override void LoadFromBinary	(BinaryReader r)
@@ -153,7 +152,6 @@ namespace brariDex
 			old			= BinRead(r.ReadInt16() );
 			if (Version < 3) return;
 			cp_ix		= BinRead(r.ReadInt32());
-			int version = Version; 
 
 		}
 		#endregion
@@ -236,7 +234,6 @@ namespace brariDex
 		{ 
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Serialize(w.BaseStream, berr);
-			int version = Version; 
 		}
 		//------------------------------------------------
 		protected override void LoadFromBinary	(BinaryReader r)
@@ -244,7 +241,6 @@ namespace brariDex
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new UdtBinder();
 			berr = (List<BErr>)bf.Deserialize(r.BaseStream);
-			int version = Version; 
 		}
 		#endregion  
 		//------------------------------------------------

@@ -97,7 +97,6 @@ namespace brariDex
 			w.Write(BinWrite(usr_exp)); 
 			w.Write(BinWrite(file_exp)); 
 			w.Write(BinWrite(notice)); 
-			int version = Version; 
 		}
 		//------------------------------------------------
 		protected override void LoadFromBinary	(BinaryReader r)
@@ -108,7 +107,6 @@ namespace brariDex
 			usr_exp 	= BinRead(r.ReadInt32() );
 			file_exp	= BinRead(r.ReadString());
 			notice		= BinRead(r.ReadString());
-			int version = Version; 
 		}
 		#endregion
 	 
@@ -262,7 +260,6 @@ namespace brariDex
 			w.Write(BinWrite((int?)(ft_id_gen ?? ci.fa_ft_id_next_exp)));
 			if (Version <= 3) return;
 			fle.Write(w);
-			int version = Version; 
 		}
 		//------------------------------------------------
 		protected override void LoadFromBinary	(BinaryReader r)
@@ -293,7 +290,6 @@ namespace brariDex
 			ft_id_gen = BinRead(r.ReadInt32()) ?? ci.fa_ft_id_next_exp;
 			if (Version <= 3) return;
 			fle.Read(r);
-			int version = Version; 
 		}
 		#endregion
 

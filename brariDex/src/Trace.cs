@@ -222,7 +222,6 @@ namespace brariDex
             eLCPRoot_xml = r.ReadString();
             Rids.Read(r);
             Ctx.Read(r);
-            int version = Version;
         }
         protected override void SaveToBinary(System.IO.BinaryWriter w)
         {
@@ -242,7 +241,6 @@ namespace brariDex
             Rids.Write(w);
             if (Ctx == null)  Ctx = ctx.Null;
             Ctx.Write(w);
-            int version = Version;
         }
         #endregion SERIAL AND DESERIAL
         #region SQLMETHODS
@@ -460,7 +458,7 @@ namespace brariDex
                 }
                 catch (Exception ex)
                 {
-                    Trace tr = new Trace("pSaveAndGetTraces", 1000, "exception move traces from stack to tables", null, ex);
+                    Trace tr = new Trace("pSaveAndGetTraces", (int)State.Exception, "exception move traces from stack to tables", null, ex);
                     tr.Log();
                     if (put_cmd.Transaction != null)
                     {
@@ -497,7 +495,7 @@ namespace brariDex
                     }
                     catch (Exception ex)
                     {
-                        Trace tr = new Trace("pSaveAndGetTraces", 1000, "exception delete or get traces or logs from from tables", null, ex);
+                        Trace tr = new Trace("pSaveAndGetTraces", (int)State.Exception, "exception delete or get traces or logs from from tables", null, ex);
                         tr.Log();
                         throw;
                     }
@@ -545,7 +543,7 @@ namespace brariDex
         /// <param name="msg_ctx">Caller provided Context</param>
         public static ctx GetCtx(ctx msg_ctx)
         {
-            // Это вызов из SQL-процедуры
+            // This is a call from a SQL procedure
             if (SqlContext.IsAvailable || (msg_ctx != null && !msg_ctx.IsNull)) return msg_ctx;
             if (_thread_ctx != null && !_thread_ctx.is_null) return new ctx(_thread_ctx);
             if (_default_ctx != null && !_default_ctx.is_null)

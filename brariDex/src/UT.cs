@@ -128,7 +128,6 @@ namespace brariDex
 			w.Write(BinWrite(notice)); 
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Serialize(w.BaseStream, atr);
-			int version = Version; 
 		}
 		//------------------------------------------------
 		protected override void LoadFromBinary	(BinaryReader r)
@@ -148,7 +147,6 @@ namespace brariDex
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new UdtBinder();
 			atr = (List<UTAP>)bf.Deserialize(r.BaseStream);
-			int version = Version; 
 		}
 		#endregion
 

@@ -88,14 +88,12 @@ namespace brariDex
 		{
 			w.Write(BinWrite(name )); 
 			w.Write(BinWrite(value)); 
-			int version = Version; 
 		}
 		//------------------------------------------------
 		protected override void LoadFromBinary	(BinaryReader r)
 		{
 			name	= BinRead(r.ReadString() );
 			value	= BinRead(r.ReadString() );
-			int version = Version; 
 		}
 		#endregion
 	}
