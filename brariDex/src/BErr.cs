@@ -23,10 +23,10 @@ namespace brariDex
 
 		#region constructors
 		//------------------------------------------------
-		public BErr() : base ((int)classID.BErr)
+		public BErr() : base (classID.BErr)
 		{Version = 3;}
 		//------------------------------------------------
-		public BErr(string subj, Trace.State stat, string notic, long? ok, long? mk)	: base ((int)classID.BErr)
+		public BErr(string subj, Trace.State stat, string notic, long? ok, long? mk)	: base (classID.BErr)
 		{
 			Version		= 3;
 			is_null		= false;
@@ -38,7 +38,7 @@ namespace brariDex
 		}
 		//------------------------------------------------
 		public BErr(string subj, Trace.State stat, string notic, long? ok, long? mk, 
-				    short? oldcp)	: base ((int)classID.BErr)
+				    short? oldcp)	: base (classID.BErr)
 		{
 			Version		= 3;
 			is_null		= false;
@@ -51,7 +51,7 @@ namespace brariDex
 		}
 		//------------------------------------------------
 		public BErr(string subj, Trace.State stat, string notic, long? ok, long? mk, 
-				    short? oldcp, int? cpix)	: base ((int)classID.BErr)
+				    short? oldcp, int? cpix)	: base (classID.BErr)
 		{
 			Version		= 3;
 			is_null		= false;
@@ -122,7 +122,7 @@ namespace brariDex
 		public override void Read(BinaryReader r)
 		{
 			base.Read(r);
-			if (class_id != (int)classID.BErr) return;
+			if (class_id != classID.BErr) return;
 
 			if (IsNull)	return;
 			LoadFromBinary(r);
@@ -168,10 +168,10 @@ namespace brariDex
 
 		#region constructors
 		//------------------------------------------------
-		public BErrList() : base ((int)classID.BErrList)
+		public BErrList() : base (classID.BErrList)
 		{}
 		//------------------------------------------------
-		public BErrList(bool isnull)  : base ((int)classID.BErrList)
+		public BErrList(bool isnull)  : base (classID.BErrList)
 		{
 			is_null = isnull; 
 		}
@@ -225,7 +225,7 @@ namespace brariDex
 		public override void Read(BinaryReader r)
 		{
 			base.Read(r);
-			if (class_id != (int)classID.BErrList) return;
+			if (class_id != classID.BErrList) return;
 			if (IsNull)	return;
 			LoadFromBinary(r);
 		}
@@ -247,7 +247,7 @@ namespace brariDex
 		public BErr		GetErr(SqlInt32 ix) 
 		{
 			if (ix.IsNull || berr == null || berr.Count <= (int)ix || (int)ix < 0) return BErr.Null;
-			return (BErr)berr[(int)ix];
+			return berr[(int)ix];
 		}
 		//------------------------------------------------
 		public BErrList	SetErr(BErr er, SqlInt32 ix) 

@@ -22,10 +22,10 @@ namespace brariDex
 
 		#region constructors
 		//------------------------------------------------
-		public FTExp() : base ((int)classID.FTExp)
+		public FTExp() : base (classID.FTExp)
 		{}
 		//------------------------------------------------
-		public FTExp(bool isnull)  : base ((int)classID.FTExp)
+		public FTExp(bool isnull)  : base (classID.FTExp)
 		{
 			is_null = isnull; 
 		}
@@ -84,7 +84,7 @@ namespace brariDex
 		public override void Read(BinaryReader r)
 		{
 			base.Read(r);
-			if (class_id != (int)classID.FTExp) return;
+			if (class_id != classID.FTExp) return;
 			if (IsNull)	return;
 			LoadFromBinary(r);
 		}
@@ -141,10 +141,10 @@ namespace brariDex
 
 		#region constructors
 		//------------------------------------------------
-		public FT() : base ((int)classID.FT)
+		public FT() : base (classID.FT)
 		{Version = 4;}
 		//------------------------------------------------
-		public FT(bool isnull)  : base ((int)classID.FT)
+		public FT(bool isnull)  : base (classID.FT)
 		{
 			is_null = isnull; 
 			Version = 4;
@@ -228,7 +228,7 @@ namespace brariDex
 		public override void Read(BinaryReader r)
 		{
 			base.Read(r);
-			if (class_id != (int)classID.FT) return;
+			if (class_id != classID.FT) return;
 			if (IsNull)	return;
 			LoadFromBinary(r);
 		}
@@ -304,7 +304,7 @@ namespace brariDex
 		public UT	GetUT(SqlInt32 ix) 
 		{
 			if (ix.IsNull || uts == null || uts.Count <= (int)ix || (int)ix < 0) return UT.Null;
-			return (UT)uts[(int)ix];
+			return uts[(int)ix];
 		}
 		//------------------------------------------------
 		public FT	SetUT(UT ut, SqlInt16 ix) 

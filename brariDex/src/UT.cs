@@ -31,10 +31,10 @@ namespace brariDex
 
 		#region constructors
 		//------------------------------------------------
-		public UT() : base ((int)classID.UT)
+		public UT() : base (classID.UT)
 		{}
 		//------------------------------------------------
-		public UT(bool isnull)  : base ((int)classID.UT)
+		public UT(bool isnull)  : base (classID.UT)
 		{
 			is_null = isnull; 
 		}
@@ -108,7 +108,7 @@ namespace brariDex
 		public override void Read(BinaryReader r)
 		{
 			base.Read(r);
-			if (class_id != (int)classID.UT) return;
+			if (class_id != classID.UT) return;
 			if (IsNull)	return;
 			LoadFromBinary(r);
 		}

@@ -17,15 +17,15 @@ namespace brariDex
 
 		#region constructors
 		//------------------------------------------------
-		public UTAP() : base ((int)classID.UTAP)
+		public UTAP() : base (classID.UTAP)
 		{}
 		//------------------------------------------------
-		public UTAP(bool isnull)  : base ((int)classID.UTAP)
+		public UTAP(bool isnull)  : base (classID.UTAP)
 		{
 			is_null = isnull; 
 		}
 		//------------------------------------------------
-		public UTAP(string _name, string _value)  : base ((int)classID.UTAP)
+		public UTAP(string _name, string _value)  : base (classID.UTAP)
 		{
 			is_null	= false;
 			name	= _name;
@@ -79,7 +79,7 @@ namespace brariDex
 		public override void Read(BinaryReader r)
 		{
 			base.Read(r);
-			if (class_id != (int)classID.UTAP) return;
+			if (class_id != classID.UTAP) return;
 			if (IsNull)	return;
 			LoadFromBinary(r);
 		}

@@ -16,8 +16,8 @@ namespace brariDex
     public class Usr : eLCPRoot, INullable, IBinarySerialize
     {
 	public const int Class_id = 52000;
-	public Usr() : base((int)eLCPRoot.classID.Usr) { Version = 2; }
-	public Usr(bool isnull) : base((int)eLCPRoot.classID.Usr) { is_null = isnull; Version = 2; }
+	public Usr() : base(eLCPRoot.classID.Usr) { Version = 2; }
+	public Usr(bool isnull) : base(eLCPRoot.classID.Usr) { is_null = isnull; Version = 2; }
 	public override eLCPRoot Duplicate()
 	{
 	    Usr r = new Usr();
@@ -103,7 +103,7 @@ namespace brariDex
 	public override void Read(System.IO.BinaryReader r)
 	{
 	    base.Read(r);
-	    if (class_id != (int)eLCPRoot.classID.Usr)
+	    if (class_id != eLCPRoot.classID.Usr)
 		return;
 	    if (is_null)
 		return;
