@@ -9,7 +9,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 namespace brariDex
 {
     //-----------
-    // класс данных для пользователей
+    // data class for users
     //-----------
     [Serializable]
     [SqlUserDefinedType(Format.UserDefined, IsByteOrdered = true, MaxByteSize = -1, IsFixedLength = false)]
@@ -22,7 +22,7 @@ namespace brariDex
 	{
 	    Usr r = new Usr();
 	    CopyTo(r);
-	    // делаем копии аргументов
+	    // copy the fields
 	    r.ug_key = ug_key;
 	    r.login_group = login_group;
 	    r.owner = owner;
@@ -75,8 +75,7 @@ namespace brariDex
 	{
 	    get
 	    {
-		Usr h = new Usr();
-		return h;
+		return new Usr();
 	    }
 	}
 	public static Usr Parse(SqlString s)
@@ -197,7 +196,7 @@ namespace brariDex
 	public List<int> prv_revoked = new List<int>();
 	public List<int> ug_add = new List<int>();
 	public List<int> ug_rem = new List<int>();
-	// зберігаються в прикладному коді, а не в БД
+	// kept in the application code, not in the DB
 	public Int16? sec_type;
 	public String sec_crt_thb;
 	public String sec_crt_desc;
