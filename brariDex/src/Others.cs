@@ -297,7 +297,7 @@ namespace brariDex
                 foreach (long emt_key in (from aaa in ds.Tables[2].Rows.Cast<DataRow>() select ToLong(aaa, "emt_key"))
                         .Distinct().Where(bbb => bbb != null).ToArray())
                 {
-                    Emt emt = GetEmt(cp_old, ds.Tables[2], (long)emt_key);
+                    Emt emt = GetEmt(cp_old, ds.Tables[2], emt_key);
                     if (emt != null)
                     {
                         cp_old.emt.Add(emt);
@@ -322,7 +322,7 @@ namespace brariDex
             {
                 // Any failure is logged and mapped to ci.err_exception instead of being thrown
                 // back to SQL Server.
-                Trace trace = new Trace("mgr_FillB33CPForDel", 1000, "exception fill CP..", null, ex);
+                Trace trace = new Trace("mgr_FillB33CPForDel", (int)Trace.State.Exception, "exception fill CP..", null, ex);
                 trace.Log();
                 return ci.err_exception;
             }
@@ -390,7 +390,7 @@ namespace brariDex
             }
             catch (System.Exception ex)
             {
-                Trace trace = new Trace("mgr_fFillCPCIS", 1000, "exception fill Own..", null, ex);
+                Trace trace = new Trace("mgr_fFillCPCIS", (int)Trace.State.Exception, "exception fill Own..", null, ex);
                 trace.Log();
                 return CPOwn.Null;
             }
@@ -459,7 +459,7 @@ namespace brariDex
 
             // A null typreg is treated as ci.typregcp_cislo, so certificate numbers are loaded in
             // that case.
-            if ((typreg ?? ci.typregcp_cislo) != ci.typregcp_cislo) return 0;
+            if ((typreg ?? ci.typregcp_cislo) != ci.typregcp_cislo) return ci.err_success;
 
             if (!SqlContext.IsAvailable)
             {
@@ -509,12 +509,12 @@ namespace brariDex
 
                     own_t.cis.Add(cpc);
                 }
-                return 0;
+                return ci.err_success;
 
             }
             catch (System.Exception ex)
             {
-                Trace trace = new Trace("pReorganizeOwn", 1000, "exception fill Own..", null, ex);
+                Trace trace = new Trace("pReorganizeOwn", (int)Trace.State.Exception, "exception fill Own..", null, ex);
                 trace.Log();
                 return ci.err_exception;
             }
@@ -537,7 +537,7 @@ namespace brariDex
         {
             if ((from aaa in own.cprow select aaa).Count() == 0)
             {
-                Trace trace = new Trace("fFillCPCIS", 4, "CPOwn nemá žiadny CPRow ");
+                Trace trace = new Trace("fFillCPCIS", (int)Trace.State.Error, "CPOwn nemá žiadny CPRow ");
                 trace.Log();
                 return own;
             }
@@ -595,7 +595,7 @@ namespace brariDex
             }
             catch (System.Exception ex)
             {
-                Trace trace = new Trace("fFillCPCIS", 1000, "exception fill Own..", null, ex);
+                Trace trace = new Trace("fFillCPCIS", (int)Trace.State.Exception, "exception fill Own..", null, ex);
                 trace.Log();
                 return CPOwn.Null;
             }
@@ -615,14 +615,14 @@ namespace brariDex
         {
             if ((from aaa in own.cprow select aaa).Count() == 0)
             {
-                Trace trace = new Trace("pSelectCPCis", 4, "CPOwn nemá žiadny CPRow ");
+                Trace trace = new Trace("pSelectCPCis", (int)Trace.State.Error, "CPOwn nemá žiadny CPRow ");
                 trace.Log();
                 return ci.err_error;
             }
 
             if (!SqlContext.IsAvailable)
             {
-                Trace trace = new Trace("pSelectCPCis", 4, "No connection ");
+                Trace trace = new Trace("pSelectCPCis", (int)Trace.State.Error, "No connection ");
                 trace.Log();
                 return ci.err_error;
             }
@@ -676,12 +676,12 @@ namespace brariDex
 
                 SqlContext.Pipe.SendResultsEnd();
 
-                return 0;
+                return ci.err_success;
 
             }
             catch (System.Exception ex)
             {
-                Trace trace = new Trace("pSelectCPCis", 1000, "exception fill Own..", null, ex);
+                Trace trace = new Trace("pSelectCPCis", (int)Trace.State.Exception, "exception fill Own..", null, ex);
                 trace.Log();
                 return ci.err_exception;
             }
@@ -735,12 +735,12 @@ namespace brariDex
                             b56.SetMjtKey(old_key, new_key);
                     }
                 }
-                return 0;
+                return ci.err_success;
 
             }
             catch (System.Exception ex)
             {
-                Trace trace = new Trace("IUMSetMjkKey_b56", 1000, "exception ..", null, ex);
+                Trace trace = new Trace("IUMSetMjkKey_b56", (int)Trace.State.Exception, "exception ..", null, ex);
                 trace.Log();
                 return ci.err_exception;
             }
@@ -789,12 +789,12 @@ namespace brariDex
                         b34.SetMjtKey(old_key, new_key);
                     }
                 }
-                return 0;
+                return ci.err_success;
 
             }
             catch (System.Exception ex)
             {
-                Trace trace = new Trace("IUMSetMjkKey_b34", 1000, "exception ..", null, ex);
+                Trace trace = new Trace("IUMSetMjkKey_b34", (int)Trace.State.Exception, "exception ..", null, ex);
                 trace.Log();
                 return ci.err_exception;
             }
@@ -843,12 +843,12 @@ namespace brariDex
                         b03.SetMjtKey(old_key, new_key);
                     }
                 }
-                return 0;
+                return ci.err_success;
 
             }
             catch (System.Exception ex)
             {
-                Trace trace = new Trace("IUMSetMjkKey_b03", 1000, "exception ..", null, ex);
+                Trace trace = new Trace("IUMSetMjkKey_b03", (int)Trace.State.Exception, "exception ..", null, ex);
                 trace.Log();
                 return ci.err_exception;
             }
@@ -867,12 +867,12 @@ namespace brariDex
         internal static bool GetCisValue(SqlConnection con, string[] cis, string[] value, out string[] descr)
         {
 
-            List<String> somelist = new List<string>();
+            List<String> descr_list = new List<string>();
             for (int i = 0; i < cis.Count() ; i++)
             {
-                somelist.Add("[" + value[i] + "]");
+                descr_list.Add("[" + value[i] + "]");
             }
-            descr = somelist.ToArray();
+            descr = descr_list.ToArray();
  
             SqlCommand cmd = new SqlCommand();
             SqlDataAdapter da = new SqlDataAdapter();
@@ -902,15 +902,15 @@ namespace brariDex
                 // rows.
                 for (int i = 0; i < dsres.Tables.Count; i++)
                 {
-                    if (dsres.Tables[i].Rows.Count > 0) somelist[i] = (string)dsres.Tables[i].Rows[0].ItemArray[0];
+                    if (dsres.Tables[i].Rows.Count > 0) descr_list[i] = (string)dsres.Tables[i].Rows[0].ItemArray[0];
                 }
-                descr = somelist.ToArray();
+                descr = descr_list.ToArray();
 
                 return true;
             }
             catch (System.Exception ex)
             {
-                Trace trace = new Trace("GetCisValue", 1000, "" + sql, null, ex);
+                Trace trace = new Trace("GetCisValue", (int)Trace.State.Exception, "" + sql, null, ex);
                 trace.Log();
                 return false;
             }
@@ -998,7 +998,7 @@ namespace brariDex
             }
             catch (System.Exception ex)
             {
-                Trace trace = new Trace("PutA10Desc", 1000, "exception .." + ((sql ?? "sql:null")), null, ex);
+                Trace trace = new Trace("PutA10Desc", (int)Trace.State.Exception, "exception .." + ((sql ?? "sql:null")), null, ex);
                 trace.Log();
                 return ci.err_exception;
             }
@@ -1117,7 +1117,7 @@ namespace brariDex
             }
             catch (System.Exception ex)
             {
-                Trace trace = new Trace("A10AddMjt", 1000, sql, null, ex);
+                Trace trace = new Trace("A10AddMjt", (int)Trace.State.Exception, sql, null, ex);
                 trace.Log();
                 // On failure the whole list is rebuilt from the values held in dm, with codes
                 // shown through GetCisValue.
@@ -1179,7 +1179,7 @@ namespace brariDex
                         }
                         catch (System.Exception ex)
                         {
-                            Trace trace = new Trace("A10AddMjtReg", 1000, "exception ..", null, ex);
+                            Trace trace = new Trace("A10AddMjtReg", (int)Trace.State.Exception, "exception ..", null, ex);
                             trace.Log();
                             ret.Add("Pri vytvorení výpisu sa vyskytla chyba : " + ex.Message);  
                         }                      
@@ -1197,7 +1197,7 @@ namespace brariDex
                         }
                         catch (System.Exception ex)
                         {
-                            Trace trace = new Trace("A10AddMjtReg", 1000, "exception ..", null, ex);
+                            Trace trace = new Trace("A10AddMjtReg", (int)Trace.State.Exception, "exception ..", null, ex);
                             trace.Log();
                             ret.Add("Pri vytvorení výpisu sa vyskytla chyba : " + ex.Message);
                         }
