@@ -37,7 +37,6 @@ namespace eLCPXml
         {
             if (gridCP.SelectedObject == null) return;
 
-            var ix = gridCP.IndexOf(gridCP.SelectedObject);
             gridCP.RebuildColumns();
         }
 
@@ -1544,8 +1543,6 @@ namespace eLCPXml
              }
              if (cis.Count() != cis.Distinct().Count() && DialogResult.OK != MessageBox.Show(Helper.DLG, "Niektoré z čísiel CP sú duplicitné\n\n Môžu byť duplicitné čísla vymazané ?", "eLCP - registrácia/prevod/zmena cenných papierov", MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2))
                  return false;
-             // This result is not used; deduplication is done again by the caller.
-             cis = cis.Distinct().ToArray();
 
              return true;
         }
@@ -1571,7 +1568,7 @@ namespace eLCPXml
             {
                 // Matches the pair in either order; long.MinValue stands in for a missing
                 // co-owner, so two nulls are equal.
-                var a = own.cprow.First(aaa => (aaa.mjt_key == mjt_key && (aaa.mjt_key_bpsv??long.MinValue) == (mjt_key_bpsv??long.MinValue)) || (aaa.mjt_key == (mjt_key_bpsv ?? long.MinValue) && (aaa.mjt_key_bpsv ?? long.MinValue) == mjt_key));
+                own.cprow.First(aaa => (aaa.mjt_key == mjt_key && (aaa.mjt_key_bpsv??long.MinValue) == (mjt_key_bpsv??long.MinValue)) || (aaa.mjt_key == (mjt_key_bpsv ?? long.MinValue) && (aaa.mjt_key_bpsv ?? long.MinValue) == mjt_key));
                 return true;
             }
             catch { return false; }
@@ -1581,7 +1578,7 @@ namespace eLCPXml
         {
             try
             {
-                var a = cp.mjt.First(aaa => aaa.mjt_key == mjt.mjt_key);
+                cp.mjt.First(aaa => aaa.mjt_key == mjt.mjt_key);
             }
             catch { cp.mjt.Add(mjt); }
         }
@@ -1776,7 +1773,7 @@ namespace eLCPXml
                     {
                         // First throws when no number repeats, so the message is added only when a
                         // duplicate exists.
-                        var cl1 = cl.First(aaa => cl.Where(bbb => bbb.cis == aaa.cis && bbb.Equals(aaa) == false).Count() > 0);
+                        cl.First(aaa => cl.Where(bbb => bbb.cis == aaa.cis && bbb.Equals(aaa) == false).Count() > 0);
                         sprl.Add(new Spr("Duplicita čísiel CP", Trace.State.Error, "Existujú duplicitné čísla CP", "Číslo CP"));
                     }
                 }
