@@ -366,7 +366,7 @@ namespace eLCPXml
             if (s.subtyp == CPShow.Type.Mjt)
             {
                 var row = s.sub as CPRow;
-                var own = s.own as CPOwn;
+                var own = s.own;
 
                 // Removing the last shareholder of an ownership removes the ownership itself,
                 // because an ownership with no rows cannot be kept.
@@ -435,7 +435,7 @@ namespace eLCPXml
 
             if (s.subtyp == CPShow.Type.CP_)
             {
-                var own = s.own as CPOwn;
+                var own = s.own;
 
                 // Double-click on the certificate-group row adds an empty certificate number whose
                 // count defaults to the issue lot, or 1 when there is no lot. It assumes emt[0]
@@ -452,7 +452,7 @@ namespace eLCPXml
             }
             if (s.subtyp == CPShow.Type.CP_CIS)
             {
-                var own = s.own as CPOwn;
+                var own = s.own;
 
                 // Asks for confirmation only when the number being removed is not empty; empty
                 // placeholders are removed without a prompt.
@@ -507,7 +507,7 @@ namespace eLCPXml
 
             // A number that appears in any other CPCis of the register is shown in red; comparing
             // with Equals excludes the entry itself.
-            if (cp.cpown.Where(aaa => aaa.cis.Where(bbb => bbb.cis == cis.cis && (bbb as Object).Equals(cis) == false).Count() > 0).Count() > 0)
+            if (cp.cpown.Where(aaa => aaa.cis.Where(bbb => bbb.cis == cis.cis && bbb.Equals(cis) == false).Count() > 0).Count() > 0)
                 { e.SubItem.BackColor = Color.FromArgb(255, 155, 155); return; }
         }
 
@@ -710,13 +710,12 @@ namespace eLCPXml
 
             if (so is CPShow)
             {
-                CPShow so1 = null;
-                so1 = (CPShow)so;
+                CPShow so1 = (CPShow)so;
                 if (so1.subtyp == CPShow.Type.CP_ || so1.subtyp == CPShow.Type.CP_CIS)
                 {
                     // Only the message is set here; Effect is left unchanged and the checks below
                     // are skipped.
-                    if (cp.emt[0].ems[0].typregcp != (int)ci.typregcp_cislo)
+                    if (cp.emt[0].ems[0].typregcp != ci.typregcp_cislo)
                     {
                         e.InfoMessage = "Emisia nie je registrovaná s číslami CP";
                         return;
@@ -947,7 +946,7 @@ namespace eLCPXml
                 return false;
             }
 
-            CPShow sc = so is CPShow ? (CPShow)so : (CPShow)null;
+            CPShow sc = so is CPShow ? (CPShow)so : null;
 
             if (_read_only == true && _is_one_ownership == true)
             {
@@ -1069,7 +1068,7 @@ namespace eLCPXml
             {
                 var own = (CPOwn)sc.sub;
 
-                if(sc.ems.typregcp != (int)ci.typregcp_cislo)
+                if(sc.ems.typregcp != ci.typregcp_cislo)
                 {
                     msg = "Cenné papiere danej emisie nie sú registrované";
                     return false;
@@ -1126,7 +1125,7 @@ namespace eLCPXml
                 }
             }
 
-            var sc = so is CPShow ? (CPShow)so : (CPShow)null;
+            var sc = so is CPShow ? (CPShow)so : null;
 
             if (so is MjtShow || sc.subtyp == CPShow.Type.Mjt || sc.subtyp == CPShow.Type.Mjt_BPSV)
             {
@@ -1140,7 +1139,7 @@ namespace eLCPXml
             if (sc.subtyp == CPShow.Type.Own)
             {
                 AddOwn(sc, tc);
-                if (RecalculateEqualsOwn(((CPShow)sc).own))
+                if (RecalculateEqualsOwn(sc.own))
                     this.CP = cp;
                 return;
             }
@@ -1148,7 +1147,7 @@ namespace eLCPXml
             if (sc.subtyp == CPShow.Type.CP_ || sc.subtyp == CPShow.Type.CP_CIS)
             {
                 AddCisCP(sc, tc);
-                if (RecalculateEqualsOwn(((CPShow)sc).own))
+                if (RecalculateEqualsOwn(sc.own))
                     this.CP = cp;
             }
         }
@@ -1249,7 +1248,7 @@ namespace eLCPXml
         {
             var mjt = sc is MjtShow ? (Mjt)(((MjtShow)sc).mjt).Duplicate() : (Mjt)((CPShow)sc).mjt.Duplicate();
             var mjt_bpsv = sc is MjtShow ? null : ((CPShow)sc).mjt_bpsv;
-            mjt_bpsv = (mjt_bpsv != null) ? (Mjt)mjt_bpsv.Duplicate() : (Mjt)null;
+            mjt_bpsv = (mjt_bpsv != null) ? (Mjt)mjt_bpsv.Duplicate() : null;
                                               
 
             // Copies are tied to the current issuer.
@@ -1455,7 +1454,7 @@ namespace eLCPXml
             if (cps.subtyp == CPShow.Type.Ems) return;
             if (cps.subtyp == CPShow.Type.Emt) return;
             
-            if (cps.ems.typregcp != (int)ci.typregcp_cislo) return;
+            if (cps.ems.typregcp != ci.typregcp_cislo) return;
 
             if (IsCPCisReadOnly == true) return;
 
@@ -1593,7 +1592,7 @@ namespace eLCPXml
             if (cp.ems == null)
                 return;
 
-            if (cp.ems.typregcp != (int)ci.typregcp_cislo)
+            if (cp.ems.typregcp != ci.typregcp_cislo)
                 return;
 
             // Same rule as in EditCPCis: each number counts its hcp_pocet, or 1 when unset.
@@ -1689,7 +1688,7 @@ namespace eLCPXml
                         sprl.Add(new Spr("Chýbajúca hodnota", Trace.State.Error, "Nie je zadaná emisia (2)", "Emisia"));
                         return false;
                     }
-                    if (ems.typregcp == (int)ci.typregcp_pocet)
+                    if (ems.typregcp == ci.typregcp_pocet)
                     {
                         var pocet = own.GetPocetCP();
                         // The count must be a multiple of the lot, e.g. lot 10 accepts 30 and
@@ -1713,7 +1712,7 @@ namespace eLCPXml
 
                     }
 
-                    if (ems.typregcp == (int)ci.typregcp_cislo)
+                    if (ems.typregcp == ci.typregcp_cislo)
                     {
                         
                         var pocet = (long?) own.cis.Sum(aaa => aaa.hcp_pocet??1);
@@ -1739,7 +1738,7 @@ namespace eLCPXml
                             sprl.Add(new Spr("Chybná hodnota", Trace.State.Error, "Nie zadaný žiadny CP", "Počet CP"));
                     }
 
-                    if (ems.typregcp == (int)ci.typregcp_bez)
+                    if (ems.typregcp == ci.typregcp_bez)
                     {
                         if (own.GetPocetCP().GetValueOrDefault() != 0 || own.cis.Count!= 0)
                             sprl.Add(new Spr("Chybná hodnota", Trace.State.Error, "Sú zadané CP pre registráciu bez čísiel a počtu", "Počet CP"));
@@ -1808,7 +1807,7 @@ namespace eLCPXml
                 return false;
             // Balancing needs exactly one issuer and one issue; otherwise typ is null and nothing
             // is done.
-            var typ = (cp != null && cp.emt != null && cp.emt.Count == 1 && cp.emt[0].ems != null && cp.emt[0].ems.Count == 1) ? cp.emt[0].ems[0].typregcp : (short?)null;
+            var typ = (cp != null && cp.emt != null && cp.emt.Count == 1 && cp.emt[0].ems != null && cp.emt[0].ems.Count == 1) ? cp.emt[0].ems[0].typregcp : null;
 
             if (equal_own == null || eo == null || eo.is_null==true)
                 return false;
