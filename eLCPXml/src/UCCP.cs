@@ -1582,17 +1582,17 @@ namespace eLCPXml
             catch { cp.mjt.Add(mjt); }
         }
 
-        internal void RefreshCisCPPocet(CPShow cp)
+        internal void RefreshCisCPPocet(CPShow cps)
         {
-            var own = cp.own;
+            var own = cps.own;
 
             if (own == null)
                 return;
 
-            if (cp.ems == null)
+            if (cps.ems == null)
                 return;
 
-            if (cp.ems.typregcp != ci.typregcp_cislo)
+            if (cps.ems.typregcp != ci.typregcp_cislo)
                 return;
 
             // Same rule as in EditCPCis: each number counts its hcp_pocet, or 1 when unset.
@@ -1654,22 +1654,22 @@ namespace eLCPXml
                     sprl.Add(new Spr("Chýbajúca hodnota", Trace.State.Error, "Nie sú prítomné všetky emisie", "Emisia"));
                 }
 
-                var Mono = new List<long?>();
+                var ml = new List<long?>();
 
                 // Unused shareholders are removed before counting, so those alone do not cause an
                 // error.
                 CPShow.DeleteObsoleteMjt(c, true);
 
-                Mono.Clear();
+                ml.Clear();
                 foreach (var own in c.cpown)
                 {
-                    Mono.AddRange(own.cprow.Select(aaa => aaa.mjt_key).Distinct());
-                    Mono.AddRange(own.cprow.Where(aaa => aaa.mjt_key_bpsv != null).Select(aaa => aaa.mjt_key_bpsv).Distinct());
+                    ml.AddRange(own.cprow.Select(aaa => aaa.mjt_key).Distinct());
+                    ml.AddRange(own.cprow.Where(aaa => aaa.mjt_key_bpsv != null).Select(aaa => aaa.mjt_key_bpsv).Distinct());
                 }
-                var Mono1 = Mono.Distinct().ToArray();
-                var Mono2 = c.mjt.Select(aaa => aaa.mjt_key).Distinct().ToArray();
+                var m1 = ml.Distinct().ToArray();
+                var m2 = c.mjt.Select(aaa => aaa.mjt_key).Distinct().ToArray();
 
-                if (Mono1.Count() != Mono2.Count())
+                if (m1.Count() != m2.Count())
                 {
                     sprl.Add(new Spr("Chýbajúca hodnota", Trace.State.Error, "Nie sú prítomní všetci akcionári", "Akcionári"));
                 }
