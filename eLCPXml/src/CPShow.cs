@@ -95,9 +95,9 @@ namespace eLCPXml
                     case Type.CP_CIS: return ciscp.cis ?? "";
                     case Type.Mjt:
                         // If the shareholder lookup or its id throws, "??" is shown.
-                        try { var aa = mjt.id; return aa; } catch { return "??"; }
+                        try { return mjt.id; } catch { return "??"; }
                     case Type.Mjt_BPSV:
-                        try { var aa11 = mjt.id; return aa11; } catch { return "??"; }
+                        try { return mjt.id; } catch { return "??"; }
                     default: return "";
                 }
             }
@@ -144,9 +144,9 @@ namespace eLCPXml
                     case Type.Emt: return ((Emt)sub).name ?? "";
                     case Type.Ems: return ((Ems)sub).skratka ?? "";
                     case Type.Mjt:
-                        try { var aa = Mjt.GetFullName(mjt); return aa; } catch { return "??"; }
+                        try { return Mjt.GetFullName(mjt); } catch { return "??"; }
                     case Type.Mjt_BPSV:
-                        try { var aa11 = Mjt.GetFullName(mjt); return aa11; } catch { return "??"; }
+                        try { return Mjt.GetFullName(mjt); } catch { return "??"; }
                     default: return "";
                 }
             }
@@ -311,20 +311,20 @@ namespace eLCPXml
                 if (subtyp == Type.Mjt_BPSV) try { var aaa = (CPRow)sub; return new Mjt[] { cp.mjt.First(bbb => bbb.mjt_key == aaa.mjt_key_bpsv) }; } catch { return new Mjt[0]; } else
                 if (subtyp == Type.Own)
                 {
-                    var lim = (CPOwn)sub;
-                    var xx = new List<brariDex.Mjt>();
+                    var own_ = (CPOwn)sub;
+                    var mjts_ = new List<Mjt>();
                     // Holder and beneficiary are added in one try. When the holder is missing,
                     // nothing from the row is added. When only the beneficiary is missing, the
                     // holder is still added. Distinct then removes shareholders shared by several
                     // rows.
-                    foreach (var aaa in lim.cprow)
+                    foreach (var aaa in own_.cprow)
                         try
                         {
-                            xx.Add(cp.mjt.First(bbb => bbb.mjt_key == aaa.mjt_key));
-                            xx.Add(cp.mjt.First(bbb => bbb.mjt_key == aaa.mjt_key_bpsv));
+                            mjts_.Add(cp.mjt.First(bbb => bbb.mjt_key == aaa.mjt_key));
+                            mjts_.Add(cp.mjt.First(bbb => bbb.mjt_key == aaa.mjt_key_bpsv));
                         }
                         catch { }
-                    return xx.Distinct().ToArray();
+                    return mjts_.Distinct().ToArray();
                 }
                 else
                     return new Mjt[0];
@@ -443,23 +443,23 @@ namespace eLCPXml
             }
             else if (cs.subtyp == Type.Mjt)
             {
-                var own = (CPRow)cs.sub;
+                var row = (CPRow)cs.sub;
                 // A holder row has exactly one child, its beneficiary, or none.
-                if (own.mjt_key_bpsv == null) return new CPShow[0];
-                return new List<CPShow>() { new CPShow(cp, own, Type.Mjt_BPSV) }.ToArray();
+                if (row.mjt_key_bpsv == null) return new CPShow[0];
+                return new List<CPShow>() { new CPShow(cp, row, Type.Mjt_BPSV) }.ToArray();
             }
             else
                 return new CPShow[0];
         }
 
         /// <summary>
-        /// Scans for unused and duplicated shareholders. When rr is false, unused ones are only
+        /// Scans for unused and duplicated shareholders. When remove is false, unused ones are only
         /// detected; duplicates are removed either way. Returns true if anything unused or
         /// duplicated was found, even when nothing was removed.
         /// </summary>
-        internal static bool DeleteObsoleteMjt(CP cp, bool rr)
+        internal static bool DeleteObsoleteMjt(CP cp, bool remove)
         {
-            var b_ = false;
+            var found = false;
             var mjtusedkeys = new List<long?>();
             foreach (var aaa in cp.cpown)
             {
@@ -472,22 +472,22 @@ namespace eLCPXml
             // not break the enumeration.
             foreach (var aaa in cp.mjt.Where(aaa => !mjtusedkeys.Contains(aaa.mjt_key)).ToArray())
             {
-                if (rr) cp.mjt.Remove(aaa);
-                b_ = true;
+                if (remove) cp.mjt.Remove(aaa);
+                found = true;
             }
             // Second pass: for each mjt_key that occurs more than once, keeps the first entry and
-            // removes the others. With rr false, unused entries are still in the list, so they
+            // removes the others. With remove false, unused entries are still in the list, so they
             // take part here too.
-            foreach (var ttt in cp.mjt.GroupBy(asd => asd.mjt_key).Where(asd => asd.Count() > 1).Select(asd => asd.Key).ToArray())
+            foreach (var mjt_key in cp.mjt.GroupBy(aaa => aaa.mjt_key).Where(g => g.Count() > 1).Select(g => g.Key).ToArray())
             {
-                var uuu = cp.mjt.First(aaa => aaa.mjt_key == ttt);
-                foreach (var aaa in cp.mjt.Where(aaa => aaa.mjt_key == ttt && !aaa.Equals(uuu)).ToArray())
+                var first = cp.mjt.First(aaa => aaa.mjt_key == mjt_key);
+                foreach (var aaa in cp.mjt.Where(aaa => aaa.mjt_key == mjt_key && !aaa.Equals(first)).ToArray())
                 {
                     cp.mjt.Remove(aaa);
-                    b_ = true;
+                    found = true;
                 }
             }
-            return b_;
+            return found;
         }
 
         public enum Type { Emt, Ems, Own, Mjt, CP_, CP_CIS, Mjt_BPSV }
