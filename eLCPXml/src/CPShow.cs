@@ -127,8 +127,8 @@ namespace eLCPXml
             {
                 switch (subtyp)
                 {
-                    case Type.Emt: var aa = (Emt)sub; return UCCis.GetCisDescription("sasub", aa.sasub);
-                    case Type.Ems: var aa1 = (Ems)sub; return UCCis.GetCisDescription("sasub", aa1.sasub);
+                    case Type.Emt: var emt_ = (Emt)sub; return UCCis.GetCisDescription("sasub", emt_.sasub);
+                    case Type.Ems: var ems_ = (Ems)sub; return UCCis.GetCisDescription("sasub", ems_.sasub);
                     case Type.Mjt: return UCCis.GetCisDescription("sasub", mjt.sasub);
                     case Type.Mjt_BPSV: return UCCis.GetCisDescription("sasub", mjt.sasub);
                     default: return "";
@@ -181,18 +181,18 @@ namespace eLCPXml
                     // With a change key the entity shows its insert time. Without one, the last
                     // update time stands in as the insert time, and tmupd stays null.
                     case Type.Emt:
-                        var aa = sub as Emt;
-                        if (aa.emt_chng_key != null) return aa.tm_ins; else return aa.tm_upd ?? aa.tm_ins;
+                        var emt_ = sub as Emt;
+                        if (emt_.emt_chng_key != null) return emt_.tm_ins; else return emt_.tm_upd ?? emt_.tm_ins;
                     case Type.Ems:
-                        var aa1 = sub as Ems;
-                        if (aa1.ems_chng_key != null) return aa1.tm_ins; else return aa1.tm_upd ?? aa1.tm_ins;
+                        var ems_ = sub as Ems;
+                        if (ems_.ems_chng_key != null) return ems_.tm_ins; else return ems_.tm_upd ?? ems_.tm_ins;
                     case Type.Mjt:
                         {
-                            var aa2 = mjt; if (aa2.mjt_chng_key != null) return aa2.tm_ins; else return aa2.tm_upd ?? aa2.tm_ins;
+                            var mjt_ = mjt; if (mjt_.mjt_chng_key != null) return mjt_.tm_ins; else return mjt_.tm_upd ?? mjt_.tm_ins;
                         }
                     case Type.Mjt_BPSV:
                         {
-                            var aa3 = mjt; if (aa3.mjt_chng_key != null) return aa3.tm_ins; else return aa3.tm_upd ?? aa3.tm_ins;
+                            var mjt_ = mjt; if (mjt_.mjt_chng_key != null) return mjt_.tm_ins; else return mjt_.tm_upd ?? mjt_.tm_ins;
                         }
                     case Type.Own:
                         return (sub as CPOwn).GetTmIns();
@@ -209,21 +209,21 @@ namespace eLCPXml
                 switch (subtyp)
                 {
                     case Type.Emt:
-                        var aa = sub as Emt;
+                        var emt_ = sub as Emt;
                         // The update time is shown only for records that carry a change key.
-                        if (aa.emt_chng_key == null) return null;
-                        return aa.tm_upd;
+                        if (emt_.emt_chng_key == null) return null;
+                        return emt_.tm_upd;
                     case Type.Ems:
-                        var aa1 = sub as Ems;
-                        if (aa1.ems_chng_key == null) return null;
-                        return aa1.tm_upd;
+                        var ems_ = sub as Ems;
+                        if (ems_.ems_chng_key == null) return null;
+                        return ems_.tm_upd;
                     case Type.Mjt:
                         {
-                            var aa2 = mjt; if (aa2.mjt_chng_key == null) return null; else return aa2.tm_upd;
+                            var mjt_ = mjt; if (mjt_.mjt_chng_key == null) return null; else return mjt_.tm_upd;
                         }
                     case Type.Mjt_BPSV:
                         {
-                            var aa3 = mjt; if (aa3.mjt_chng_key == null) return null; else return aa3.tm_upd;
+                            var mjt_ = mjt; if (mjt_.mjt_chng_key == null) return null; else return mjt_.tm_upd;
                         }
                     case Type.Own: return (sub as CPOwn).GetTmUpd();
                     default:
