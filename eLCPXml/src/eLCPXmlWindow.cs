@@ -323,7 +323,6 @@ namespace eLCPXml {
 		/// transfer page.
 		/// </summary>
 		private void SetEmtEms(Emt emt) {
-			Ems ems = emt.ems[0];
 			SetEmtEms(uccpb56, emt, this.edit_cp_b56);
 			SetEmtEms(uccpb34old, emt, this.edit_cp_b34old);
 			SetEmtEms(uccpb34new, emt, this.edit_cp_b34new);
