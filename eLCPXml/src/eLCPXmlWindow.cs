@@ -312,7 +312,7 @@ namespace eLCPXml {
 			emt = (Emt)emt.Duplicate(); emt.ems.Clear(); emt.ems.Add((Ems)ems.Duplicate());
 			// If the registration type changed, the user must confirm. SetEmtEms will rewrite
 			// counts and clear numbers in every file.
-			if(ucEms.originalEms != null && (int?)ucEms.originalEms.typregcp != (int?)ems.typregcp) {
+			if(ucEms.originalEms != null && ucEms.originalEms.typregcp != ems.typregcp) {
 				if(DialogResult.Yes != MessageBox.Show(Helper.DLG, "Zmenili ste typ registrácie CP. Čísla, prípadne počty CP môžu byť upravené podľa typu registrácie\n\n Zmeniť typ registrácie CP ?", "eLCP - B56 - zmena typu registrácie", MessageBoxButtons.YesNo, MessageBoxIcon.Question)) return;
 			}
 			ucEmt.Emt = emt; ucEms.Ems = emt.ems[0];
@@ -340,8 +340,8 @@ namespace eLCPXml {
 			// New registrations are drawn in red and changes in green. A null reg_opt counts as no
 			// action.
 			if((reg_opt ?? ci.mjt_reg_noa) != ci.mjt_reg_noa) {
-				if((int?)reg_opt == (int?)ci.mjt_reg_new) e.Item.ForeColor = Color.Firebrick;
-				if((int?)reg_opt == (int?)ci.mjt_reg_upd) e.Item.ForeColor = Color.ForestGreen;
+				if(reg_opt == ci.mjt_reg_new) e.Item.ForeColor = Color.Firebrick;
+				if(reg_opt == ci.mjt_reg_upd) e.Item.ForeColor = Color.ForestGreen;
 			}
 
 			if(mjt_key != null) e.Item.ImageIndex = mjt_key <= 0 ? 1 : 0;
@@ -482,11 +482,11 @@ namespace eLCPXml {
 				}
 				if(Mjt_New.Checked) Mjt_Chng.Checked = false;
 
-				mjt.mjt.reg_opt = (short?)(Mjt_New.Checked ? ci.mjt_reg_new : Mjt_Chng.Checked ? ci.mjt_reg_upd : ci.mjt_reg_noa);
+				mjt.mjt.reg_opt = Mjt_New.Checked ? ci.mjt_reg_new : Mjt_Chng.Checked ? ci.mjt_reg_upd : ci.mjt_reg_noa;
 				this.gridMjt.RebuildColumns();
-				if(this.tabControl.SelectedIndex == 0) ((ObjectListView)uccpb56.gridCP).RebuildColumns();
-				if(this.tabControl.SelectedIndex == 1) { ((ObjectListView)uccpb34old.gridCP).RebuildColumns(); ((ObjectListView)uccpb34new.gridCP).RebuildColumns(); }
-				if(this.tabControl.SelectedIndex == 2) foreach(object tp in tabControl2.TabPages) { UCB03uc ucB03uc = (UCB03uc)((TabPage)tp).Tag; ((ObjectListView)ucB03uc.uccpb03old.gridCP).RebuildColumns(); ((ObjectListView)ucB03uc.uccpb03new.gridCP).RebuildColumns(); }
+				if(this.tabControl.SelectedIndex == 0) uccpb56.gridCP.RebuildColumns();
+				if(this.tabControl.SelectedIndex == 1) { uccpb34old.gridCP.RebuildColumns(); uccpb34new.gridCP.RebuildColumns(); }
+				if(this.tabControl.SelectedIndex == 2) foreach(object tp in tabControl2.TabPages) { UCB03uc ucB03uc = (UCB03uc)((TabPage)tp).Tag; ucB03uc.uccpb03old.gridCP.RebuildColumns(); ucB03uc.uccpb03new.gridCP.RebuildColumns(); }
 			} finally {
 				mjt_check_recursive = false;
 			}
@@ -506,11 +506,11 @@ namespace eLCPXml {
 					}
 					Mjt_New.Checked = false;
 				}
-				mjt.mjt.reg_opt = (short?)(Mjt_New.Checked ? ci.mjt_reg_new : Mjt_Chng.Checked ? ci.mjt_reg_upd : ci.mjt_reg_noa);
+				mjt.mjt.reg_opt = Mjt_New.Checked ? ci.mjt_reg_new : Mjt_Chng.Checked ? ci.mjt_reg_upd : ci.mjt_reg_noa;
 				this.gridMjt.RebuildColumns();
-				if(this.tabControl.SelectedIndex == 0) ((ObjectListView)uccpb56.gridCP).RebuildColumns();
-				if(this.tabControl.SelectedIndex == 1) { ((ObjectListView)uccpb34old.gridCP).RebuildColumns(); ((ObjectListView)uccpb34new.gridCP).RebuildColumns(); }
-				if(this.tabControl.SelectedIndex == 2) foreach(object tp in tabControl2.TabPages) { UCB03uc ucB03uc = (UCB03uc)((TabPage)tp).Tag; ((ObjectListView)ucB03uc.uccpb03old.gridCP).RebuildColumns(); ((ObjectListView)ucB03uc.uccpb03new.gridCP).RebuildColumns(); }
+				if(this.tabControl.SelectedIndex == 0) uccpb56.gridCP.RebuildColumns();
+				if(this.tabControl.SelectedIndex == 1) { uccpb34old.gridCP.RebuildColumns(); uccpb34new.gridCP.RebuildColumns(); }
+				if(this.tabControl.SelectedIndex == 2) foreach(object tp in tabControl2.TabPages) { UCB03uc ucB03uc = (UCB03uc)((TabPage)tp).Tag; ucB03uc.uccpb03old.gridCP.RebuildColumns(); ucB03uc.uccpb03new.gridCP.RebuildColumns(); }
 			} finally {
 				mjt_check_recursive = false;
 			}
@@ -542,7 +542,7 @@ namespace eLCPXml {
 				if(DialogResult.Yes != MessageBox.Show(Helper.DLG, txt, "eLCPXml", MessageBoxButtons.YesNo, MessageBoxIcon.Question)) return;
 			}
 
-			new_mjt.reg_opt = (short?)(Mjt_New.Checked ? ci.mjt_reg_new : Mjt_Chng.Checked ? ci.mjt_reg_upd : ci.mjt_reg_noa);
+			new_mjt.reg_opt = Mjt_New.Checked ? ci.mjt_reg_new : Mjt_Chng.Checked ? ci.mjt_reg_upd : ci.mjt_reg_noa;
 			// The shareholder takes the issuer key of the file on the active tab. On the B03 tab
 			// only the first page is used.
 			if(tabControl.SelectedIndex == 0 && uccpb56.cp != null && uccpb56.cp.emt.Count() > 0) new_mjt.emt_key = uccpb56.cp.emt[0].emt_key;
@@ -573,19 +573,19 @@ namespace eLCPXml {
 					foreach(Mjt mj in mm){
 						uccpb56.cp.mjt[uccpb56.cp.mjt.IndexOf(mj)] = new_mjt;
 					}
-					if(mm.Count() > 0) ((ObjectListView)uccpb56.gridCP).RebuildColumns();
+					if(mm.Count() > 0) uccpb56.gridCP.RebuildColumns();
 				}
 				if(tabControl.SelectedIndex == 1){
 					Mjt[] mm = uccpb34old.cp.mjt.Where(aaa => aaa.mjt_key == new_mjt.mjt_key).ToArray();
 					foreach(Mjt mj in mm){
 						uccpb34old.cp.mjt[uccpb34old.cp.mjt.IndexOf(mj)] = new_mjt;
 					}
-					if(mm.Count() > 0) ((ObjectListView)uccpb34old.gridCP).RebuildColumns();
+					if(mm.Count() > 0) uccpb34old.gridCP.RebuildColumns();
 					mm = uccpb34new.cp.mjt.Where(aaa => aaa.mjt_key == new_mjt.mjt_key).ToArray();
 					foreach(Mjt mj in mm){
 						uccpb34new.cp.mjt[uccpb34new.cp.mjt.IndexOf(mj)] = new_mjt;
 					}
-					if(mm.Count() > 0) ((ObjectListView)uccpb34new.gridCP).RebuildColumns();
+					if(mm.Count() > 0) uccpb34new.gridCP.RebuildColumns();
 				}
 				if(tabControl.SelectedIndex == 2){
 					foreach(object tp in tabControl2.TabPages) { UCB03uc ucB03uc = (UCB03uc)((TabPage)tp).Tag;
@@ -593,12 +593,12 @@ namespace eLCPXml {
 						foreach(Mjt mj in mm){
 							ucB03uc.uccpb03old.cp.mjt[ucB03uc.uccpb03old.cp.mjt.IndexOf(mj)] = new_mjt;
 						}
-						if(mm.Count() > 0) ((ObjectListView)ucB03uc.uccpb03old.gridCP).RebuildColumns();
+						if(mm.Count() > 0) ucB03uc.uccpb03old.gridCP.RebuildColumns();
 						mm = ucB03uc.uccpb03new.cp.mjt.Where(aaa => aaa.mjt_key == new_mjt.mjt_key).ToArray();
 						foreach(Mjt mj in mm){
 							ucB03uc.uccpb03new.cp.mjt[ucB03uc.uccpb03new.cp.mjt.IndexOf(mj)] = new_mjt;
 						}
-						if(mm.Count() > 0) ((ObjectListView)ucB03uc.uccpb03new.gridCP).RebuildColumns();
+						if(mm.Count() > 0) ucB03uc.uccpb03new.gridCP.RebuildColumns();
 					}
 				}
 			} else {
@@ -651,7 +651,7 @@ namespace eLCPXml {
 			} catch {}
 		}
 		private void edit_cp_b56_Click(object sender, EventArgs e) {
-			CPShow item = ((ObjectListView)uccpb56.gridCP).SelectedObject as CPShow;
+			CPShow item = uccpb56.gridCP.SelectedObject as CPShow;
 			this.uccpb56.EditCPCis(item);
 		}
 		private void uccpb56_OwnChangedEvent(CPShow sc, bool add) {
@@ -686,7 +686,7 @@ namespace eLCPXml {
 
 					// Only number-registered issues have certificate numbers, so the edit button
 					// shows only for them.
-					if((int?)uccpb56.cp.emt[0].ems[0].typregcp == ci.typregcp_cislo) edit_cp_b56.Visible = true; else edit_cp_b56.Visible = false;
+					if(uccpb56.cp.emt[0].ems[0].typregcp == ci.typregcp_cislo) edit_cp_b56.Visible = true; else edit_cp_b56.Visible = false;
 				}
 			}
 		}
@@ -800,11 +800,11 @@ namespace eLCPXml {
 			} finally { uccpb34_Event_recursive = false; }
 		}
 		private void edit_cp_b34old_Click(object sender, EventArgs e) {
-			CPShow item = ((ObjectListView)uccpb34old.gridCP).SelectedObject as CPShow;
+			CPShow item = uccpb34old.gridCP.SelectedObject as CPShow;
 			this.uccpb34old.EditCPCis(item);
 		}
 		private void edit_cp_b34new_Click(object sender, EventArgs e) {
-			CPShow item = ((ObjectListView)uccpb34new.gridCP).SelectedObject as CPShow;
+			CPShow item = uccpb34new.gridCP.SelectedObject as CPShow;
 			this.uccpb34new.EditCPCis(item);
 		}
 		private void xml_save_b34_Click(object sender, EventArgs e) {
@@ -842,7 +842,7 @@ namespace eLCPXml {
 				if(orig_cp.emt[0].ems.Count() > 0) {
 					ucEms.Ems = orig_cp.emt[0].ems[0];
 
-					if((int?)uccpb34old.cp.emt[0].ems[0].typregcp == ci.typregcp_cislo) { edit_cp_b34old.Visible = true; edit_cp_b34new.Visible = true; } else { edit_cp_b34old.Visible = false; edit_cp_b34new.Visible = false; }
+					if(uccpb34old.cp.emt[0].ems[0].typregcp == ci.typregcp_cislo) { edit_cp_b34old.Visible = true; edit_cp_b34new.Visible = true; } else { edit_cp_b34old.Visible = false; edit_cp_b34new.Visible = false; }
 				}
 			}
 		}
@@ -856,7 +856,7 @@ namespace eLCPXml {
 				// new files.
 				ucb03.uccpb03old.cp.emt.Add(ucb034.uccpb03old.cp.emt[0]);
 				ucb03.uccpb03new.cp.emt.Add(ucb034.uccpb03old.cp.emt[0]);
-				if((int?)ucb03.uccpb03old.cp.emt[0].ems[0].typregcp == ci.typregcp_cislo) { ucb03.edit_cp_b03old.Visible = true; ucb03.edit_cp_b03new.Visible = true; }
+				if(ucb03.uccpb03old.cp.emt[0].ems[0].typregcp == ci.typregcp_cislo) { ucb03.edit_cp_b03old.Visible = true; ucb03.edit_cp_b03new.Visible = true; }
 			}
 			ucb03.uccpb03old.DeleteObsoleteMjtEvent += DeleteObsoleteMjtEvent;
 			ucb03.uccpb03new.DeleteObsoleteMjtEvent += DeleteObsoleteMjtEvent;
@@ -984,7 +984,7 @@ namespace eLCPXml {
 				if(orig_cp[0].emt[0].ems.Count() > 0) {
 					ucEms.Ems = orig_cp[0].emt[0].ems[0];
 
-					if((int?)orig_cp[0].emt[0].ems[0].typregcp == ci.typregcp_cislo) show = true;
+					if(orig_cp[0].emt[0].ems[0].typregcp == ci.typregcp_cislo) show = true;
 				}
 			}
 			while(tabControl2.TabPages.Count > 1) {
@@ -1051,8 +1051,8 @@ namespace eLCPXml {
 				foreach(MjtShow ms in this.gridMjt.Objects.Cast<MjtShow>()) {
 					foreach(object tp in tabControl2.TabPages) {
 						UCB03uc ucB03uc = (UCB03uc)(((TabPage)tp).Tag);
-						try{ int id1 = ucB03uc.uccpb03old.cp.mjt.IndexOf(ucB03uc.uccpb03old.cp.mjt.First(aaa => aaa.mjt_key == ms.mjt_key && !ms.mjt.Equals((object)aaa))); ucB03uc.uccpb03old.cp.mjt[id1] = ms.mjt; } catch {}  
-						try {  int id2 = ucB03uc.uccpb03new.cp.mjt.IndexOf(ucB03uc.uccpb03new.cp.mjt.First(aaa => aaa.mjt_key == ms.mjt_key && !ms.mjt.Equals((object)aaa))); ucB03uc.uccpb03new.cp.mjt[id2] = ms.mjt; } catch {}
+						try{ int id1 = ucB03uc.uccpb03old.cp.mjt.IndexOf(ucB03uc.uccpb03old.cp.mjt.First(aaa => aaa.mjt_key == ms.mjt_key && !ms.mjt.Equals(aaa))); ucB03uc.uccpb03old.cp.mjt[id1] = ms.mjt; } catch {}  
+						try {  int id2 = ucB03uc.uccpb03new.cp.mjt.IndexOf(ucB03uc.uccpb03new.cp.mjt.First(aaa => aaa.mjt_key == ms.mjt_key && !ms.mjt.Equals(aaa))); ucB03uc.uccpb03new.cp.mjt[id2] = ms.mjt; } catch {}
 					}
 				}
 			}
@@ -1081,11 +1081,11 @@ namespace eLCPXml {
 		private static void SetEmtEms(UCCP c, Emt emt, Button cp_edit_butt) {
 			Ems ems = emt.ems[0];
 			if(c.cp.emt.Count() != 0) {
-				if((int?)c.cp.emt[0].ems[0].typregcp != (int?)ems.typregcp) {
+				if(c.cp.emt[0].ems[0].typregcp != ems.typregcp) {
 					foreach(CPOwn cpown in c.cp.cpown) {
-						if((int?)ems.typregcp == ci.typregcp_bez) { foreach(CPRow cprow in cpown.cprow) { cprow.pocet = null; } }
-						if((int?)ems.typregcp == ci.typregcp_pocet || (int?)ems.typregcp == ci.typregcp_cislo) {
-							foreach(CPRow cprow in cpown.cprow) { cprow.pocet = (int?)ems.typregcp == ci.typregcp_cislo ? 0 : cprow.pocet.GetValueOrDefault(); }
+						if(ems.typregcp == ci.typregcp_bez) { foreach(CPRow cprow in cpown.cprow) { cprow.pocet = null; } }
+						if(ems.typregcp == ci.typregcp_pocet || ems.typregcp == ci.typregcp_cislo) {
+							foreach(CPRow cprow in cpown.cprow) { cprow.pocet = ems.typregcp == ci.typregcp_cislo ? 0 : cprow.pocet.GetValueOrDefault(); }
 						}
 						cpown.cis.Clear();
 					}
@@ -1105,7 +1105,7 @@ namespace eLCPXml {
 			}
 			// Assigning CP back is what makes the control redisplay the changed data in place.
 			c.CP = c.cp;
-			if((int?)c.cp.emt[0].ems[0].typregcp == ci.typregcp_cislo) cp_edit_butt.Visible = true; else cp_edit_butt.Visible = false;
+			if(c.cp.emt[0].ems[0].typregcp == ci.typregcp_cislo) cp_edit_butt.Visible = true; else cp_edit_butt.Visible = false;
 		}
 		/// <summary>
 		/// Compares a shareholder with those already listed. It returns 2 for a duplicate that
@@ -1122,20 +1122,20 @@ namespace eLCPXml {
 			})) {
 				// For this person type, an equal id, type and country is enough to count as a
 				// duplicate, whatever the name.
-				if((int?)m.tpreos == ci.tpreos_PrvTuz) { return 2; }
+				if(m.tpreos == ci.tpreos_PrvTuz) { return 2; }
 				else{
 					string strprom1 = ToUpperAsci(m.name);
 					string strprom2 = ToUpperAsci(mj.name);
 
-					if((int?)m.tpreos == ci.tpreos_FyzTuz && strprom1 == strprom2) { return 2; } else if((int?)m.tpreos == ci.tpreos_FyzTuz) ret = 1;
+					if(m.tpreos == ci.tpreos_FyzTuz && strprom1 == strprom2) { return 2; } else if(m.tpreos == ci.tpreos_FyzTuz) ret = 1;
 					// For this type, a differing name only gives a warning when the id has a digit
 					// other than leading zeros. For example, "000" trims to "", so it gives no
 					// warning, while "00123" trims to "123", so it does.
-					if((int?)m.tpreos == ci.tpreos_PrvZah && strprom1 == strprom2) { return 2; } else if((int?)m.tpreos == ci.tpreos_PrvZah && (m.id ?? "").TrimStart(new char[] { '0' }).Length > 0) { ret = 1; }
-					if((int?)m.tpreos == ci.tpreos_ine && strprom1 == strprom2) { return 2; } else if((int?)m.tpreos == ci.tpreos_ine) ret = 1;
+					if(m.tpreos == ci.tpreos_PrvZah && strprom1 == strprom2) { return 2; } else if(m.tpreos == ci.tpreos_PrvZah && (m.id ?? "").TrimStart(new char[] { '0' }).Length > 0) { ret = 1; }
+					if(m.tpreos == ci.tpreos_ine && strprom1 == strprom2) { return 2; } else if(m.tpreos == ci.tpreos_ine) ret = 1;
 					// For this type, the surname and the first name must both match, after accents
 					// are removed and the text is upper-cased, before it is a hard duplicate.
-					if((int?)m.tpreos == ci.tpreos_FyzZah && strprom1 == strprom2) {
+					if(m.tpreos == ci.tpreos_FyzZah && strprom1 == strprom2) {
 						if((ToUpperAsci(m.fname ?? "") == ToUpperAsci(mj.fname ?? ""))) { return 2; } else ret = 1;
 					}
 				}
@@ -1170,7 +1170,7 @@ namespace eLCPXml {
 					foreach(Mjt m in this.uccpb56.CP.mjt) {
 						m.id = UCCis.ICO(m.id, (short)m.tpreos);
 					}
-					((ObjectListView)uccpb56.gridCP).RebuildColumns();
+					uccpb56.gridCP.RebuildColumns();
 				}
 				if(this.uccpb34old.CP != null) {
 					foreach(Mjt m in this.uccpb34old.CP.mjt) {
@@ -1182,8 +1182,8 @@ namespace eLCPXml {
 						m.id = UCCis.ICO(m.id, (short)m.tpreos);
 					}
 				}
-				((ObjectListView)uccpb34old.gridCP).RebuildColumns();
-				((ObjectListView)uccpb34new.gridCP).RebuildColumns();
+				uccpb34old.gridCP.RebuildColumns();
+				uccpb34new.gridCP.RebuildColumns();
 				foreach(object tp in tabControl2.TabPages) { UCB03uc ucB03uc = (UCB03uc)((TabPage)tp).Tag;
 					if(ucB03uc.uccpb03old.CP != null) {
 						foreach(Mjt m in ucB03uc.uccpb03old.CP.mjt) {
@@ -1196,8 +1196,8 @@ namespace eLCPXml {
 						}
 					}
 
-					((ObjectListView)ucB03uc.uccpb03old.gridCP).RebuildColumns();
-					((ObjectListView)ucB03uc.uccpb03new.gridCP).RebuildColumns();
+					ucB03uc.uccpb03old.gridCP.RebuildColumns();
+					ucB03uc.uccpb03new.gridCP.RebuildColumns();
 				}
 				uccpbxx_RebuildMjtEvent();
 			} catch {}
