@@ -235,15 +235,15 @@ namespace eLCPXml {
 		private void Nahrat_f16_Click(object sender, EventArgs e) {
 			string error;
 			Slz slz;
-			// ck starts as a value and is replaced by ref, so a null can only come from LoadToCP.
-			DateTime? ck = new DateTime();
-			CP cp = UCF16.LoadToCP(out error, out slz, ref ck);
+			// backdate starts as a value and is replaced by ref, so a null can only come from LoadToCP.
+			DateTime? backdate = new DateTime();
+			CP cp = UCF16.LoadToCP(out error, out slz, ref backdate);
 			if(cp == null) {
 				if((error ?? "").Length > 0) MessageBox.Show(Helper.DLG, "Pri nahrávaní dokumentu sa vyskytla chyba:\n\n" + error, "eLCP - výpis cenných papierov", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			} else if(cp != null) {
 				uccpf16.CP = cp;
 				f16_date.Text = slz == null ? "" : slz.tm_slz.HasValue ? slz.tm_slz.Value.ToString("dd.MM.yyyy") : "";
-				f16_bckdate.Text = ck == null ? "" : ck.Value.ToString("dd.MM.yyyy");
+				f16_bckdate.Text = backdate == null ? "" : backdate.Value.ToString("dd.MM.yyyy");
 
 				if(cp.emt != null && cp.emt.Count() > 0) {
 					ucEmt.Emt = cp.emt[0];
@@ -552,12 +552,12 @@ namespace eLCPXml {
 				if(ucB03uc.uccpb03old.cp != null && ucB03uc.uccpb03old.cp.emt.Count() > 0) new_mjt.emt_key = ucB03uc.uccpb03old.cp.emt[0].emt_key;
 			}
 			// is_new is true when there is no originalMjt, which means adding rather than editing.
-			if(this.gridMjt.Objects != null) { int id = IsDupl(new_mjt, this.gridMjt.Objects.Cast<MjtShow>().Select(aaa => aaa.mjt).ToArray(), ucMjt.originalMjt == null ? true : false );
-				if(id == 2) {
+			if(this.gridMjt.Objects != null) { int dupl = IsDupl(new_mjt, this.gridMjt.Objects.Cast<MjtShow>().Select(aaa => aaa.mjt).ToArray(), ucMjt.originalMjt == null ? true : false );
+				if(dupl == 2) {
 					MessageBox.Show(Helper.DLG, "Akcionár s duplicitnými údajmi je už vybratý", "eLCPXml", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					return;
 				}
-				if(id == 1) { if(DialogResult.No == MessageBox.Show(Helper.DLG, "Akcionár s podobnými údajmi je už vybratý\n\n Chcete " + (ucMjt.originalMjt == null ? "pridať" : "upraviť") + " akcionára ?", "eLCPXml", MessageBoxButtons.YesNo, MessageBoxIcon.Question)) return; }
+				if(dupl == 1) { if(DialogResult.No == MessageBox.Show(Helper.DLG, "Akcionár s podobnými údajmi je už vybratý\n\n Chcete " + (ucMjt.originalMjt == null ? "pridať" : "upraviť") + " akcionára ?", "eLCPXml", MessageBoxButtons.YesNo, MessageBoxIcon.Question)) return; }
 			}
 			if(ucMjt.originalMjt != null) {
 				if(this.gridMjt.SelectedObject != null) {
@@ -824,7 +824,7 @@ namespace eLCPXml {
 				MessageBox.Show(Helper.DLG, txt, "eLCPXml - chyby údajov cenných papierov", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
-			// The new file goes in as the live CP and the old one as the checked copy cont1.
+			// The new file goes in as the live CP and the old one as the checked copy cp1.
 			string err = UCB34.SaveToB34(this.uccpb34new.CP, cp1);
 			if((err ?? "").Length > 0) MessageBox.Show(Helper.DLG, "Pri vytváraní dokumentu sa vyskytla chyba:\n\n" + err, "eLCPXml", MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
@@ -850,12 +850,12 @@ namespace eLCPXml {
 			TabPage new_page = new TabPage();
 
 			UCB03uc ucb03 = new UCB03uc();
-			UCB03uc ucb034 = (UCB03uc)this.tabControl2.TabPages[0].Tag;
-			if(ucb034.uccpb03old.cp != null && ucb034.uccpb03old.cp.emt.Count() > 0) {
+			UCB03uc ucb03first = (UCB03uc)this.tabControl2.TabPages[0].Tag;
+			if(ucb03first.uccpb03old.cp != null && ucb03first.uccpb03old.cp.emt.Count() > 0) {
 				// A new page takes the issuer from the first page's old file, for both its old and
 				// new files.
-				ucb03.uccpb03old.cp.emt.Add(ucb034.uccpb03old.cp.emt[0]);
-				ucb03.uccpb03new.cp.emt.Add(ucb034.uccpb03old.cp.emt[0]);
+				ucb03.uccpb03old.cp.emt.Add(ucb03first.uccpb03old.cp.emt[0]);
+				ucb03.uccpb03new.cp.emt.Add(ucb03first.uccpb03old.cp.emt[0]);
 				if(ucb03.uccpb03old.cp.emt[0].ems[0].typregcp == ci.typregcp_cislo) { ucb03.edit_cp_b03old.Visible = true; ucb03.edit_cp_b03new.Visible = true; }
 			}
 			ucb03.uccpb03old.DeleteObsoleteMjtEvent += DeleteObsoleteMjtEvent;
