@@ -92,7 +92,7 @@ namespace eLCPXml
             if (e == null)
             {
                 if (originalEms != null)
-                    e = (Ems)((eLCPRoot)originalEms).Duplicate();
+                    e = (Ems)originalEms.Duplicate();
                 else e = new Ems(false);
             }
 

@@ -158,7 +158,7 @@ namespace eLCPXml
             if (e == null)
             {
                 if (originalEmt != null)
-                    e = (Emt)((eLCPRoot)originalEmt).Duplicate();
+                    e = (Emt)originalEmt.Duplicate();
                 else e = new Emt(false);
             }
 
