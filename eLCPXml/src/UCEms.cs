@@ -211,7 +211,7 @@ namespace eLCPXml
 
             spr_child = spr.ToArray();
             // Only messages whose state ranks above Warning make the result false.
-            if (spr_child.Where(aaa => (int)aaa.state > (int)Trace.State.Warning).Count() > 0)
+            if (spr_child.Where(aaa => aaa.state > Trace.State.Warning).Count() > 0)
                 return false;
             return true;
         }

@@ -389,7 +389,7 @@ namespace eLCPXml
             // Only messages whose state ranks above Warning make the result false; missing
             // currency, share capital, postal code, street or city are reported as warnings and
             // still count as valid.
-            if (spr_child.Where(aaa => (int)aaa.state > (int)Trace.State.Warning).Count() > 0)
+            if (spr_child.Where(aaa => aaa.state > Trace.State.Warning).Count() > 0)
                 return false;
             return true;
         }
