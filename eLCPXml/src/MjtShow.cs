@@ -126,9 +126,9 @@ namespace eLCPXml
                 // A null reg_opt is treated as 0 and so shows as registered.
                 switch (mjt.reg_opt.GetValueOrDefault())
                 {
-                    case 0: return "Je registrovaný";
-                    case 1: return "Bude zmenený";
-                    case 2: return "Bude nový";
+                    case ci.mjt_reg_noa: return "Je registrovaný";
+                    case ci.mjt_reg_upd: return "Bude zmenený";
+                    case ci.mjt_reg_new: return "Bude nový";
                     default: return "?";
                 }
             }
