@@ -22,22 +22,22 @@ namespace eLCPXml
             error = "";
             cp = null;
             cp_old = null;
-            OpenFileDialog qwe = new OpenFileDialog();
-            qwe.DefaultExt = "xml";
-            qwe.FileName = "eLCP_B03";
-            qwe.Title = "Vyberte vstupný súbor služby B03 (xml)";
-            qwe.Multiselect = false;
-            qwe.AddExtension = true;
-            if (DialogResult.OK != qwe.ShowDialog(Helper.DLG)) return false;
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.DefaultExt = "xml";
+            dlg.FileName = "eLCP_B03";
+            dlg.Title = "Vyberte vstupný súbor služby B03 (xml)";
+            dlg.Multiselect = false;
+            dlg.AddExtension = true;
+            if (DialogResult.OK != dlg.ShowDialog(Helper.DLG)) return false;
             // Validation runs before loading, so a file that fails it is never parsed.
-            if (!Helper.ValidataXML(qwe.FileName, out error)) return false;
+            if (!Helper.ValidataXML(dlg.FileName, out error)) return false;
 
             XDocument doc;
             try
             {
                 // Line info is kept so that deserialization exceptions can point to a position in
                 // the file.
-                doc = XDocument.Load(qwe.FileName, LoadOptions.PreserveWhitespace | LoadOptions.SetLineInfo);
+                doc = XDocument.Load(dlg.FileName, LoadOptions.PreserveWhitespace | LoadOptions.SetLineInfo);
             }
             catch (Exception e)
             {
@@ -156,8 +156,8 @@ namespace eLCPXml
                 CP cpcxo = new CP(false);
                 // Each transfer gets its own copy of the issuer and issue, so edits to one
                 // transfer's records do not reach another.
-                cpcx.emt.Add((Emt)((eLCPRoot)em).Duplicate());
-                cpcxo.emt.Add((Emt)((eLCPRoot)em).Duplicate());
+                cpcx.emt.Add((Emt)em.Duplicate());
+                cpcxo.emt.Add((Emt)em.Duplicate());
                 CPOwn cpo = new CPOwn(false);
                 own_key--;
                 foreach (var oa in xt.Ownership_Source.Owner)
