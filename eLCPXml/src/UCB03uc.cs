@@ -120,14 +120,14 @@ namespace eLCPXml
 
         private void edit_cp_b03old_Click(object sender, EventArgs e)
         {
-            var sc = (uccpb03old.gridCP as BrightIdeasSoftware.ObjectListView).SelectedObject as CPShow;
+            var sc = uccpb03old.gridCP.SelectedObject as CPShow;
             uccpb03old.EditCPCis(sc);
             return;
         }
 
         private void edit_cp_b03new_Click(object sender, EventArgs e)
         {
-            var sc = (uccpb03new.gridCP as BrightIdeasSoftware.ObjectListView).SelectedObject as CPShow;
+            var sc = uccpb03new.gridCP.SelectedObject as CPShow;
             uccpb03new.EditCPCis(sc);
             return;
         }
