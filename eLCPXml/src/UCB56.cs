@@ -276,14 +276,14 @@ namespace eLCPXml
             }
             reg.Issuer.id = x.emt[0].id;
             reg.Issuer.name = x.emt[0].name;
-            reg.Issuer.type = (byte)(int)x.emt[0].tpreos;
-            reg.Issuer.nationality = (ushort)(int)x.emt[0].kost;
+            reg.Issuer.type = (byte)x.emt[0].tpreos;
+            reg.Issuer.nationality = (ushort)x.emt[0].kost;
             // The address block is written only if a city is present. The country code cast fails
             // if the city is set but adr_kost is null.
             if (x.emt[0].adr_ms != null)
             {
                 reg.Issuer.Particulars = new PersonParticularsType();
-                reg.Issuer.Particulars.AddressNation = (ushort)(int)x.emt[0].adr_kost;
+                reg.Issuer.Particulars.AddressNation = (ushort)x.emt[0].adr_kost;
                 reg.Issuer.Particulars.CityAddress = x.emt[0].adr_ms;
                 reg.Issuer.Particulars.StreetAddress = x.emt[0].adr_ul;
                 reg.Issuer.Particulars.Zip = x.emt[0].adr_psc;
@@ -406,12 +406,12 @@ namespace eLCPXml
             }
             p.id = mjt.id;
             p.name = mjt.name;
-            p.nationality = (ushort)(int)mjt.kost;
-            p.type = (byte)(int)mjt.tpreos;
+            p.nationality = (ushort)mjt.kost;
+            p.type = (byte)mjt.tpreos;
             if (mjt.reg_opt.HasValue)
             {
                 p.regSpecified = true;
-                p.reg = (byte)(int)mjt.reg_opt;
+                p.reg = (byte)mjt.reg_opt;
             }
             else
             {
@@ -426,7 +426,7 @@ namespace eLCPXml
                 p.Particulars.FirsName = mjt.fname;
                 p.Particulars.BN_Title = mjt.btitle;
                 p.Particulars.AN_Title = mjt.etitle;
-                p.Particulars.AddressNation = (ushort)(int)mjt.adr_kost;
+                p.Particulars.AddressNation = (ushort)mjt.adr_kost;
                 p.Particulars.CityAddress = mjt.adr_ms;
                 p.Particulars.StreetAddress = mjt.adr_ul;
                 p.Particulars.Zip = mjt.adr_psc;
