@@ -501,17 +501,17 @@ namespace eLCPXml
                     List<OwnerType> ownerlist = new List<OwnerType>();
                     foreach (CPRow cprow in cpown.cprow)
                     {
-                        OwnerType ownyyy = new OwnerType();
+                        OwnerType owner = new OwnerType();
                         // An owner row with no portion is written as sole owner, "1/1".
-                        ownyyy.portion = (cprow.pod_zlm == null ? "1/1" : cprow.pod_zlm);
-                        UCB56.ConvertToREGAddMjt(ownyyy, x, cprow.mjt_key);
+                        owner.portion = (cprow.pod_zlm == null ? "1/1" : cprow.pod_zlm);
+                        UCB56.ConvertToREGAddMjt(owner, x, cprow.mjt_key);
                         if (cprow.mjt_key_bpsv != null)
                         {
-                            ownyyy.CoOwner = new PersonType();
-                            UCB56.ConvertToREGAddMjt(ownyyy.CoOwner, x, cprow.mjt_key_bpsv);
+                            owner.CoOwner = new PersonType();
+                            UCB56.ConvertToREGAddMjt(owner.CoOwner, x, cprow.mjt_key_bpsv);
                         }
 
-                        ownerlist.Add(ownyyy);
+                        ownerlist.Add(owner);
                     }
                     own.Owner = ownerlist.ToArray();
 
