@@ -173,7 +173,6 @@ namespace eLCPXml
         {
             if (printReader == null)
                 printReader = new StringReader(box.Text);
-            StringReader reader = printReader;
 
             float LinesPerPage = 0;
             float YPosition = 0;
@@ -187,7 +186,7 @@ namespace eLCPXml
 
             LinesPerPage = e.MarginBounds.Height / PrintFont.GetHeight(e.Graphics);
 
-            while (Count < LinesPerPage && ((Line = reader.ReadLine()) != null))
+            while (Count < LinesPerPage && ((Line = printReader.ReadLine()) != null))
             {
                 YPosition = TopMargin + (Count * PrintFont.GetHeight(e.Graphics));
                 e.Graphics.DrawString(Line, PrintFont, PrintBrush, LeftMargin, YPosition);
@@ -196,7 +195,7 @@ namespace eLCPXml
 
             // A full page stops with its last line still in Line, so more pages follow only when
             // the reader has text left.
-            if (Line != null && reader.Peek() != -1)
+            if (Line != null && printReader.Peek() != -1)
                 e.HasMorePages = true;
             else
                 e.HasMorePages = false;
@@ -272,10 +271,6 @@ namespace eLCPXml
                 SetDesktopLocation(screenpoint.X, screenpoint.Y + 20);
             else
                 SetDesktopLocation(screenpoint.X, screenpoint.Y + 10);
-
-            var area = DisplayRectangle;
-            area.Y = Top;
-            area.X = Left;
 
             var screenArea = Screen.GetWorkingArea(this);
             Left += Math.Min(0, screenArea.Left + screenArea.Width - Left - Width);

@@ -103,8 +103,6 @@ namespace eLCPXml
                     }
                     catch (Exception ex) { }
 
-                    int cc = Menu.DropDownItems.Cast<ToolStripMenuItem>().Count(aaa => aaa.Available && aaa.Checked);
-
                 }
                 // For OneOrNone and OneJust the select-all row is removed, because it would break
                 // the at-most-one rule.
@@ -121,8 +119,6 @@ namespace eLCPXml
 
                     }
                     catch (Exception ex) { }
-
-                    int cc = Menu.DropDownItems.Cast<ToolStripMenuItem>().Count(aaa => aaa.Available && aaa.Checked);
 
                 }
 
@@ -331,7 +327,7 @@ namespace eLCPXml
                 if (CheckItemEvent != null)
                 {
                     if (selected_count_1 != Menu.DropDownItems.Cast<ToolStripMenuItem>().Where(aaa => aaa.Checked).Count())
-                        CheckItemEvent((string)Table, Menu.DropDownItems.Cast<ToolStripMenuItem>()
+                        CheckItemEvent(Table, Menu.DropDownItems.Cast<ToolStripMenuItem>()
                             .Where(aaa => aaa.Checked).Select(bbb => bbb.Tag).ToArray());
                 }
                 return;
@@ -347,12 +343,12 @@ namespace eLCPXml
                 if (CheckItemEvent != null)
                 {
                     if (selected_count_1 != Menu.DropDownItems.Cast<ToolStripMenuItem>().Where(aaa => aaa.Checked).Count())
-                        CheckItemEvent((string)Table, Menu.DropDownItems.Cast<ToolStripMenuItem>()
+                        CheckItemEvent(Table, Menu.DropDownItems.Cast<ToolStripMenuItem>()
                             .Where(aaa => aaa.Checked).Select(bbb => bbb.Tag).ToArray());
                 }
                 return;
             }
-            bool fffffff = false;
+            bool changed = false;
             // The count covers only available items, so hidden entries never block or allow
             // unchecking the last one.
             int cnt_checked = Menu.DropDownItems.Cast<ToolStripMenuItem>().Count(aaa => aaa.Available && aaa.Checked);
@@ -360,20 +356,20 @@ namespace eLCPXml
             if (xx.Checked)
             {
                 // This is the last checked item. AllOrOne and OneJust refuse to uncheck it, so at
-                // least one entry always stays ticked. No event fires in that case because fffffff
+                // least one entry always stays ticked. No event fires in that case because changed
                 // stays false.
                 if (cnt_checked == 1)
                 {
                     if (_CheckType != CheckType.AllOrOne && _CheckType != CheckType.OneJust)
                     {
                         xx.Checked = false;
-                        fffffff = true;
+                        changed = true;
                     }
                 }
                 else
                 {
                     xx.Checked = false;
-                    fffffff = true;
+                    changed = true;
                 }
             }
             else
@@ -385,11 +381,11 @@ namespace eLCPXml
                     if (_CheckType == CheckType.OneOrNone || _CheckType == CheckType.OneJust)
                         Menu.DropDownItems.Cast<ToolStripMenuItem>().First(aaa => aaa.Available && aaa.Checked).Checked = false;
                 xx.Checked = !xx.Checked;
-                fffffff = true;
+                changed = true;
             }
 
-            if (fffffff && CheckItemEvent != null)
-                CheckItemEvent((string)Table, Menu.DropDownItems.Cast<ToolStripMenuItem>().Where(aaa => aaa.Checked).Select(bbb => bbb.Tag).ToArray());
+            if (changed && CheckItemEvent != null)
+                CheckItemEvent(Table, Menu.DropDownItems.Cast<ToolStripMenuItem>().Where(aaa => aaa.Checked).Select(bbb => bbb.Tag).ToArray());
 
         }
         #endregion Menu_DropDownItemClicked

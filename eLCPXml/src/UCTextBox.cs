@@ -372,10 +372,6 @@ namespace eLCPXml
             Point location = this.PointToScreen(Point.Empty);
             ctrl.SetDesktopLocation(location.X, location.Y + 20);
 
-            Rectangle desktopRect = ctrl.DisplayRectangle;
-            desktopRect.Y = ctrl.Top;
-            desktopRect.X = ctrl.Left;
-
             // Get the bounds of the appropriate screen
             Rectangle screenBounds = Screen.GetWorkingArea(ctrl);
 
