@@ -19,7 +19,6 @@ namespace brariDex
         public Int16 is_cp_tab = 0;
         public Int16 is_empty_emt = 1;
         public Int16 is_mjt_udj = 1;
-        /// <summary>Serialized Layout Zone</summary>
         public Slz Slz = Slz.Null;
         public List<MjtEmt> Mjtemt = new List<MjtEmt>();
 

@@ -7,7 +7,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 namespace brariDex
 {
     //-----------
-    // класс данных для вспомогательной информации по данным cp
+    // data class for the certificate numbers of a cp
     //-----------
     [Serializable]
     [SqlUserDefinedType(Format.UserDefined, IsByteOrdered = true, MaxByteSize = -1, IsFixedLength = false)]

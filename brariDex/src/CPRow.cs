@@ -7,7 +7,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 namespace brariDex
 {
     //-----------
-    // класс для строки cp
+    // class for a cp row
     //-----------
     [Serializable]
     [SqlUserDefinedType(Format.UserDefined, IsByteOrdered = true, MaxByteSize = -1, IsFixedLength = false)]
@@ -135,18 +135,18 @@ namespace brariDex
 		return false;
 	    if ((pod_zlm == null ? "1/1" : pod_zlm) != (r.pod_zlm == null ? "1/1" : r.pod_zlm))
 		return false;
-	    // пришедшая строка может заявлять конкретный товар, тогда
+	    // the given row may name the same holder, then
 	    if ((mjt_key ?? -1) == (r.mjt_key ?? -2) && (mjt_key_bpsv ?? 0) == (r.mjt_key_bpsv ?? 0))
-		// полное совпадения продукта
+		// a full match
 		return true;
 	    if ((mjt_key ?? -1) != (r.mjt_key_bpsv ?? 0))
-		// несовпадение, ничего больше проверять не имеет смысла
+		// no match, nothing more to check
 		return false;
-	    // пришедшая строка заявляет БПСВ для существующего продукта
+	    // the given row claims BPSV for an existing holder
 	    if ((mjt_key_bpsv ?? 0) != (r.mjt_key ?? -2))
-		// несовпадение, ничего больше проверять не имеет смысла
+		// no match, nothing more to check
 		return false;
-	    // все атрибуты совпадают: признак достаточен для "погашения" документа
+	    // all attributes match
 	    return true;
 	}
 	#region IEquatable<CPRow>

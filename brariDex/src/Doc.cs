@@ -6,7 +6,7 @@ using Microsoft.SqlServer.Server;
 namespace brariDex
 {
     //-----------
-    // Класс для заявившейся доки
+    // class for a submitted document
     //-----------
     [Serializable]
     [SqlUserDefinedType(Format.UserDefined, IsByteOrdered = true, MaxByteSize = -1, IsFixedLength = false)]
@@ -20,7 +20,7 @@ namespace brariDex
         static public readonly short action_update = 2;
         static public readonly short action_delete_file = 3;
         static public readonly short action_delete = 4;
-        //--- класс доступа к вложениям
+        //--- access class for attachments
         [Serializable]
         public class UGPrv
         {
