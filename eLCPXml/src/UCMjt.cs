@@ -619,7 +619,7 @@ namespace eLCPXml
     /// both the identifier and the name are empty. Selection failures become null instead of
     /// errors.
     /// </summary>
-    internal Mjt IsValid2()
+    internal Mjt GetMjt()
     {
       Mjt m = new Mjt(false);
       m.IsNull = false;

@@ -450,7 +450,7 @@ namespace eLCPXml {
 				}
 			}
 
-			Mjt new_mjt = this.ucMjt.IsValid2();
+			Mjt new_mjt = this.ucMjt.GetMjt();
 			this.gridMjt.RemoveObject(mjt);
 			if(new_mjt == null) {
 				this.ucMjt.ClearOriginText();
@@ -1015,7 +1015,7 @@ namespace eLCPXml {
 			// Any valid data typed in the panel is kept as a detached entry with no originalMjt,
 			// so after the rebuild it is added as new, not as an edit of a row that may be gone.
 			gridMjt.ClearObjects();
-			Mjt new_mjt = this.ucMjt.IsValid2();
+			Mjt new_mjt = this.ucMjt.GetMjt();
 			if(new_mjt == null) {
 				this.ucMjt.ClearOriginText();
 			} else {
