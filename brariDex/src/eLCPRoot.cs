@@ -53,7 +53,7 @@ namespace brariDex
             public const int B55 = 41550;
             public const int B56 = 41560;
             public const int B03 = 42100;
-            public const int C02 = 43020;
+            public const int C02 = 33220;
             public const int Usr = 52000;
         }
 
