@@ -397,7 +397,7 @@ namespace brariDex
                     string doplnok = "";
                     // The note lists BPS when any row has a spouse key and PS when the holding has
                     // more than one row; both can appear, separated by a semicolon.
-                    if (own.cprow.Where(x => x.mjt_key_bpsv != null).Count() > 0)
+                    if (own.cprow.Where(aaa => aaa.mjt_key_bpsv != null).Count() > 0)
                     {
                         doplnok = " [Poz.: BPS-bezpodielové spoluvlastníctvo manželov";
                     }
@@ -425,7 +425,7 @@ namespace brariDex
                 foreach (CPOwn own in deltacp_new.cpown)
                 {
                     string doplnok = "";
-                    if (own.cprow.Where(x => x.mjt_key_bpsv != null).Count() > 0)
+                    if (own.cprow.Where(aaa => aaa.mjt_key_bpsv != null).Count() > 0)
                     {
                         doplnok = " [Poz.: BPS-bezpodielové spoluvlastníctvo manželov";
                     }

@@ -148,8 +148,8 @@ namespace brariDex
                     Ems ems_row;
                     try
                     {
-                        ems_row = emt.Find(e => e.ems.Exists(em => em.ems_key == cpo.GetEmsKey()))
-                                .ems.Find(em => em.ems_key == cpo.GetEmsKey());
+                        ems_row = emt.Find(aaa => aaa.ems.Exists(bbb => bbb.ems_key == cpo.GetEmsKey()))
+                                .ems.Find(ccc => ccc.ems_key == cpo.GetEmsKey());
                     }
                     catch
                     {
